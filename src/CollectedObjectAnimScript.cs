@@ -25,11 +25,12 @@ public class CollectedObjectAnimScript : MonoBehaviour
             // Steps by the fixed timestep, not frame time, so the real length depends on frame
             // rate.
             elapsedTime += Time.fixedDeltaTime;
-            // Coins are added once, half a second into the flight, and not when it ends.
+            // Paid once, half a second into the flight; the collector animation plays first, so
+            // the balance changes more than a second later.
             if (elapsedTime >= 0.5f && !isCollected)
             {
                 isCollected = true;
-                CoinManager.Instance.AddCoins();
+                CoinManager.Instance.AddCoins(PhoenixStoreModel.CollectObjectCoin);
             }
 
             yield return null;

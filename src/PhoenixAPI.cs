@@ -23,6 +23,7 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
         PhoenixSecurityModel.SetData();
         PhoenixOfferModel.SetData();
         PhoenixGameInfoModel.SetData();
+        PhoenixCrossPromoModel.SetData();
         PhoenixRatingModel.SetData();
         PhoenixRemoveAdsPopModel.SetData();
         MarketModel.SetData();

@@ -26,6 +26,22 @@ public class PhoenixDatabaseKey : MonoBehaviour
         KRateUsVersion,
         KHardPopUpVersion,
         KIsTutorial,
+        KVersionJSON,
+        KCountryDetail,
     }
     #endregion
+
+    /// <summary>
+    /// Pieces of VersionModel.DefaultString, which with GlobalConst.Braces/Braces2 make
+    /// {"Android":{"Version":"0","Hard":"","Message":""},"iOS":{...}}. Comma closes a value; the
+    /// comma itself leads the next key, so one Comma serves inside and between the blocks.
+    /// </summary>
+    public static class JSON
+    {
+        public const string AndroidHead = "\"Android\":{\"Version\":\"";
+        public const string iOSHead = "},\"iOS\":{\"Version\":\"";
+        public const string Hard = ",\"Hard\":\"";
+        public const string Message = ",\"Message\":\"";
+        public const string Comma = "\"";
+    }
 }

@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.Purchasing;
 using System.Linq;
+using AlneZo;
 
 public class PhoenixIAP : Singleton<PhoenixIAP>
 {

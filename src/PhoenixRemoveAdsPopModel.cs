@@ -1,5 +1,6 @@
 using System;
 using UnityEngine;
+using AlneZo;
 
 /// <summary>
 /// Holds the ad-removal pop-up settings. These are stored JSON, or per-platform defaults when

@@ -1,4 +1,4 @@
-using PhoenixDatabaseKey;
+using static PhoenixDatabaseKey;
 using AlneZo;
 using UnityEngine;
 

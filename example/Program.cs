@@ -1,0 +1,193 @@
+// The start of the game: this program plays the engine's part. It sets up the device, registers
+// the two scenes (Scenes.cs), loads the home scene, runs frames and then reads commands, one a
+// line, from standard input, printing what the game did after each.
+using System;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using NativeServices;
+using UnityEngine;
+
+namespace Example
+{
+    public static class Program
+    {
+        private static int logShown, urlsShown, dialogsShown;
+
+        public static int Main(string[] args)
+        {
+            Setup(args);
+            Host.LoadScene(AlneZo.GameManagerModel.SceneNames.HomeScene.ToString());
+            Host.Run(3f);
+            Print();
+            string line;
+            while ((line = Console.ReadLine()) != null)
+            {
+                if (line.Trim().Length > 0)
+                {
+                    Console.WriteLine("> " + line.Trim());
+                    Execute(line);
+                    Print();
+                }
+            }
+            return 0;
+        }
+
+        /// <summary>A 1080x1920 touch phone at 440 dpi; "--android", "--ios", "--online", "--data DIR".</summary>
+        public static void Setup(string[] args)
+        {
+            int data = Array.IndexOf(args, "--data");
+            string folder = data >= 0 && data + 1 < args.Length ? args[data + 1] : Path.Combine(Path.GetTempPath(), "hidden-object-game");
+            Directory.CreateDirectory(Path.Combine(folder, "Resources"));
+            Host.EchoLog = false;
+            Host.Reset(folder, Path.Combine(folder, "Resources"));
+            Host.SetScreen(1080, 1920, 440f);
+            Host.TouchSupported = true;
+            if (args.Contains("--android"))
+            {
+                Host.Platform = RuntimePlatform.Android;
+            }
+            if (args.Contains("--ios"))
+            {
+                Host.Platform = RuntimePlatform.IPhonePlayer;
+            }
+            if (args.Contains("--online"))
+            {
+                Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            }
+            logShown = urlsShown = dialogsShown = 0;
+            Scenes.Register();
+        }
+
+        /// <summary>Runs one command line; unknown commands and names are reported.</summary>
+        public static void Execute(string line)
+        {
+            string[] w = line.Trim().Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            switch (w[0])
+            {
+                case "wait":
+                    Host.Run(Number(w, 1, 1f));
+                    break;
+                case "tap":
+                    Tap(w.Length > 1 ? w[1] : string.Empty);
+                    break;
+                case "press":
+                    Press(w);
+                    break;
+                case "answer":
+                    if (NativeDialog.Current == null)
+                    {
+                        Console.WriteLine("no dialog is open");
+                        break;
+                    }
+                    NativeDialog.Press((int)Number(w, 1, 1f));
+                    Host.Step();
+                    break;
+                case "pointer":
+                    Host.SetPointer(Number(w, 1, 0f), Number(w, 2, 0f));
+                    if (w.Length > 3 && w[3] == "down")
+                    {
+                        Host.PointerDown();
+                    }
+                    else if (w.Length > 3 && w[3] == "up")
+                    {
+                        Host.PointerUp();
+                    }
+                    Host.Step();
+                    break;
+                case "touch":
+                    Vector2 at = new Vector2(Number(w, 1, 0f), Number(w, 2, 0f));
+                    Vector2 from = Input.touchCount > 0 ? Input.GetTouch(0).position : at;
+                    TouchPhase phase = w.Length > 3 && w[3] == "began" ? TouchPhase.Began : w.Length > 3 && w[3] == "ended" ? TouchPhase.Ended : TouchPhase.Moved;
+                    Host.SetTouches(new Touch { position = at, deltaPosition = at - from, phase = phase });
+                    Host.Step();
+                    break;
+                case "online":
+                    Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                    break;
+                case "offline":
+                    Host.Reachability = NetworkReachability.NotReachable;
+                    break;
+                case "state":
+                    break;
+                default:
+                    Console.WriteLine("unknown command: " + w[0]);
+                    break;
+            }
+        }
+
+        private static float Number(string[] w, int index, float fallback)
+        {
+            float value;
+            return w.Length > index && float.TryParse(w[index], NumberStyles.Float, CultureInfo.InvariantCulture, out value) ? value : fallback;
+        }
+
+        /// <summary>The engine's OnMouseDown on the object, with the pointer over it, then 0.2 s.</summary>
+        private static void Tap(string name)
+        {
+            GameObject target = GameObject.Find(name);
+            if (target == null)
+            {
+                Console.WriteLine("no active object named " + name);
+                return;
+            }
+            Vector3 screen = Camera.main != null ? Camera.main.WorldToScreenPoint(target.transform.position) : Vector3.zero;
+            Host.SetPointer(screen.x, screen.y);
+            Host.Send(target, "OnMouseDown");
+            Host.Run(0.2f);
+        }
+
+        /// <summary>A public method of a component on the object, as a UI button calls it.</summary>
+        private static void Press(string[] w)
+        {
+            GameObject target = w.Length > 2 ? GameObject.Find(w[1]) : null;
+            if (target == null)
+            {
+                Console.WriteLine("no active object named " + (w.Length > 1 ? w[1] : string.Empty));
+                return;
+            }
+            object[] args = w.Length > 3 ? new object[] { (int)Number(w, 3, 0f) } : new object[0];
+            foreach (Component c in target.GetComponents())
+            {
+                MethodInfo m = c.GetType().GetMethod(w[2], BindingFlags.Public | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null);
+                if (m != null)
+                {
+                    Host.Guard(() => m.Invoke(c, args));
+                    Host.Step();
+                    return;
+                }
+            }
+            Console.WriteLine("no public method " + w[2] + " on " + w[1]);
+        }
+
+        /// <summary>What the game did since the last print, and where it stands now.</summary>
+        public static void Print()
+        {
+            foreach (string line in Host.Log.Skip(logShown))
+            {
+                Console.WriteLine("  log: " + line);
+            }
+            logShown = Host.Log.Count;
+            foreach (string url in Host.OpenedUrls.Skip(urlsShown))
+            {
+                Console.WriteLine("  opened: " + url);
+            }
+            urlsShown = Host.OpenedUrls.Count;
+            foreach (NativeDialog.Dialog d in NativeDialog.Shown.Skip(dialogsShown))
+            {
+                Console.WriteLine("  dialog: [" + d.Title + "] " + d.Message + " (" + d.Button1 + (string.IsNullOrEmpty(d.Button2) ? "" : " / " + d.Button2) + ")");
+            }
+            dialogsShown = NativeDialog.Shown.Count;
+            Console.WriteLine("  scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
+                + ", panels open: " + string.Join(", ", OpenPanels())
+                + ", coins: " + (AlneZo.CoinManager.Instance != null ? AlneZo.CoinManager.Instance.Coins : 0));
+        }
+
+        public static string[] OpenPanels()
+        {
+            return UnityEngine.Object.FindObjectsOfType<Transform>().Select(t => t.gameObject)
+                .Where(g => g.name.EndsWith("Panel")).Select(g => g.name).ToArray();
+        }
+    }
+}

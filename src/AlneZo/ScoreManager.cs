@@ -1,0 +1,11 @@
+using UnityEngine;
+
+namespace AlneZo
+{
+    /// <summary>
+    /// Added by PhoenixManager; nothing calls a member of it.
+    /// </summary>
+    public class ScoreManager : MonoBehaviour
+    {
+    }
+}

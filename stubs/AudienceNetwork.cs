@@ -1,0 +1,211 @@
+// Stand-in for the Facebook Audience Network SDK (banner and interstitial ads, and the Android
+// bridge that gives the device's screen sizes): a load succeeds when the device is online and a
+// placement id is given; every answer comes on a later frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace AudienceNetwork
+{
+    public delegate void FBAdViewBridgeCallback();
+    public delegate void FBAdViewBridgeErrorCallback(string error);
+    public delegate void FBInterstitialAdBridgeCallback();
+    public delegate void FBInterstitialAdBridgeErrorCallback(string error);
+
+    public enum AdSize
+    {
+        BANNER_HEIGHT_50
+    }
+
+    public enum AdPosition
+    {
+        BOTTOM
+    }
+
+    internal static class AdLoad
+    {
+        /// <summary>
+        /// Decides a load at the moment it is asked: null when it will succeed, else the error
+        /// message. A set failNext switch is used up by this load.
+        /// </summary>
+        internal static string Error(string placementId, ref bool failNext)
+        {
+            bool fail = failNext;
+            failNext = false;
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                return "Network Error";
+            }
+            if (string.IsNullOrEmpty(placementId))
+            {
+                return "Invalid placement id";
+            }
+            return fail ? "No Fill" : null;
+        }
+    }
+
+    public class AdView : IDisposable
+    {
+        /// <summary>Test hook: the next banner load fails with "No Fill".</summary>
+        public static bool FailNextLoad = false;
+        /// <summary>Every banner shown, oldest first.</summary>
+        public static List<AdView> Shown = new List<AdView>();
+
+        public FBAdViewBridgeCallback AdViewDidLoad;
+        public FBAdViewBridgeErrorCallback AdViewDidFailWithError;
+        public FBAdViewBridgeCallback AdViewDidClick;
+
+        private string placementId;
+
+        public AdView(string placementId, AdSize size)
+        {
+            this.placementId = placementId;
+        }
+
+        /// <summary>The native SDK ties the ad to this object; nothing to do here.</summary>
+        public void Register(GameObject gameObject)
+        {
+        }
+
+        public void LoadAd()
+        {
+            string error = AdLoad.Error(placementId, ref FailNextLoad);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    AdViewDidLoad?.Invoke();
+                }
+                else
+                {
+                    AdViewDidFailWithError?.Invoke(error);
+                }
+            });
+        }
+
+        public bool Show(AdPosition position)
+        {
+            Shown.Add(this);
+            return true;
+        }
+
+        public void Dispose()
+        {
+            Shown.Remove(this);
+        }
+
+        /// <summary>Test hook: the user taps the banner; the click is reported on the next frame.</summary>
+        public void Click()
+        {
+            Host.Later(() => AdViewDidClick?.Invoke());
+        }
+    }
+
+    public sealed class InterstitialAd : IDisposable
+    {
+        /// <summary>Test hook: the next interstitial load fails with "No Fill".</summary>
+        public static bool FailNextLoad = false;
+        /// <summary>Test hook: the user taps the next interstitial shown before it closes.</summary>
+        public static bool ClickNextShow = false;
+
+        public FBInterstitialAdBridgeCallback InterstitialAdDidLoad;
+        public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError;
+        public FBInterstitialAdBridgeCallback InterstitialAdDidClick;
+        public FBInterstitialAdBridgeCallback InterstitialAdDidClose;
+
+        private string placementId;
+        private bool loaded;
+
+        public InterstitialAd(string placementId)
+        {
+            this.placementId = placementId;
+        }
+
+        /// <summary>The native SDK ties the ad to this object; nothing to do here.</summary>
+        public void Register(GameObject gameObject)
+        {
+        }
+
+        public void LoadAd()
+        {
+            string error = AdLoad.Error(placementId, ref FailNextLoad);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    loaded = true;
+                    InterstitialAdDidLoad?.Invoke();
+                }
+                else
+                {
+                    InterstitialAdDidFailWithError?.Invoke(error);
+                }
+            });
+        }
+
+        /// <summary>A loaded ad is shown and closed by the user on the next frame.</summary>
+        public bool Show()
+        {
+            if (!loaded)
+            {
+                return false;
+            }
+            loaded = false;
+            bool click = ClickNextShow;
+            ClickNextShow = false;
+            Host.Later(() =>
+            {
+                if (click)
+                {
+                    InterstitialAdDidClick?.Invoke();
+                }
+                InterstitialAdDidClose?.Invoke();
+            });
+            return true;
+        }
+
+        public void Dispose()
+        {
+            loaded = false;
+        }
+    }
+}
+
+namespace AudienceNetwork.Utility
+{
+    /// <summary>
+    /// The device's sizes: pixels from Screen, points as pixels divided by the density dpi/160.
+    /// </summary>
+    internal class AdUtilityBridgeAndroid : AdUtilityBridge
+    {
+        private static double density()
+        {
+            return Screen.dpi / 160.0;
+        }
+
+        public override double deviceWidth()
+        {
+            return Screen.width;
+        }
+
+        public override double deviceHeight()
+        {
+            return Screen.height;
+        }
+
+        public override double width()
+        {
+            return Screen.width / density();
+        }
+
+        public override double height()
+        {
+            return Screen.height / density();
+        }
+
+        public override double convert(double deviceSize)
+        {
+            return density();
+        }
+    }
+}

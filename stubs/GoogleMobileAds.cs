@@ -1,0 +1,267 @@
+// Stand-in for the Google Mobile Ads SDK (banner, interstitial and rewarded video ads): a load
+// succeeds when the device is online and an ad unit id is given; every answer comes on a later frame.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace GoogleMobileAds.Api
+{
+    public class AdRequest
+    {
+        public class Builder
+        {
+            public Builder AddTestDevice(string deviceId)
+            {
+                return this;
+            }
+
+            public AdRequest Build()
+            {
+                return new AdRequest();
+            }
+        }
+    }
+
+    public class AdSize
+    {
+        public static AdSize Banner = new AdSize();
+    }
+
+    public enum AdPosition
+    {
+        Bottom
+    }
+
+    public class AdFailedToLoadEventArgs : EventArgs
+    {
+        public string Message { get; set; }
+    }
+
+    public class Reward : EventArgs
+    {
+    }
+
+    internal static class AdLoad
+    {
+        /// <summary>
+        /// Decides a load at the moment it is asked: null when it will succeed, else the error
+        /// message. A set failNext switch is used up by this load.
+        /// </summary>
+        internal static string Error(string adUnitId, ref bool failNext)
+        {
+            bool fail = failNext;
+            failNext = false;
+            if (Application.internetReachability == NetworkReachability.NotReachable)
+            {
+                return "Network Error";
+            }
+            if (string.IsNullOrEmpty(adUnitId))
+            {
+                return "Invalid request";
+            }
+            return fail ? "No fill" : null;
+        }
+    }
+
+    public class BannerView
+    {
+        /// <summary>Test hook: the next banner load fails with "No fill".</summary>
+        public static bool FailNextLoad = false;
+        /// <summary>Every banner shown, oldest first.</summary>
+        public static List<BannerView> Shown = new List<BannerView>();
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        private string adUnitId;
+
+        public BannerView(string adUnitId, AdSize adSize, AdPosition position)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+                else
+                {
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
+                }
+            });
+        }
+
+        public void Show()
+        {
+            Shown.Add(this);
+        }
+
+        public void Destroy()
+        {
+            Shown.Remove(this);
+        }
+
+        /// <summary>
+        /// Test hook: the user taps the banner. It opens, leaves the app, and closes when the user
+        /// comes back on the frame after.
+        /// </summary>
+        public void Click()
+        {
+            Host.Later(() =>
+            {
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
+                Host.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            });
+        }
+    }
+
+    public class InterstitialAd
+    {
+        /// <summary>Test hook: the next interstitial load fails with "No fill".</summary>
+        public static bool FailNextLoad = false;
+        /// <summary>Test hook: the user taps the next interstitial shown (leaving the app) before it closes.</summary>
+        public static bool ClickNextShow = false;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        private string adUnitId;
+        private bool loaded;
+
+        public InterstitialAd(string adUnitId)
+        {
+            this.adUnitId = adUnitId;
+        }
+
+        public void LoadAd(AdRequest request)
+        {
+            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    loaded = true;
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+                else
+                {
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
+                }
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        /// <summary>A loaded ad opens on the next frame and is closed by the user on the frame after.</summary>
+        public void Show()
+        {
+            if (!loaded)
+            {
+                return;
+            }
+            loaded = false;
+            bool click = ClickNextShow;
+            ClickNextShow = false;
+            Host.Later(() =>
+            {
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                if (click)
+                {
+                    OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
+                }
+                Host.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+            });
+        }
+
+        public void Destroy()
+        {
+            loaded = false;
+        }
+    }
+
+    public class RewardBasedVideoAd
+    {
+        public static RewardBasedVideoAd Instance = new RewardBasedVideoAd();
+        /// <summary>Test hook: the next video load fails with "No fill".</summary>
+        public static bool FailNextLoad = false;
+        /// <summary>Test hook: the user skips the next video shown, so it closes without completing or rewarding.</summary>
+        public static bool SkipNextShow = false;
+
+        public event EventHandler<EventArgs> OnAdLoaded;
+        public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
+        public event EventHandler<EventArgs> OnAdOpening;
+        public event EventHandler<EventArgs> OnAdStarted;
+        public event EventHandler<EventArgs> OnAdCompleted;
+        public event EventHandler<Reward> OnAdRewarded;
+        public event EventHandler<EventArgs> OnAdClosed;
+        public event EventHandler<EventArgs> OnAdLeavingApplication;
+
+        private bool loaded;
+
+        public void LoadAd(AdRequest request, string adUnitId)
+        {
+            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    loaded = true;
+                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
+                }
+                else
+                {
+                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
+                }
+            });
+        }
+
+        public bool IsLoaded()
+        {
+            return loaded;
+        }
+
+        /// <summary>
+        /// A loaded video opens and starts on the next frame; on the frame after it completes,
+        /// rewards and is closed (a skipped one only closes).
+        /// </summary>
+        public void Show()
+        {
+            if (!loaded)
+            {
+                return;
+            }
+            loaded = false;
+            bool skip = SkipNextShow;
+            SkipNextShow = false;
+            Host.Later(() =>
+            {
+                OnAdOpening?.Invoke(this, EventArgs.Empty);
+                OnAdStarted?.Invoke(this, EventArgs.Empty);
+                Host.Later(() =>
+                {
+                    if (!skip)
+                    {
+                        OnAdCompleted?.Invoke(this, EventArgs.Empty);
+                        OnAdRewarded?.Invoke(this, new Reward());
+                    }
+                    OnAdClosed?.Invoke(this, EventArgs.Empty);
+                });
+            });
+        }
+    }
+}

@@ -1,0 +1,670 @@
+// Stand-in for the Unity engine (not rebuilt): objects, components, the transform hierarchy and
+// the messages the engine sends to scripts. The host loop that drives them is in Host.cs.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class Object
+    {
+        private static int nextId = 1;
+        private readonly int id = nextId++;
+        internal bool destroyed;
+        private string objectName = string.Empty;
+
+        public virtual string name
+        {
+            get { return objectName; }
+            set { objectName = value; }
+        }
+
+        public int GetInstanceID()
+        {
+            return id;
+        }
+
+        internal static bool IsAlive(Object o)
+        {
+            return !ReferenceEquals(o, null) && !o.destroyed;
+        }
+
+        public static bool operator ==(Object a, Object b)
+        {
+            bool aNull = !IsAlive(a), bNull = !IsAlive(b);
+            if (aNull || bNull)
+            {
+                return aNull && bNull;
+            }
+            return ReferenceEquals(a, b);
+        }
+
+        public static bool operator !=(Object a, Object b)
+        {
+            return !(a == b);
+        }
+
+        public static implicit operator bool(Object o)
+        {
+            return IsAlive(o);
+        }
+
+        public override bool Equals(object other)
+        {
+            return other is Object o ? this == o : other == null && !IsAlive(this);
+        }
+
+        public override int GetHashCode()
+        {
+            return id;
+        }
+
+        public override string ToString()
+        {
+            return name + " (" + GetType().Name + ")";
+        }
+
+        internal void CheckAlive()
+        {
+            if (destroyed)
+            {
+                throw new MissingReferenceException("The object of type '" + GetType().Name + "' has been destroyed but you are still trying to access it.");
+            }
+        }
+
+        public static void Destroy(Object obj, float t = 0f)
+        {
+            if (IsAlive(obj))
+            {
+                Host.QueueDestroy(obj, t);
+            }
+        }
+
+        public static void DestroyImmediate(Object obj)
+        {
+            if (IsAlive(obj))
+            {
+                Host.DestroyNow(obj);
+            }
+        }
+
+        public static void DontDestroyOnLoad(Object target)
+        {
+            GameObject go = target is Component c ? c.gameObject : target as GameObject;
+            if (go != null)
+            {
+                go.transform.Root().gameObject.keepOnLoad = true;
+            }
+        }
+
+        public static T Instantiate<T>(T original) where T : Object
+        {
+            return (T)Host.Clone(original, null, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Transform parent) where T : Object
+        {
+            return (T)Host.Clone(original, parent, null, null);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
+        {
+            return (T)Host.Clone(original, null, position, rotation);
+        }
+
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
+        {
+            return (T)Host.Clone(original, parent, position, rotation);
+        }
+
+        public static Object Instantiate(Object original)
+        {
+            return Host.Clone(original, null, null, null);
+        }
+
+        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
+        {
+            return Host.Clone(original, null, position, rotation);
+        }
+
+        public static T FindObjectOfType<T>() where T : Object
+        {
+            return FindObjectsOfType<T>().FirstOrDefault();
+        }
+
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            return Host.SceneObjects().Where(g => g.activeInHierarchy)
+                .SelectMany(g => g.components).OfType<T>()
+                .Where(c => !(c is Behaviour b) || b.enabled).ToArray();
+        }
+    }
+
+    public class MissingReferenceException : Exception
+    {
+        public MissingReferenceException(string message) : base(message)
+        {
+        }
+    }
+
+    public class UnityException : Exception
+    {
+        public UnityException()
+        {
+        }
+
+        public UnityException(string message) : base(message)
+        {
+        }
+    }
+
+    public sealed class GameObject : Object
+    {
+        internal readonly List<Component> components = new List<Component>();
+        internal bool isAsset;
+        internal bool keepOnLoad;
+        private bool active = true;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, Host.CreatingAsset)
+        {
+        }
+
+        public GameObject(string name, params Type[] components) : this(name, Host.CreatingAsset)
+        {
+            foreach (Type t in components)
+            {
+                AddComponent(t);
+            }
+        }
+
+        internal GameObject(string name, bool asset)
+        {
+            this.name = name;
+            isAsset = asset;
+            components.Add(new Transform { gameObject = this });
+            if (!asset)
+            {
+                Host.Register(this);
+            }
+        }
+
+        public Transform transform
+        {
+            get
+            {
+                CheckAlive();
+                return (Transform)components[0];
+            }
+        }
+
+        public GameObject gameObject
+        {
+            get { return this; }
+        }
+
+        public bool activeSelf
+        {
+            get
+            {
+                CheckAlive();
+                return active;
+            }
+        }
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                CheckAlive();
+                return IsActiveInHierarchy();
+            }
+        }
+
+        internal bool IsActiveInHierarchy()
+        {
+            Transform parent = ((Transform)components[0]).parentTransform;
+            return active && !isAsset && !destroyed && (parent == null || parent.gameObject.IsActiveInHierarchy());
+        }
+
+        public void SetActive(bool value)
+        {
+            CheckAlive();
+            if (active == value)
+            {
+                return;
+            }
+            bool was = IsActiveInHierarchy();
+            active = value;
+            bool now = IsActiveInHierarchy();
+            if (was != now)
+            {
+                Host.ActivationChanged(this, now);
+            }
+        }
+
+        internal void SetActiveSilently(bool value)
+        {
+            active = value;
+        }
+
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type type)
+        {
+            CheckAlive();
+            if (type == typeof(RectTransform))
+            {
+                return MakeRect();
+            }
+            Component c = (Component)Activator.CreateInstance(type, true);
+            c.gameObject = this;
+            components.Add(c);
+            if (IsActiveInHierarchy())
+            {
+                Host.Wake(c);
+            }
+            return c;
+        }
+
+        private RectTransform MakeRect()
+        {
+            Transform old = (Transform)components[0];
+            if (old is RectTransform r)
+            {
+                return r;
+            }
+            RectTransform rect = new RectTransform { gameObject = this };
+            rect.CopyFrom(old);
+            components[0] = rect;
+            return rect;
+        }
+
+        public T GetComponent<T>()
+        {
+            CheckAlive();
+            return components.OfType<T>().FirstOrDefault();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            CheckAlive();
+            return components.FirstOrDefault(type.IsInstanceOfType);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            CheckAlive();
+            List<T> found = new List<T>();
+            Collect(this, includeInactive, found);
+            return found.ToArray();
+        }
+
+        private static void Collect<T>(GameObject go, bool includeInactive, List<T> found)
+        {
+            if (!includeInactive && !go.IsActiveInHierarchy())
+            {
+                return;
+            }
+            found.AddRange(go.components.OfType<T>());
+            foreach (Transform child in go.transform.children)
+            {
+                Collect(child.gameObject, includeInactive, found);
+            }
+        }
+
+        public static GameObject Find(string name)
+        {
+            return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.IsActiveInHierarchy());
+        }
+
+        public void SendMessage(string methodName, object value = null)
+        {
+            Host.Send(this, methodName, value == null ? new object[0] : new[] { value });
+        }
+    }
+
+    public class Component : Object
+    {
+        internal GameObject owner;
+
+        public GameObject gameObject
+        {
+            get
+            {
+                CheckAlive();
+                return owner;
+            }
+            internal set { owner = value; }
+        }
+
+        public Transform transform
+        {
+            get { return gameObject.transform; }
+        }
+
+        public override string name
+        {
+            get { return gameObject.name; }
+            set { gameObject.name = value; }
+        }
+
+        public T GetComponent<T>()
+        {
+            return gameObject.GetComponent<T>();
+        }
+
+        public Component GetComponent(Type type)
+        {
+            return gameObject.GetComponent(type);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentInChildren<T>(includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+        {
+            return gameObject.GetComponentsInChildren<T>(includeInactive);
+        }
+    }
+
+    public class Behaviour : Component
+    {
+        private bool isEnabled = true;
+
+        public bool enabled
+        {
+            get { return isEnabled; }
+            set
+            {
+                if (isEnabled == value)
+                {
+                    return;
+                }
+                isEnabled = value;
+                if (owner != null && owner.IsActiveInHierarchy() && this is MonoBehaviour mb && mb.awoken)
+                {
+                    Host.Call(this, value ? "OnEnable" : "OnDisable");
+                }
+            }
+        }
+
+        internal void SetEnabledSilently(bool value)
+        {
+            isEnabled = value;
+        }
+
+        public bool isActiveAndEnabled
+        {
+            get { return enabled && gameObject.activeInHierarchy; }
+        }
+    }
+
+    public class MonoBehaviour : Behaviour
+    {
+        internal bool awoken;
+        internal bool started;
+
+        public void Invoke(string methodName, float time)
+        {
+            Host.AddInvoke(this, methodName, time);
+        }
+
+        public void CancelInvoke()
+        {
+            Host.CancelInvokes(this, null);
+        }
+
+        public void CancelInvoke(string methodName)
+        {
+            Host.CancelInvokes(this, methodName);
+        }
+
+        public bool IsInvoking(string methodName)
+        {
+            return Host.IsInvoking(this, methodName);
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine)
+        {
+            return Host.StartCoroutine(this, routine);
+        }
+
+        public void StopCoroutine(Coroutine routine)
+        {
+            Host.StopCoroutines(this, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Host.StopCoroutines(this, null);
+        }
+
+        public static void print(object message)
+        {
+            Debug.Log(message);
+        }
+    }
+
+    public class Transform : Component, IEnumerable
+    {
+        internal Transform parentTransform;
+        internal readonly List<Transform> children = new List<Transform>();
+        public Vector3 localPosition;
+        public Vector3 localScale = Vector3.one;
+        public Quaternion localRotation = Quaternion.identity;
+
+        internal void CopyFrom(Transform other)
+        {
+            parentTransform = other.parentTransform;
+            children.AddRange(other.children);
+            localPosition = other.localPosition;
+            localScale = other.localScale;
+            localRotation = other.localRotation;
+            if (parentTransform != null)
+            {
+                parentTransform.children[parentTransform.children.IndexOf(other)] = this;
+            }
+        }
+
+        public Transform parent
+        {
+            get { return parentTransform; }
+            set { SetParent(value); }
+        }
+
+        public void SetParent(Transform newParent, bool worldPositionStays = true)
+        {
+            Vector3 world = position;
+            bool was = gameObject.IsActiveInHierarchy();
+            if (parentTransform != null)
+            {
+                parentTransform.children.Remove(this);
+            }
+            parentTransform = newParent;
+            if (newParent != null)
+            {
+                newParent.children.Add(this);
+                if (newParent.gameObject.isAsset && !gameObject.isAsset)
+                {
+                    Host.MakeAsset(gameObject);
+                }
+            }
+            if (worldPositionStays)
+            {
+                position = world;
+            }
+            bool now = gameObject.IsActiveInHierarchy();
+            if (was != now)
+            {
+                Host.ActivationChanged(gameObject, now);
+            }
+        }
+
+        internal Transform Root()
+        {
+            return parentTransform == null ? this : parentTransform.Root();
+        }
+
+        public Transform root
+        {
+            get { return Root(); }
+        }
+
+        public Vector3 position
+        {
+            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
+            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+        }
+
+        public Quaternion rotation
+        {
+            get { return localRotation; }
+            set { localRotation = value; }
+        }
+
+        public int childCount
+        {
+            get { return children.Count; }
+        }
+
+        public Transform GetChild(int index)
+        {
+            return children[index];
+        }
+
+        public Transform Find(string name)
+        {
+            return children.FirstOrDefault(c => c.gameObject.name == name);
+        }
+
+        public void Translate(float x, float y, float z)
+        {
+            localPosition = localPosition + new Vector3(x, y, z);
+        }
+
+        public void Translate(Vector3 translation)
+        {
+            localPosition = localPosition + translation;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return children.ToList().GetEnumerator();
+        }
+    }
+
+    /// <summary>
+    /// A UI rectangle centred on its world position; sizeDelta is its size in world units.
+    /// </summary>
+    public class RectTransform : Transform
+    {
+        public Vector2 sizeDelta;
+
+        public void GetWorldCorners(Vector3[] fourCornersArray)
+        {
+            Vector3 p = position;
+            float hw = sizeDelta.x / 2f, hh = sizeDelta.y / 2f;
+            fourCornersArray[0] = new Vector3(p.x - hw, p.y - hh, p.z);
+            fourCornersArray[1] = new Vector3(p.x - hw, p.y + hh, p.z);
+            fourCornersArray[2] = new Vector3(p.x + hw, p.y + hh, p.z);
+            fourCornersArray[3] = new Vector3(p.x + hw, p.y - hh, p.z);
+        }
+    }
+
+    public class YieldInstruction
+    {
+    }
+
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        internal MonoBehaviour owner;
+        internal float resumeAt;
+        internal bool atEndOfFrame;
+        internal CustomYieldInstruction waitFor;
+        internal Coroutine waitForRoutine;
+        internal bool done;
+    }
+
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+
+        public WaitForSeconds(float seconds)
+        {
+            this.seconds = seconds;
+        }
+    }
+
+    public sealed class WaitForEndOfFrame : YieldInstruction
+    {
+    }
+
+    public abstract class CustomYieldInstruction : IEnumerator
+    {
+        public abstract bool keepWaiting { get; }
+
+        public object Current
+        {
+            get { return null; }
+        }
+
+        public bool MoveNext()
+        {
+            return keepWaiting;
+        }
+
+        public void Reset()
+        {
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class SerializeField : Attribute
+    {
+    }
+
+    public class PropertyAttribute : Attribute
+    {
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class MinAttribute : PropertyAttribute
+    {
+        public readonly float min;
+
+        public MinAttribute(float min)
+        {
+            this.min = min;
+        }
+    }
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public sealed class RangeAttribute : PropertyAttribute
+    {
+        public readonly float min;
+        public readonly float max;
+
+        public RangeAttribute(float min, float max)
+        {
+            this.min = min;
+            this.max = max;
+        }
+    }
+}
