@@ -138,7 +138,7 @@ namespace Example
             Host.Run(0.2f);
         }
 
-        /// <summary>A public method of a component on the object, as a UI button calls it.</summary>
+        /// <summary>A public method of a component on the object, as a UI button calls it, with whole-number arguments.</summary>
         private static void Press(string[] w)
         {
             GameObject target = w.Length > 2 ? GameObject.Find(w[1]) : null;
@@ -147,8 +147,8 @@ namespace Example
                 Console.WriteLine("no active object named " + (w.Length > 1 ? w[1] : string.Empty));
                 return;
             }
-            object[] args = w.Length > 3 ? new object[] { (int)Number(w, 3, 0f) } : new object[0];
-            foreach (Component c in target.GetComponents())
+            object[] args = w.Skip(3).Select((a, i) => (object)(int)Number(w, i + 3, 0f)).ToArray();
+            foreach (Component c in target.GetComponents<Component>())
             {
                 MethodInfo m = c.GetType().GetMethod(w[2], BindingFlags.Public | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null);
                 if (m != null)

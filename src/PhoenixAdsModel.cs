@@ -80,10 +80,25 @@ public class PhoenixAdsModel : MonoBehaviour
     #endregion
 
     #region Enums
-    public enum AdNetwork { Google, Facebook, Unity }
-    public enum AdsType { Banner, Interstitial, Video, Native }
-    public enum NativeAdsType { Banner }
-    public enum VideoType { None, Revive, AddCoin }
+    public enum AdNetwork
+    {
+        Google, Facebook, Unity
+    }
+
+    public enum AdsType
+    {
+        Banner, Interstitial, Video, Native
+    }
+
+    public enum NativeAdsType
+    {
+        Banner
+    }
+
+    public enum VideoType
+    {
+        None, Revive, AddCoin
+    }
     #endregion
 
     #region Events
@@ -109,27 +124,100 @@ public class PhoenixAdsModel : MonoBehaviour
     public static event Action<AdNetwork, string> VideoAdsFailed = delegate { };
     public static event Action<string> VideoAdsStatusContent = delegate { };
 
-    public static void BannerHandlerLoad(AdNetwork n) { BannerAdsLoad.Invoke(n); }
-    public static void BannerHandlerOpen(AdNetwork n) { BannerAdsOpen.Invoke(n); }
-    public static void BannerHandlerClicked(AdNetwork n) { BannerAdsClicked.Invoke(n); }
-    public static void BannerHandlerClosed(AdNetwork n) { BannerAdsClosed.Invoke(n); }
-    public static void BannerHandlerFailed(AdNetwork n, string message) { BannerAdsFailed.Invoke(n, message); }
+    public static void BannerHandlerLoad(AdNetwork n)
+    {
+        BannerAdsLoad.Invoke(n);
+    }
 
-    public static void InterstitialHandlerLoad(AdNetwork n) { InterstitialAdsLoad.Invoke(n); }
-    public static void InterstitialHandlerOpen(AdNetwork n) { InterstitialAdsOpen.Invoke(n); }
-    public static void InterstitialHandlerClicked(AdNetwork n) { InterstitialAdsClicked.Invoke(n); }
-    public static void InterstitialHandlerClosed(AdNetwork n) { InterstitialAdsClosed.Invoke(n); }
-    public static void InterstitialHandlerFailed(AdNetwork n, string message) { InterstitialAdsFailed.Invoke(n, message); }
+    public static void BannerHandlerOpen(AdNetwork n)
+    {
+        BannerAdsOpen.Invoke(n);
+    }
 
-    public static void VideoHandlerLoad(AdNetwork n) { VideoAdsLoad.Invoke(n); }
-    public static void VideoHandlerOpen(AdNetwork n) { VideoAdsOpen.Invoke(n); }
-    public static void VideoHandlerShow(AdNetwork n) { VideoAdsShow.Invoke(n); }
-    public static void VideoHandlerStart(AdNetwork n) { VideoAdsStart.Invoke(n); }
-    public static void VideoHandlerClicked(AdNetwork n) { VideoAdsClicked.Invoke(n); }
-    public static void VideoHandlerRewarded(AdNetwork n) { VideoAdsRewarded.Invoke(n); }
-    public static void VideoHandlerClosed(AdNetwork n) { VideoAdsClosed.Invoke(n); }
-    public static void VideoHandlerFailed(AdNetwork n, string message) { VideoAdsFailed.Invoke(n, message); }
-    public static void VideoAdsHandlerStatusContent(string content) { VideoAdsStatusContent.Invoke(content); }
+    public static void BannerHandlerClicked(AdNetwork n)
+    {
+        BannerAdsClicked.Invoke(n);
+    }
+
+    public static void BannerHandlerClosed(AdNetwork n)
+    {
+        BannerAdsClosed.Invoke(n);
+    }
+
+    public static void BannerHandlerFailed(AdNetwork n, string message)
+    {
+        BannerAdsFailed.Invoke(n, message);
+    }
+
+    public static void InterstitialHandlerLoad(AdNetwork n)
+    {
+        InterstitialAdsLoad.Invoke(n);
+    }
+
+    public static void InterstitialHandlerOpen(AdNetwork n)
+    {
+        InterstitialAdsOpen.Invoke(n);
+    }
+
+    public static void InterstitialHandlerClicked(AdNetwork n)
+    {
+        InterstitialAdsClicked.Invoke(n);
+    }
+
+    public static void InterstitialHandlerClosed(AdNetwork n)
+    {
+        InterstitialAdsClosed.Invoke(n);
+    }
+
+    public static void InterstitialHandlerFailed(AdNetwork n, string message)
+    {
+        InterstitialAdsFailed.Invoke(n, message);
+    }
+
+    public static void VideoHandlerLoad(AdNetwork n)
+    {
+        VideoAdsLoad.Invoke(n);
+    }
+
+    public static void VideoHandlerOpen(AdNetwork n)
+    {
+        VideoAdsOpen.Invoke(n);
+    }
+
+    public static void VideoHandlerShow(AdNetwork n)
+    {
+        VideoAdsShow.Invoke(n);
+    }
+
+    public static void VideoHandlerStart(AdNetwork n)
+    {
+        VideoAdsStart.Invoke(n);
+    }
+
+    public static void VideoHandlerClicked(AdNetwork n)
+    {
+        VideoAdsClicked.Invoke(n);
+    }
+
+    public static void VideoHandlerRewarded(AdNetwork n)
+    {
+        VideoAdsRewarded.Invoke(n);
+    }
+
+    public static void VideoHandlerClosed(AdNetwork n)
+    {
+        VideoAdsClosed.Invoke(n);
+    }
+
+    public static void VideoHandlerFailed(AdNetwork n, string message)
+    {
+        VideoAdsFailed.Invoke(n, message);
+    }
+
+    public static void VideoAdsHandlerStatusContent(string content)
+    {
+        VideoAdsStatusContent.Invoke(content);
+    }
     #endregion
 
     #region Setting Data

@@ -121,13 +121,23 @@ namespace UnityEngine
                     }
                 }
             }
-            foreach (Type type in typeof(Host).Assembly.GetTypes())
+            // Twice, so that an initialiser reading another type's statics sees them set.
+            for (int pass = 0; pass < 2; pass++)
             {
-                if (type != typeof(Host) && !type.ContainsGenericParameters && type.TypeInitializer != null)
+                foreach (Type type in typeof(Host).Assembly.GetTypes())
                 {
-                    type.TypeInitializer.Invoke(null, null);
+                    if (type != typeof(Host) && !type.ContainsGenericParameters && type.TypeInitializer != null)
+                    {
+                        RunInitialiser(type.TypeInitializer);
+                    }
                 }
             }
+        }
+
+        /// <summary>Calls the initialiser directly: the runtime would not run it a second time.</summary>
+        private static unsafe void RunInitialiser(ConstructorInfo initialiser)
+        {
+            ((delegate*<void>)initialiser.MethodHandle.GetFunctionPointer())();
         }
 
         public static void SetScreen(int width, int height, float dpi)
@@ -324,7 +334,7 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            foreach (GameObject go in SceneObjects().Where(g => g.transform.parent == null && !g.keepOnLoad))
+            foreach (GameObject go in SceneObjects().Where(g => ((Transform)g.components[0]).parentTransform == null && !g.keepOnLoad).ToList())
             {
                 DestroyNow(go);
             }

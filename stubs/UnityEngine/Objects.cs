@@ -300,6 +300,12 @@ namespace UnityEngine
             return components.FirstOrDefault(type.IsInstanceOfType);
         }
 
+        public T[] GetComponents<T>()
+        {
+            CheckAlive();
+            return components.OfType<T>().ToArray();
+        }
+
         public T GetComponentInChildren<T>(bool includeInactive = false)
         {
             return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
