@@ -70,8 +70,8 @@ public class GameoverScript : MonoBehaviour
         Singleton<PhoenixSound>.Instance.ButtonClickSound();
         RevivePanel.SetActive(false);
         Singleton<PhoenixSound>.Instance.PlayClockSound(Singleton<PhoenixSound>.Instance.TickingClockSound, false);
-        GameManager.Instance.GameOver();
         GameoverPanel.SetActive(true);
+        GameManager.Instance.GameOver();
     }
 
     /// <summary>

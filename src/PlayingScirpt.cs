@@ -31,6 +31,7 @@ public class PlayingScirpt : MonoBehaviour
     /// </summary>
     public bool isLockedSystem = true, isLightingClickActive = true, isHideWorngClickUI, isHintInProgress, isAutoScroll, isMoving, isZoom, isLightMove;
     private LevelSelectionModel.CustomLevelClass level;
+    private int world, levelIndex;
 
     void Awake()
     {
@@ -59,7 +60,10 @@ public class PlayingScirpt : MonoBehaviour
     {
         PlayingPanel.SetActive(true);
         currentLevelBackground.SetActive(true);
-        level = LevelSelectionModel.levelWorlds[LevelSelectionModel.currentWorld].Levels[LevelSelectionModel.currentLevel];
+        // Kept, because a clue found during the level moves LevelSelectionModel.currentWorld on.
+        world = LevelSelectionModel.currentWorld;
+        levelIndex = LevelSelectionModel.currentLevel;
+        level = LevelSelectionModel.levelWorlds[world].Levels[levelIndex];
         TimeLeft = level.TotalTimeInSec;
 
         List<GameObject> items = new List<GameObject>();
@@ -146,10 +150,9 @@ public class PlayingScirpt : MonoBehaviour
         isLockedSystem = true;
         float share = TimeLeft / level.TotalTimeInSec;
         int stars = share > 2f / 3f ? 3 : share > 1f / 3f ? 2 : 1;
-        int world = LevelSelectionModel.currentWorld;
-        if (stars > DefaultValues.Int(LevelSelectionModel.GetWorldLevelStar(world, LevelSelectionModel.currentLevel), 0))
+        if (stars > DefaultValues.Int(LevelSelectionModel.GetWorldLevelStar(world, levelIndex), 0))
         {
-            LevelSelectionModel.SetWorldLevelStar(world, LevelSelectionModel.currentLevel, stars);
+            LevelSelectionModel.SetWorldLevelStar(world, levelIndex, stars);
         }
         int total = 0;
         for (int i = 0; i < LevelSelectionModel.levelWorlds[world].Levels.Count; i++)
