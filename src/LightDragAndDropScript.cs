@@ -140,7 +140,7 @@ public class LightDragAndDropScript : MonoBehaviour
                 {
                     MainCam.transform.position = new Vector3(MainCam.transform.position.x, MainCam.transform.position.y - Time.deltaTime * 3, MainCam.transform.position.z);
                 }
-                else if (yMove <= 741)
+                else if (yMove >= 741)
                 {
                     MainCam.transform.position = new Vector3(MainCam.transform.position.x, MainCam.transform.position.y + Time.deltaTime * 3, MainCam.transform.position.z);
                 }

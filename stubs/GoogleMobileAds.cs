@@ -61,6 +61,23 @@ namespace GoogleMobileAds.Api
             }
             return fail ? "No fill" : null;
         }
+
+        /// <summary>Answers the load on the next frame with loaded, or failed and the message.</summary>
+        internal static void Answer(string adUnitId, ref bool failNext, Action loaded, Action<AdFailedToLoadEventArgs> failed)
+        {
+            string error = Error(adUnitId, ref failNext);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    loaded();
+                }
+                else
+                {
+                    failed(new AdFailedToLoadEventArgs { Message = error });
+                }
+            });
+        }
     }
 
     public class BannerView
@@ -85,18 +102,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
-            Host.Later(() =>
-            {
-                if (error == null)
-                {
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
-                else
-                {
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-                }
-            });
+            AdLoad.Answer(adUnitId, ref FailNextLoad, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
         }
 
         public void Show()
@@ -147,19 +153,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
-            Host.Later(() =>
+            AdLoad.Answer(adUnitId, ref FailNextLoad, () =>
             {
-                if (error == null)
-                {
-                    loaded = true;
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
-                else
-                {
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-                }
-            });
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            }, e => OnAdFailedToLoad?.Invoke(this, e));
         }
 
         public bool IsLoaded()
@@ -215,19 +213,11 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            string error = AdLoad.Error(adUnitId, ref FailNextLoad);
-            Host.Later(() =>
+            AdLoad.Answer(adUnitId, ref FailNextLoad, () =>
             {
-                if (error == null)
-                {
-                    loaded = true;
-                    OnAdLoaded?.Invoke(this, EventArgs.Empty);
-                }
-                else
-                {
-                    OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-                }
-            });
+                loaded = true;
+                OnAdLoaded?.Invoke(this, EventArgs.Empty);
+            }, e => OnAdFailedToLoad?.Invoke(this, e));
         }
 
         public bool IsLoaded()

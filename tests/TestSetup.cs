@@ -28,9 +28,13 @@ namespace Game.Tests
             Host.Step();
         }
 
-        /// <summary>Loads the world scene at a level and runs its first frame, which starts the level.</summary>
+        /// <summary>
+        /// Goes from the home scene, as the game does (the world scene reaches the home scene's
+        /// GameManager), to the world scene at a level, and runs its first frame, which starts it.
+        /// </summary>
         protected static void LoadWorld(int world = 0, int level = 0)
         {
+            LoadHome();
             LevelSelectionModel.SetWorldConfig();
             LevelSelectionModel.currentWorld = world;
             LevelSelectionModel.currentLevel = level;

@@ -1,0 +1,251 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using AlneZo;
+using UnityEngine;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using Xunit;
+using Screen = PhoenixInterstrialOpenClose.ScreenTypes;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 8: the home, world, settings, store, pause and daily-reward screens.</summary>
+    public class ScreensTests : GameTest
+    {
+        /// <summary>Online, with a Google unit, installed and started long ago: the game loads an interstitial.</summary>
+        private static void LoadInterstitial()
+        {
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            PhoenixAdsModel.Google_InterstrialId = "test-interstitial";
+            string longAgo = DateTime.Now.AddDays(-2).Ticks.ToString();
+            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, longAgo);
+            PhoenixAdsModel.GameStartTime = PhoenixAdsModel.InterstitialTimeTicks = longAgo;
+            PhoenixAds.Instance.InterstitialAds();
+            Host.Step();
+            Assert.True(PhoenixAds.Instance.IsInterstrialAdsReadyForOpenClose());
+        }
+
+        private static void HomeReady()
+        {
+            LoadHome();
+            Host.Run(0.5f);
+        }
+
+        [Fact]
+        public void StartShowsHomeAndAsksForTheBanner()
+        {
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            PhoenixAdsModel.Google_BannerId = "test-banner";
+            List<int> shownOnLoad = new List<int>();
+            LoadHome();
+            Assert.True(HomeScript.Instance.HomePanel.activeSelf);
+            Assert.True(HomeScript.Instance.IsFirst);
+            Assert.Equal(GameManagerModel.GameState.Prepare, GameManagerModel.CurrentGameState);
+
+            PhoenixAdsModel.BannerAdsLoad += n => shownOnLoad.Add(GoogleMobileAds.Api.BannerView.Shown.Count);
+            Host.Step();
+            Assert.Equal(new[] { 1 }, shownOnLoad);
+        }
+
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void OnlyTheFirstHomeShowingSkipsAReadyInterstitial(bool isFirst)
+        {
+            HomeReady();
+            HomeScript.Instance.HomePanel.SetActive(false);
+            LoadInterstitial();
+            HomeScript.Instance.ShowHomeUI(isFirst);
+            Assert.Equal(isFirst, HomeScript.Instance.HomePanel.activeSelf);
+            Host.Run(0.1f);
+            Assert.True(HomeScript.Instance.HomePanel.activeSelf);
+        }
+
+        [Fact]
+        public void GameOverBringsHomeBackThenStopsOnTheHiddenCounterDefault()
+        {
+            HomeReady();
+            LoadWorld();
+            Host.Run(0.5f);
+            GameoverScript.Instance.ShowReviveUI();
+
+            FormatException stop = Assert.Throws<FormatException>(() => GameoverScript.Instance.DeclineButton());
+            Assert.Contains("PhoenixRemoveAdsPop.IncrementCounter", stop.StackTrace);
+            Assert.Equal(GameManagerModel.GameState.GameOver, GameManagerModel.CurrentGameState);
+            Assert.False(GameoverScript.Instance.RevivePanel.activeSelf);
+            Assert.True(GameoverScript.Instance.GameoverPanel.activeSelf);
+            Assert.True(HomeScript.Instance.HomePanel.activeSelf);
+            Assert.False(PlayingScirpt.Instance.PlayingPanel.activeSelf);
+            Assert.False(PlayingScirpt.Instance.currentLevelBackground.activeSelf);
+            // The counter's default is the hidden table's empty string, so the HUD after it never shows.
+            Assert.False(HudScript.Instance.HudPanel.activeSelf);
+        }
+
+        [Theory]
+        [InlineData(Screen.HomeUIOpen)]
+        [InlineData(Screen.SettingUIOpen)]
+        [InlineData(Screen.StoreUIOpen)]
+        [InlineData(Screen.LevelUIOpen)]
+        [InlineData(Screen.PauseUIOpen)]
+        public void ScreenOpensAfterTheInterstitialItAskedFor(Screen screen)
+        {
+            HomeReady();
+            if (screen == Screen.PauseUIOpen)
+            {
+                LoadWorld();
+            }
+            else
+            {
+                HomeScript.Instance.HomePanel.SetActive(false);
+            }
+            LoadInterstitial();
+            Func<GameObject> panel = () => screen == Screen.HomeUIOpen ? HomeScript.Instance.HomePanel
+                : screen == Screen.SettingUIOpen ? SettingScript.Instance.SettingPanel
+                : screen == Screen.StoreUIOpen ? StoreScript.Instance.StorePanel
+                : screen == Screen.LevelUIOpen ? LevelScript.Instance.WorldPanel : PauseScript.Instance.PausePanel;
+            switch (screen)
+            {
+                case Screen.HomeUIOpen: HomeScript.Instance.ShowHomeUI(false); break;
+                case Screen.SettingUIOpen: SettingScript.Instance.ShowSettingUI(CommonScript.Panels.Home); break;
+                case Screen.StoreUIOpen: StoreScript.Instance.ShowStoreUI(CommonScript.Panels.Home); break;
+                case Screen.LevelUIOpen: HomeScript.Instance.PlayButton(); break;
+                default: PlayingScirpt.Instance.PauseButton(); break;
+            }
+            Assert.Equal(screen, PhoenixInterstrialOpenClose.CurrentScreen);
+            Assert.False(panel().activeSelf);
+            Host.Step();
+            Assert.False(panel().activeSelf);
+            Host.Step();
+            Assert.True(panel().activeSelf);
+            Assert.False(PhoenixAds.Instance.IsInterstrialAdsReadyForOpenClose());
+        }
+
+        [Fact]
+        public void ClosingSettingsAfterAnInterstitialReturnsToPause()
+        {
+            HomeReady();
+            LoadWorld();
+            PlayingScirpt.Instance.PauseButton();
+            PauseScript.Instance.SettingButton();
+            Assert.False(PauseScript.Instance.PausePanel.activeSelf);
+            LoadInterstitial();
+            SettingScript.Instance.CloseSettingUI();
+            Assert.True(SettingScript.Instance.SettingPanel.activeSelf);
+            Host.Run(0.1f);
+            Assert.False(SettingScript.Instance.SettingPanel.activeSelf);
+            Assert.True(PauseScript.Instance.PausePanel.activeSelf);
+            Assert.False(HomeScript.Instance.HomePanel.activeSelf);
+        }
+
+        [Fact]
+        public void UnlockAllWhileTheWorldScreenIsOpenOpensEveryWorld()
+        {
+            HomeReady();
+            HomeScript.Instance.PlayButton();
+            Assert.True(LevelScript.Instance.WorldPanel.activeSelf);
+            Assert.Equal(13, LevelScript.Instance.WorldLockMarks.Count(m => m.activeSelf));
+
+            Store.MarkPaid("unlockall");
+            StoreScript.Instance.UnlockAllButton();
+            Host.Step();
+            Assert.Equal(0, LevelScript.Instance.WorldLockMarks.Count(m => m.activeSelf));
+            Assert.Equal(Enumerable.Range(0, 14).Select(i => "unlocked"), Enumerable.Range(0, 14).Select(LevelSelectionModel.GetWorldLocked));
+            Assert.Equal(PhoenixPopupModel.BtnCondition.PurchaseDone, PhoenixPopupModel.PopupType);
+            Assert.False(PhoenixAdsModel.IsAdsShow);
+
+            LevelScript.Instance.SelectLevel(13, 2);
+            Host.Step();
+            Assert.Equal(GameManagerModel.SceneNames.WorldScene.ToString(), SceneManager.GetActiveScene().name);
+            Assert.Equal(13, LevelSelectionModel.currentWorld);
+            Assert.Equal(2, LevelSelectionModel.currentLevel);
+        }
+
+        [Theory]
+        [InlineData(false, false)]
+        [InlineData(true, true)]
+        public void UnlockAllUnpaidOrFromACheatOpensNothing(bool paid, bool cheat)
+        {
+            HomeReady();
+            HomeScript.Instance.PlayButton();
+            PhoenixSecurityModel.isCheat = cheat;
+            if (paid)
+            {
+                Store.MarkPaid("unlockall");
+            }
+            StoreScript.Instance.UnlockAllButton();
+            Host.Step();
+            Assert.Equal(13, LevelScript.Instance.WorldLockMarks.Count(m => m.activeSelf));
+            Assert.Equal(string.Empty, LevelSelectionModel.GetWorldLocked(1));
+            Assert.True(PhoenixAdsModel.IsAdsShow);
+        }
+
+        [Fact]
+        public void LockedWorldOpensOnceThePreviousWorldsHaveTheStars()
+        {
+            HomeReady();
+            LevelSelectionModel.SetWorldStar(0, 8);
+            HomeScript.Instance.PlayButton();
+            Assert.True(LevelScript.Instance.WorldLockMarks[1].activeSelf);
+            LevelScript.Instance.SelectLevel(1, 0);
+            Assert.Equal(PhoenixPopupModel.BtnCondition.LevelUnlocked, PhoenixPopupModel.PopupType);
+            Assert.False(LevelScript.Instance.WorldLockMarks[1].activeSelf);
+            Assert.True(LevelSelectionModel.GetThisWorldOpened(1));
+            Assert.Equal("8", LevelScript.Instance.WorldStarTexts[0].text);
+        }
+
+        [Theory]
+        [InlineData(true, GameManagerModel.SceneNames.WorldScene)]
+        [InlineData(false, GameManagerModel.SceneNames.HomeScene)]
+        public void PauseButtonsLoadTheirScenes(bool restart, GameManagerModel.SceneNames scene)
+        {
+            HomeReady();
+            LoadWorld(2, 1);
+            PlayingScirpt.Instance.PauseButton();
+            PlayingScirpt old = PlayingScirpt.Instance;
+            if (restart)
+            {
+                PauseScript.Instance.RestartButton();
+            }
+            else
+            {
+                PauseScript.Instance.HomeButton();
+            }
+            Assert.True(old != null);
+            Host.Step();
+            Host.Step();
+            Assert.True(old == null);
+            Assert.Equal(scene.ToString(), SceneManager.GetActiveScene().name);
+            if (restart)
+            {
+                Assert.False(PauseScript.Instance.PausePanel.activeSelf);
+                Assert.True(PlayingScirpt.Instance.PlayingPanel.activeSelf);
+                Assert.Equal(180f, PlayingScirpt.Instance.TimeLeft, 0);
+            }
+            else
+            {
+                Assert.True(HomeScript.Instance.HomePanel.activeSelf);
+            }
+        }
+
+        [Fact]
+        public void DueDailyRewardOpensAtHomeAndPaysOnce()
+        {
+            HomeReady();
+            Assert.True(DailyRewardScript.Instance.DailyRewardPanel.activeSelf);
+            int coins = CoinManager.Instance.Coins;
+
+            DailyRewardScript.Instance.ClaimButton();
+            Assert.False(DailyRewardScript.Instance.DailyRewardPanel.activeSelf);
+            Assert.True(CoinCollectorScript.Instance.CoinCollectorPanel.activeSelf);
+            Host.Run(3f);
+            Assert.Equal(coins + PhoenixStoreModel.DailyRewardCoin, CoinManager.Instance.Coins);
+            Assert.False(CoinCollectorScript.Instance.CoinCollectorPanel.activeSelf);
+
+            LoadHome();
+            Host.Run(3f);
+            Assert.False(DailyRewardScript.Instance.DailyRewardPanel.activeSelf);
+            Assert.Equal(coins + PhoenixStoreModel.DailyRewardCoin, CoinManager.Instance.Coins);
+        }
+    }
+}

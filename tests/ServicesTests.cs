@@ -1,0 +1,277 @@
+using System;
+using System.IO;
+using System.Linq;
+using AlneZo;
+using NativeServices;
+using SkiaSharp;
+using UnityEngine;
+using Xunit;
+using Condition = PhoenixPopupModel.BtnCondition;
+
+namespace Game.Tests
+{
+    /// <summary>Issue 7: popups, rating, sharing, notifications, sound and the start-up permission.</summary>
+    public class ServicesTests : GameTest
+    {
+        private static AudioSource[] Sources()
+        {
+            return PhoenixSound.Instance.gameObject.GetComponents<AudioSource>();
+        }
+
+        private static void HomeThenWorld()
+        {
+            LoadHome();
+            Host.Run(0.5f);
+            LoadWorld();
+        }
+
+        [Theory]
+        [InlineData(RuntimePlatform.Android, "com.example.game")]
+        [InlineData(RuntimePlatform.LinuxPlayer, null)]
+        public void RateUsFirstButtonOpensStorePageAndRecordsVersion(RuntimePlatform platform, string url)
+        {
+            LoadHome();
+            Host.Platform = platform;
+            CommonScript.Instance.RateUs();
+            Assert.Equal(Condition.RatingButton, PhoenixPopupModel.PopupType);
+            NativeDialog.Press(1);
+            Assert.Null(NativeDialog.Current);
+            Assert.Equal(url == null ? new string[0] : new[] { url }, Host.OpenedUrls);
+            Assert.Equal("1.0", DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KRateUsVersion, string.Empty));
+            Assert.Equal(Condition.None, PhoenixPopupModel.PopupType);
+        }
+
+        [Theory]
+        [InlineData(Condition.RatingButton, false)]
+        [InlineData(Condition.CompulsoryRating, true)]
+        public void RatingSecondButtonRecordsNothingAndSkipsOnlyTheCompulsoryOne(Condition condition, bool skipped)
+        {
+            LoadHome();
+            Host.Platform = RuntimePlatform.Android;
+            MobileNativeRequest.NativeRequest(condition);
+            NativeDialog.Press(2);
+            Assert.Empty(Host.OpenedUrls);
+            Assert.Equal(string.Empty, DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KRateUsVersion, string.Empty));
+            Assert.Equal(skipped, PhoenixRatingModel.isThisTimeSkipRating);
+        }
+
+        [Theory]
+        [InlineData(1, true)]
+        [InlineData(2, false)]
+        public void ExitFirstButtonQuits(int button, bool quits)
+        {
+            LoadHome();
+            MobileNativeRequest.NativeRequest(Condition.Exit);
+            NativeDialog.Press(button);
+            Assert.Equal(quits, Host.QuitCalled);
+        }
+
+        [Fact]
+        public void NotEnoughCoinsFromWorldPanelOpensStoreAndClosingReturnsThere()
+        {
+            LoadHome();
+            Host.Run(0.5f);
+            HomeScript.Instance.PlayButton();
+            LevelScript.Instance.SelectLevel(1, 0);
+            Assert.True(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
+            Assert.Equal(Condition.NotEnoghCoins, PhoenixPopupModel.PopupType);
+
+            PhoenixPopup.Instance.FirstButton();
+            Assert.False(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
+            Assert.False(LevelScript.Instance.WorldPanel.activeSelf || HomeScript.Instance.LevelBackground.activeSelf);
+            Assert.True(StoreScript.Instance.StorePanel.activeSelf);
+            StoreScript.Instance.CloseButton();
+            Assert.False(StoreScript.Instance.StorePanel.activeSelf);
+            Assert.True(LevelScript.Instance.WorldPanel.activeSelf && HomeScript.Instance.LevelBackground.activeSelf);
+        }
+
+        [Fact]
+        public void NotEnoughCoinsForReviveSecondButtonStopsTheClockFirstOpensStore()
+        {
+            HomeThenWorld();
+            CoinManager.Instance.Coins = 0;
+            GameoverScript.Instance.ShowReviveUI();
+            AudioSource clock = Sources().Single(s => s.loop);
+            Assert.True(clock.isPlaying);
+
+            GameoverScript.Instance.ReviveCoinsButton();
+            Assert.Equal(CommonScript.Panels.Revive, CommonScript.CorrectPanel);
+            PhoenixPopup.Instance.SecondButton();
+            Assert.False(StoreScript.Instance.StorePanel.activeSelf);
+            Assert.True(GameoverScript.Instance.RevivePanel.activeSelf);
+            Assert.False(clock.isPlaying);
+
+            GameoverScript.Instance.ReviveCoinsButton();
+            PhoenixPopup.Instance.FirstButton();
+            Assert.True(StoreScript.Instance.StorePanel.activeSelf);
+            Assert.False(GameoverScript.Instance.RevivePanel.activeSelf || PlayingScirpt.Instance.PlayingPanel.activeSelf);
+        }
+
+        [Fact]
+        public void TimeAddShowsInGamePopupAndFirstButtonBuysTime()
+        {
+            HomeThenWorld();
+            PlayingScirpt.Instance.TimeButton();
+            Assert.True(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
+            Assert.Null(NativeDialog.Current);
+            Assert.Equal(Condition.TimeAdd, PhoenixPopupModel.PopupType);
+
+            float before = PlayingScirpt.Instance.TimeLeft;
+            Host.Run(1f);
+            Assert.Equal(before, PlayingScirpt.Instance.TimeLeft);
+            PhoenixPopup.Instance.SecondButton();
+            Assert.Equal(before, PlayingScirpt.Instance.TimeLeft);
+            Assert.Equal(100, CoinManager.Instance.Coins);
+
+            PlayingScirpt.Instance.TimeButton();
+            PhoenixPopup.Instance.FirstButton();
+            Assert.False(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
+            Assert.Equal(before + 60f, PlayingScirpt.Instance.TimeLeft);
+            Assert.Equal(50, CoinManager.Instance.Coins);
+            Assert.True(PlayingScirpt.Instance.isHideWorngClickUI);
+        }
+
+        [Theory]
+        [InlineData(NetworkReachability.NotReachable, Condition.Internet, PhoenixPopupModel.BtnType.OneButton)]
+        [InlineData(NetworkReachability.ReachableViaLocalAreaNetwork, Condition.AdblockActivate, PhoenixPopupModel.BtnType.TwoButton)]
+        public void OfflineShowsTheInternetPopupInsteadOfAnOnlineOne(NetworkReachability net, Condition shown, PhoenixPopupModel.BtnType type)
+        {
+            LoadHome();
+            Host.Reachability = net;
+            CommonScript.Instance.ActivateAdblock();
+            Assert.Equal(shown, PhoenixPopupModel.PopupType);
+            Assert.Equal(type, PhoenixPopupModel.ButtonType);
+            Assert.Single(NativeDialog.Shown);
+            NativeDialog.Press(1);
+            Assert.Equal(shown == Condition.Internet ? PhoenixIAPModel.TypePurchase.None : PhoenixIAPModel.TypePurchase.Adblock,
+                PhoenixIAPModel.CurrentPurchaseType);
+        }
+
+        [Fact]
+        public void ShareMessageOffAndroidSharesTheGameText()
+        {
+            LoadHome();
+            Host.Run(0.5f);
+            Host.Platform = RuntimePlatform.IPhonePlayer;
+            CommonScript.Instance.ShareMessage();
+            Assert.NotEqual(string.Empty, PhoenixGameInfoModel.ShareMessage);
+            Assert.Equal(PhoenixGameInfoModel.ShareMessage, ShareSheet.Shared.Single().Text);
+            Assert.Empty(Host.JavaCalls);
+        }
+
+        [Fact]
+        public void ScreenshotIsAPngOfTheScreenAndShareHandsItOn()
+        {
+            // The capture is written into the current directory; only files it adds are removed.
+            string[] before = Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*");
+            try
+            {
+                LoadHome();
+                Host.Run(0.5f);
+                Host.SetScreen(320, 480, 160f);
+                NativeSharehandler.Instance.CaptureScreenShot();
+                Host.Run(0.1f);
+                AssertPng(Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before).Single());
+
+                NativeSharehandler.Instance.Share();
+                ShareSheet.Share share = ShareSheet.Shared.Single();
+                Assert.Equal(PhoenixGameInfoModel.ShareMessage, share.Text);
+                Assert.StartsWith(Application.persistentDataPath, share.ImagePath);
+                AssertPng(share.ImagePath);
+            }
+            finally
+            {
+                foreach (string file in Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before))
+                {
+                    File.Delete(file);
+                }
+            }
+        }
+
+        private static void AssertPng(string path)
+        {
+            byte[] bytes = File.ReadAllBytes(path);
+            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, bytes.Take(4));
+            using (SKBitmap bitmap = SKBitmap.Decode(bytes))
+            {
+                Assert.Equal(320, bitmap.Width);
+                Assert.Equal(480, bitmap.Height);
+            }
+        }
+
+        [Theory]
+        [InlineData(null, 86400, 86400)]
+        [InlineData("5430", 5400, 5430)]
+        public void DailyRewardResetSchedulesNotificationAndWaitsUntilThen(string seconds, int rewardIn, int notifyIn)
+        {
+            LoadHome();
+            Assert.True(PhoenixDailyReward.Instance.CanRewardNow());
+            PhoenixStoreModel.DailyRewardTime = seconds ?? PhoenixStoreModel.DailyRewardTime;
+            DateTime now = DateTime.Now;
+            PhoenixDailyReward.Instance.ResetNextRewardTime();
+
+            LocalNotifications.Notification note = LocalNotifications.Scheduled.Single(n => n.Message == PhoenixStoreModel.DailyRewardMessage);
+            Assert.InRange((note.FireTime - now).TotalSeconds, notifyIn, notifyIn + 5);
+            Assert.False(note.Repeats);
+            Assert.Equal(note.Id.ToString(), DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidId, string.Empty));
+            Assert.False(PhoenixDailyReward.Instance.CanRewardNow());
+            Assert.InRange((PhoenixDailyReward.Instance.NextRewardTime - now).TotalSeconds, rewardIn, rewardIn + 5);
+        }
+
+        [Fact]
+        public void DailyRewardWithoutMessageKeepsTheRewardDue()
+        {
+            LoadHome();
+            int scheduled = LocalNotifications.Scheduled.Count;
+            PhoenixStoreModel.DailyRewardMessage = string.Empty;
+            PhoenixDailyReward.Instance.ResetNextRewardTime();
+            Assert.Equal(scheduled, LocalNotifications.Scheduled.Count);
+            Assert.True(PhoenixDailyReward.Instance.CanRewardNow());
+        }
+
+        [Fact]
+        public void PauseAndReviveQuietenTheGameAndPlayingRestoresIt()
+        {
+            HomeThenWorld();
+            Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
+            Assert.All(Sources(), s => Assert.Equal(1f, s.volume));
+
+            PlayingScirpt.Instance.PauseButton();
+            Assert.Equal(GameManagerModel.GameState.Paused, GameManagerModel.CurrentGameState);
+            Assert.All(Sources(), s => Assert.True(s.volume < 1f));
+            GameManager.Instance.Playing();
+            Assert.All(Sources(), s => Assert.Equal(1f, s.volume));
+
+            GameoverScript.Instance.ShowReviveUI();
+            Assert.Equal(GameManagerModel.GameState.Revive, GameManagerModel.CurrentGameState);
+            Assert.All(Sources(), s => Assert.True(s.volume < 1f));
+            CoinManager.Instance.Coins = 500;
+            GameoverScript.Instance.ReviveCoinsButton();
+            Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
+            Assert.All(Sources(), s => Assert.Equal(1f, s.volume));
+            Assert.DoesNotContain(Sources(), s => s.isPlaying);
+        }
+
+        [Theory]
+        [InlineData(UniAndroidPermission.Answer.Allow)]
+        [InlineData(UniAndroidPermission.Answer.Deny)]
+        [InlineData(UniAndroidPermission.Answer.DenyAndNeverAskAgain)]
+        public void StartUpAsksForLocationAndTheAnswerHidesTheHud(UniAndroidPermission.Answer answer)
+        {
+            Host.Platform = RuntimePlatform.Android;
+            UniAndroidPermission.NextAnswer = answer;
+            LoadHome();
+            // The scene's waiting layer is up while start-up asks.
+            HudScript.Instance.HudActivated();
+            Host.Step();
+            Assert.Empty(UniAndroidPermission.Granted);
+            Assert.True(HudScript.Instance.HudPanel.activeSelf);
+
+            Host.Step();
+            Assert.False(HudScript.Instance.HudPanel.activeSelf);
+            Assert.Equal(answer == UniAndroidPermission.Answer.Allow, UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION));
+            Assert.False(UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE));
+            Assert.Null(NativeDialog.Current);
+        }
+    }
+}
