@@ -8,15 +8,12 @@ namespace UnityEngine.Purchasing
     public enum ProductType
     {
         Consumable,
-        NonConsumable,
-        Subscription
+        NonConsumable
     }
 
     public enum PurchaseFailureReason
     {
-        PaymentDeclined,
-        UserCancelled,
-        ProductUnavailable
+        PaymentDeclined
     }
 
     public static class Store

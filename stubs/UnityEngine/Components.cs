@@ -13,7 +13,6 @@ namespace UnityEngine
     public class Camera : Behaviour
     {
         public float orthographicSize = 5f;
-        public bool orthographic = true;
         public RenderTexture targetTexture;
 
         /// <summary>The first enabled camera of an active object.</summary>
@@ -108,12 +107,9 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        Alpha8 = 1,
-        RGB24 = 3,
-        RGBA32 = 4,
-        ARGB32 = 5,
-        DXT1 = 10,
-        DXT5 = 12
+        RGB24,
+        RGBA32,
+        DXT1
     }
 
     public class Texture : Object
@@ -248,8 +244,6 @@ namespace UnityEngine
         public bool loop;
         public float volume = 1f;
         public bool mute;
-        public bool playOnAwake = true;
-        public AudioClip lastPlayed;
         private bool playing;
 
         public bool isPlaying
@@ -260,7 +254,6 @@ namespace UnityEngine
         public void Play()
         {
             playing = clip != null;
-            lastPlayed = clip;
         }
 
         public void Stop()
@@ -270,7 +263,6 @@ namespace UnityEngine
 
         public void PlayOneShot(AudioClip oneShot)
         {
-            lastPlayed = oneShot;
         }
     }
 
@@ -307,11 +299,6 @@ namespace UnityEngine
             return Client.GetByteArrayAsync(uri).ContinueWith(t => t.Status == TaskStatus.RanToCompletion ? t.Result : new byte[0]);
         }
 
-        public bool isDone
-        {
-            get { return download.IsCompleted; }
-        }
-
         public override bool keepWaiting
         {
             get { return !download.IsCompleted; }
@@ -320,16 +307,6 @@ namespace UnityEngine
         public byte[] bytes
         {
             get { return download.Result; }
-        }
-
-        public string text
-        {
-            get { return System.Text.Encoding.UTF8.GetString(bytes); }
-        }
-
-        public string error
-        {
-            get { return bytes.Length == 0 ? "download failed" : null; }
         }
 
         public void LoadImageIntoTexture(Texture2D texture)

@@ -30,8 +30,6 @@ namespace UnityEngine
         private static Dictionary<string, Object> resources = new Dictionary<string, Object>();
         private static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
         private static string pendingScene;
-        internal static bool CreatingAsset;
-        internal static int Frame;
         internal static float TimeNow, DeltaTime = 1f / 60f;
         internal static string ActiveScene = string.Empty;
 
@@ -56,7 +54,7 @@ namespace UnityEngine
         internal static bool MouseHeld, MouseDown, MouseUp;
         internal static List<Touch> Touches = new List<Touch>();
         internal static Dictionary<string, float> Axes = new Dictionary<string, float>();
-        internal static Dictionary<string, object> Prefs = new Dictionary<string, object>();
+        internal static Dictionary<string, string> Prefs = new Dictionary<string, string>();
         internal static System.Random Random = new System.Random();
 
         /// <summary>
@@ -80,7 +78,6 @@ namespace UnityEngine
             resources = new Dictionary<string, Object>();
             pendingScene = null;
             ActiveScene = string.Empty;
-            Frame = 0;
             TimeNow = 0f;
             DeltaTime = 1f / 60f;
             Log = new List<string>();
@@ -145,11 +142,6 @@ namespace UnityEngine
             ScreenWidth = width;
             ScreenHeight = height;
             ScreenDpi = dpi;
-        }
-
-        public static float Time
-        {
-            get { return TimeNow; }
         }
 
         public static void RegisterScene(string name, Action build)
@@ -218,7 +210,6 @@ namespace UnityEngine
 
         public static void Step(float deltaTime = 1f / 60f)
         {
-            Frame++;
             DeltaTime = deltaTime;
             TimeNow += deltaTime;
 
@@ -263,7 +254,7 @@ namespace UnityEngine
             }
 
             MouseDown = MouseUp = false;
-            Touches = Touches.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
+            Touches = Touches.Where(t => t.phase != TouchPhase.Ended)
                 .Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToList();
 
             foreach (Coroutine co in coroutines.Where(c => c.atEndOfFrame).ToList())
@@ -317,15 +308,6 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Delivers a message to every active object, as OnApplicationPause is.</summary>
-        public static void SendToAll(string message, params object[] args)
-        {
-            foreach (GameObject go in SceneObjects().Where(g => g.IsActiveInHierarchy()))
-            {
-                Send(go, message, args);
-            }
-        }
-
         public static void LoadScene(string name)
         {
             Action build;
@@ -334,7 +316,7 @@ namespace UnityEngine
                 Debug.LogError("Scene '" + name + "' couldn't be loaded because it has not been added to the build settings");
                 return;
             }
-            foreach (GameObject go in SceneObjects().Where(g => ((Transform)g.components[0]).parentTransform == null && !g.keepOnLoad).ToList())
+            foreach (GameObject go in SceneObjects().Where(g => ((Transform)g.components[0]).parentTransform == null).ToList())
             {
                 DestroyNow(go);
             }
@@ -445,7 +427,7 @@ namespace UnityEngine
                     {
                         Call(mb, "OnDisable");
                     }
-                    StopCoroutines(mb, null);
+                    StopCoroutines(mb);
                 }
             }
             foreach (Transform child in go.transform.children.ToList())
@@ -543,16 +525,6 @@ namespace UnityEngine
             invocations.Add(new Invocation { Target = target, Method = method, At = TimeNow + delay });
         }
 
-        internal static void CancelInvokes(MonoBehaviour target, string method)
-        {
-            invocations.RemoveAll(i => i.Target == target && (method == null || i.Method == method));
-        }
-
-        internal static bool IsInvoking(MonoBehaviour target, string method)
-        {
-            return invocations.Any(i => ReferenceEquals(i.Target, target) && i.Method == method);
-        }
-
         internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
         {
             if (!owner.gameObject.IsActiveInHierarchy())
@@ -567,9 +539,9 @@ namespace UnityEngine
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour owner, Coroutine only)
+        internal static void StopCoroutines(MonoBehaviour owner)
         {
-            foreach (Coroutine co in coroutines.Where(c => ReferenceEquals(c.owner, owner) && (only == null || c == only)))
+            foreach (Coroutine co in coroutines.Where(c => ReferenceEquals(c.owner, owner)))
             {
                 co.done = true;
             }

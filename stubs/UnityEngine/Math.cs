@@ -14,29 +14,14 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public static Vector2 zero
-        {
-            get { return new Vector2(0f, 0f); }
-        }
-
         public float magnitude
         {
             get { return (float)Math.Sqrt(x * x + y * y); }
         }
 
-        public static Vector2 operator +(Vector2 a, Vector2 b)
-        {
-            return new Vector2(a.x + b.x, a.y + b.y);
-        }
-
         public static Vector2 operator -(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x - b.x, a.y - b.y);
-        }
-
-        public static Vector2 operator *(Vector2 a, float d)
-        {
-            return new Vector2(a.x * d, a.y * d);
         }
 
         public static implicit operator Vector2(Vector3 v)
@@ -85,19 +70,9 @@ namespace UnityEngine
             get { return new Vector3(1f, 1f, 1f); }
         }
 
-        public float magnitude
-        {
-            get { return Magnitude(this); }
-        }
-
         public static float Magnitude(Vector3 vector)
         {
             return (float)Math.Sqrt(vector.x * vector.x + vector.y * vector.y + vector.z * vector.z);
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return Magnitude(a - b);
         }
 
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
@@ -217,16 +192,6 @@ namespace UnityEngine
             extents = size * 0.5f;
         }
 
-        public Vector3 center
-        {
-            get { return centre; }
-        }
-
-        public Vector3 size
-        {
-            get { return extents * 2f; }
-        }
-
         public Vector3 min
         {
             get { return centre - extents; }
@@ -268,26 +233,8 @@ namespace UnityEngine
         }
     }
 
-    public struct Color32
-    {
-        public byte r;
-        public byte g;
-        public byte b;
-        public byte a;
-
-        public Color32(byte r, byte g, byte b, byte a)
-        {
-            this.r = r;
-            this.g = g;
-            this.b = b;
-            this.a = a;
-        }
-    }
-
     public static class Mathf
     {
-        public const float PI = (float)Math.PI;
-
         public static float Clamp(float value, float min, float max)
         {
             return value < min ? min : value > max ? max : value;
@@ -313,24 +260,9 @@ namespace UnityEngine
             return a > b ? a : b;
         }
 
-        public static int Max(int a, int b)
-        {
-            return a > b ? a : b;
-        }
-
-        public static float Min(float a, float b)
-        {
-            return a < b ? a : b;
-        }
-
         public static int Min(int a, int b)
         {
             return a < b ? a : b;
-        }
-
-        public static float Abs(float f)
-        {
-            return Math.Abs(f);
         }
 
         public static float Pow(float f, float p)
@@ -348,24 +280,10 @@ namespace UnityEngine
             return (int)Math.Round(f, MidpointRounding.ToEven);
         }
 
-        public static int FloorToInt(float f)
-        {
-            return (int)Math.Floor(f);
-        }
-
-        public static int CeilToInt(float f)
-        {
-            return (int)Math.Ceiling(f);
-        }
     }
 
     public static class Random
     {
-        public static void InitState(int seed)
-        {
-            Host.Random = new System.Random(seed);
-        }
-
         /// <summary>Whole numbers from min up to, but not including, max.</summary>
         public static int Range(int minInclusive, int maxExclusive)
         {
@@ -375,11 +293,6 @@ namespace UnityEngine
         public static float Range(float minInclusive, float maxInclusive)
         {
             return minInclusive + (float)Host.Random.NextDouble() * (maxInclusive - minInclusive);
-        }
-
-        public static float value
-        {
-            get { return (float)Host.Random.NextDouble(); }
         }
     }
 }

@@ -21,11 +21,6 @@ namespace UnityEngine
             set { objectName = value; }
         }
 
-        public int GetInstanceID()
-        {
-            return id;
-        }
-
         internal static bool IsAlive(Object o)
         {
             return !ReferenceEquals(o, null) && !o.destroyed;
@@ -44,11 +39,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b)
         {
             return !(a == b);
-        }
-
-        public static implicit operator bool(Object o)
-        {
-            return IsAlive(o);
         }
 
         public override bool Equals(object other)
@@ -82,23 +72,6 @@ namespace UnityEngine
             }
         }
 
-        public static void DestroyImmediate(Object obj)
-        {
-            if (IsAlive(obj))
-            {
-                Host.DestroyNow(obj);
-            }
-        }
-
-        public static void DontDestroyOnLoad(Object target)
-        {
-            GameObject go = target is Component c ? c.gameObject : target as GameObject;
-            if (go != null)
-            {
-                go.transform.Root().gameObject.keepOnLoad = true;
-            }
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)Host.Clone(original, null, null, null);
@@ -114,19 +87,9 @@ namespace UnityEngine
             return (T)Host.Clone(original, null, position, rotation);
         }
 
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)Host.Clone(original, parent, position, rotation);
-        }
-
         public static Object Instantiate(Object original)
         {
             return Host.Clone(original, null, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Host.Clone(original, null, position, rotation);
         }
 
         public static T FindObjectOfType<T>() where T : Object
@@ -164,23 +127,10 @@ namespace UnityEngine
     {
         internal readonly List<Component> components = new List<Component>();
         internal bool isAsset;
-        internal bool keepOnLoad;
         private bool active = true;
 
-        public GameObject() : this("New Game Object")
+        public GameObject(string name) : this(name, false)
         {
-        }
-
-        public GameObject(string name) : this(name, Host.CreatingAsset)
-        {
-        }
-
-        public GameObject(string name, params Type[] components) : this(name, Host.CreatingAsset)
-        {
-            foreach (Type t in components)
-            {
-                AddComponent(t);
-            }
         }
 
         internal GameObject(string name, bool asset)
@@ -294,12 +244,6 @@ namespace UnityEngine
             return components.OfType<T>().FirstOrDefault();
         }
 
-        public Component GetComponent(Type type)
-        {
-            CheckAlive();
-            return components.FirstOrDefault(type.IsInstanceOfType);
-        }
-
         public T[] GetComponents<T>()
         {
             CheckAlive();
@@ -337,10 +281,6 @@ namespace UnityEngine
             return Host.SceneObjects().FirstOrDefault(g => g.name == name && g.IsActiveInHierarchy());
         }
 
-        public void SendMessage(string methodName, object value = null)
-        {
-            Host.Send(this, methodName, value == null ? new object[0] : new[] { value });
-        }
     }
 
     public class Component : Object
@@ -371,11 +311,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
         }
 
         public T GetComponentInChildren<T>(bool includeInactive = false)
@@ -415,10 +350,6 @@ namespace UnityEngine
             isEnabled = value;
         }
 
-        public bool isActiveAndEnabled
-        {
-            get { return enabled && gameObject.activeInHierarchy; }
-        }
     }
 
     public class MonoBehaviour : Behaviour
@@ -431,43 +362,14 @@ namespace UnityEngine
             Host.AddInvoke(this, methodName, time);
         }
 
-        public void CancelInvoke()
-        {
-            Host.CancelInvokes(this, null);
-        }
-
-        public void CancelInvoke(string methodName)
-        {
-            Host.CancelInvokes(this, methodName);
-        }
-
-        public bool IsInvoking(string methodName)
-        {
-            return Host.IsInvoking(this, methodName);
-        }
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Host.StartCoroutine(this, routine);
         }
 
-        public void StopCoroutine(Coroutine routine)
-        {
-            Host.StopCoroutines(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Host.StopCoroutines(this, null);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
-        }
     }
 
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Transform parentTransform;
         internal readonly List<Transform> children = new List<Transform>();
@@ -522,16 +424,6 @@ namespace UnityEngine
             }
         }
 
-        internal Transform Root()
-        {
-            return parentTransform == null ? this : parentTransform.Root();
-        }
-
-        public Transform root
-        {
-            get { return Root(); }
-        }
-
         public Vector3 position
         {
             get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
@@ -567,11 +459,6 @@ namespace UnityEngine
         public void Translate(Vector3 translation)
         {
             localPosition = localPosition + translation;
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            return children.ToList().GetEnumerator();
         }
     }
 

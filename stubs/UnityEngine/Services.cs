@@ -6,7 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Linq;
 using Newtonsoft.Json.Serialization;
 
 namespace UnityEngine
@@ -25,15 +24,6 @@ namespace UnityEngine
             get { return Host.DeltaTime; }
         }
 
-        public static float unscaledDeltaTime
-        {
-            get { return Host.DeltaTime; }
-        }
-
-        public static int frameCount
-        {
-            get { return Host.Frame; }
-        }
     }
 
     public static class Screen
@@ -59,7 +49,6 @@ namespace UnityEngine
     public static class SleepTimeout
     {
         public const int NeverSleep = -1;
-        public const int SystemSetting = -2;
     }
 
     public enum TouchPhase
@@ -67,8 +56,7 @@ namespace UnityEngine
         Began,
         Moved,
         Stationary,
-        Ended,
-        Canceled
+        Ended
     }
 
     public struct Touch
@@ -133,19 +121,15 @@ namespace UnityEngine
     public enum RuntimePlatform
     {
         OSXEditor,
-        OSXPlayer,
-        WindowsPlayer,
         WindowsEditor,
         IPhonePlayer,
         Android,
-        LinuxPlayer,
-        LinuxEditor
+        LinuxPlayer
     }
 
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -158,12 +142,7 @@ namespace UnityEngine
 
         public static bool isEditor
         {
-            get { return Host.Platform == RuntimePlatform.OSXEditor || Host.Platform == RuntimePlatform.WindowsEditor || Host.Platform == RuntimePlatform.LinuxEditor; }
-        }
-
-        public static bool isMobilePlatform
-        {
-            get { return Host.Platform == RuntimePlatform.Android || Host.Platform == RuntimePlatform.IPhonePlayer; }
+            get { return Host.Platform == RuntimePlatform.OSXEditor || Host.Platform == RuntimePlatform.WindowsEditor; }
         }
 
         public static NetworkReachability internetReachability
@@ -210,21 +189,15 @@ namespace UnityEngine
 
         internal static void Load()
         {
-            Host.Prefs = new Dictionary<string, object>();
-            if (File.Exists(FilePath))
-            {
-                foreach (KeyValuePair<string, JToken> pair in JObject.Parse(File.ReadAllText(FilePath)))
-                {
-                    Host.Prefs[pair.Key] = pair.Value.Type == JTokenType.Integer ? (object)pair.Value.Value<int>()
-                        : pair.Value.Type == JTokenType.Float ? (object)pair.Value.Value<float>() : pair.Value.Value<string>();
-                }
-            }
+            Host.Prefs = File.Exists(FilePath)
+                ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath))
+                : new Dictionary<string, string>();
         }
 
         public static string GetString(string key, string defaultValue = "")
         {
-            object value;
-            return Host.Prefs.TryGetValue(key, out value) && value is string s ? s : defaultValue;
+            string value;
+            return Host.Prefs.TryGetValue(key, out value) ? value : defaultValue;
         }
 
         public static void SetString(string key, string value)
@@ -232,41 +205,9 @@ namespace UnityEngine
             Host.Prefs[key] = value ?? string.Empty;
         }
 
-        public static int GetInt(string key, int defaultValue = 0)
-        {
-            object value;
-            return Host.Prefs.TryGetValue(key, out value) && value is int i ? i : defaultValue;
-        }
-
-        public static void SetInt(string key, int value)
-        {
-            Host.Prefs[key] = value;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object value;
-            return Host.Prefs.TryGetValue(key, out value) && value is float f ? f : defaultValue;
-        }
-
-        public static void SetFloat(string key, float value)
-        {
-            Host.Prefs[key] = value;
-        }
-
-        public static bool HasKey(string key)
-        {
-            return Host.Prefs.ContainsKey(key);
-        }
-
         public static void DeleteKey(string key)
         {
             Host.Prefs.Remove(key);
-        }
-
-        public static void DeleteAll()
-        {
-            Host.Prefs.Clear();
         }
 
         public static void Save()
@@ -389,11 +330,6 @@ namespace UnityEngine
                 Host.RegisterResource(path, found);
             }
             return found != null && systemTypeInstance.IsInstanceOfType(found) ? found : null;
-        }
-
-        public static T Load<T>(string path) where T : Object
-        {
-            return (T)Load(path, typeof(T));
         }
     }
 
