@@ -25,8 +25,7 @@ public class CollectedObjectAnimScript : MonoBehaviour
             // Steps by the fixed timestep, not frame time, so the real length depends on frame
             // rate.
             elapsedTime += Time.fixedDeltaTime;
-            // Paid once, half a second into the flight; the collector animation plays first, so
-            // the balance changes more than a second later.
+            // Coins are added once, half a second into the flight, and not when it ends.
             if (elapsedTime >= 0.5f && !isCollected)
             {
                 isCollected = true;
