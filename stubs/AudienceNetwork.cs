@@ -42,6 +42,23 @@ namespace AudienceNetwork
             }
             return fail ? "No Fill" : null;
         }
+
+        /// <summary>Answers the load on the next frame with loaded, or failed and the message.</summary>
+        internal static void Answer(string placementId, ref bool failNext, Action loaded, Action<string> failed)
+        {
+            string error = Error(placementId, ref failNext);
+            Host.Later(() =>
+            {
+                if (error == null)
+                {
+                    loaded();
+                }
+                else
+                {
+                    failed(error);
+                }
+            });
+        }
     }
 
     public class AdView : IDisposable
@@ -69,18 +86,7 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            string error = AdLoad.Error(placementId, ref FailNextLoad);
-            Host.Later(() =>
-            {
-                if (error == null)
-                {
-                    AdViewDidLoad?.Invoke();
-                }
-                else
-                {
-                    AdViewDidFailWithError?.Invoke(error);
-                }
-            });
+            AdLoad.Answer(placementId, ref FailNextLoad, () => AdViewDidLoad?.Invoke(), e => AdViewDidFailWithError?.Invoke(e));
         }
 
         public bool Show(AdPosition position)
@@ -128,19 +134,11 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            string error = AdLoad.Error(placementId, ref FailNextLoad);
-            Host.Later(() =>
+            AdLoad.Answer(placementId, ref FailNextLoad, () =>
             {
-                if (error == null)
-                {
-                    loaded = true;
-                    InterstitialAdDidLoad?.Invoke();
-                }
-                else
-                {
-                    InterstitialAdDidFailWithError?.Invoke(error);
-                }
-            });
+                loaded = true;
+                InterstitialAdDidLoad?.Invoke();
+            }, e => InterstitialAdDidFailWithError?.Invoke(e));
         }
 
         /// <summary>A loaded ad is shown and closed by the user on the next frame.</summary>
