@@ -1,5 +1,5 @@
-// The table's text is not in this repository: 向 hands back the text it is given, so every
-// field of 坱 stays empty. This half declares what the static constructor in _.cs assigns.
+// The fields of the string table 坱 that the static constructor in _.cs assigns, and 向, which
+// hands back the text it is given. The table's text is not in this repository: the fields are empty.
 using System;
 using System.Collections.Generic;
 

@@ -1,8 +1,8 @@
 namespace AlneZo
 {
     /// <summary>
-    /// By the project's rule the game's hidden text is not decoded here: this is no decoder, and
-    /// Decrypt returns data exactly as given, whatever the key.
+    /// The decryption of the game's hidden data. Its keys are not in this repository, and Decrypt
+    /// hands back the data it is given, whatever the key.
     /// </summary>
     public class PhoenixSecurity
     {

@@ -3,7 +3,7 @@ using UnityEngine;
 namespace AlneZo
 {
     /// <summary>
-    /// Added by PhoenixManager; nothing calls a member of it.
+    /// The score component that PhoenixManager adds to its object; it has no members.
     /// </summary>
     public class ScoreManager : MonoBehaviour
     {

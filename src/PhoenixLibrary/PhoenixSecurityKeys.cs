@@ -1,8 +1,8 @@
 namespace PhoenixLibrary
 {
     /// <summary>
-    /// The key that PhoenixSecurity.Decrypt is given for the API addresses. Like the other hidden
-    /// keys it stays empty.
+    /// The key that PhoenixSecurity.Decrypt is given for the API addresses. The key is not in this
+    /// repository, so it is empty.
     /// </summary>
     public static class PhoenixSecurityKeys
     {
