@@ -177,9 +177,9 @@ public class CameraZoom : MonoBehaviour
                     linkedCamera.orthographicSize = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, Time.deltaTime * 5f);
                     linkedCamera.orthographicSize = Mathf.Clamp(linkedCamera.orthographicSize, minCameraSize, maxCameraSize);
 
-                     // The step is 80% of the hint object's world position, scaled by 5×deltaTime.
+                     // The step is 80% of the hint object's offset from the camera, scaled by 5×deltaTime.
                      // It is applied in the camera's local axes and then clamped to the picture.
-                     touchDeltaPosition = PlayingScirpt.Instance.HintObjectFind.transform.position;
+                     touchDeltaPosition = PlayingScirpt.Instance.HintObjectFind.transform.position - transform.position;
                     touchDeltaPosition = Vector3.Lerp(touchDeltaPosition, Vector3.zero, 0.2f);
                     transform.Translate(touchDeltaPosition.x * (Time.deltaTime * 5f), touchDeltaPosition.y * (Time.deltaTime * 5f), 0);
 
@@ -189,7 +189,9 @@ public class CameraZoom : MonoBehaviour
                     Bounds bound = boxCollider.bounds;
                     transform.position = new Vector3(Mathf.Clamp(temppositionSecond.x, bound.min.x + cameraWidth, bound.max.x - cameraWidth), Mathf.Clamp(temppositionSecond.y, bound.min.y + cameraHeight, bound.max.y - cameraHeight), temppositionSecond.z);
 
-                    if (Vector3.Magnitude(touchDeltaPosition) >= -0.01f && Vector3.Magnitude(touchDeltaPosition) <= 0.01f)
+                    // The glide ends once the camera is within 0.01 of the item, or of the nearest
+                    // point to it that the picture lets the camera reach.
+                    if (Vector3.Magnitude(new Vector2(Mathf.Clamp(PlayingScirpt.Instance.HintObjectFind.transform.position.x, bound.min.x + cameraWidth, bound.max.x - cameraWidth), Mathf.Clamp(PlayingScirpt.Instance.HintObjectFind.transform.position.y, bound.min.y + cameraHeight, bound.max.y - cameraHeight)) - (Vector2)transform.position) <= 0.01f)
                     {
                         PlayingScirpt.Instance.isAutoScroll = false;
                     }

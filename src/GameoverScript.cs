@@ -75,14 +75,16 @@ public class GameoverScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Starts the world's next level; after the world's last level the world screen opens.
+    /// Starts the next level of the world just played, as PlayingScirpt kept it; after the world's
+    /// last level the world screen opens.
     /// </summary>
     public void NextLevelButton()
     {
         Singleton<PhoenixSound>.Instance.ButtonClickSound();
-        if (LevelSelectionModel.currentLevel + 1 < LevelSelectionModel.levelWorlds[LevelSelectionModel.currentWorld].Levels.Count)
+        if (PlayingScirpt.Instance.levelIndex + 1 < LevelSelectionModel.levelWorlds[PlayingScirpt.Instance.world].Levels.Count)
         {
-            LevelSelectionModel.currentLevel++;
+            LevelSelectionModel.currentWorld = PlayingScirpt.Instance.world;
+            LevelSelectionModel.currentLevel = PlayingScirpt.Instance.levelIndex + 1;
             SceneManager.LoadScene(GameManagerModel.SceneNames.WorldScene.ToString());
         }
         else
@@ -94,9 +96,14 @@ public class GameoverScript : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Replays the level just played, as PlayingScirpt kept it.
+    /// </summary>
     public void RetryButton()
     {
         Singleton<PhoenixSound>.Instance.ButtonClickSound();
+        LevelSelectionModel.currentWorld = PlayingScirpt.Instance.world;
+        LevelSelectionModel.currentLevel = PlayingScirpt.Instance.levelIndex;
         SceneManager.LoadScene(GameManagerModel.SceneNames.WorldScene.ToString());
     }
 

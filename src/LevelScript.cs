@@ -84,11 +84,8 @@ public class LevelScript : MonoBehaviour
             SceneManager.LoadScene(GameManagerModel.SceneNames.WorldScene.ToString());
             return;
         }
-        int stars = 0;
-        for (int i = 0; i < world; i++)
-        {
-            stars += DefaultValues.Int(LevelSelectionModel.GetWorldTotalStar(i), 0);
-        }
+        // A locked world opens on the stars of the world before it.
+        int stars = DefaultValues.Int(LevelSelectionModel.GetWorldTotalStar(world - 1), 0);
         if (stars >= LevelSelectionModel.levelWorlds[world].TotalStartToUnlock)
         {
             LevelSelectionModel.SetThisWorldOpen(world, true);

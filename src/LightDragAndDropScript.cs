@@ -165,9 +165,9 @@ public class LightDragAndDropScript : MonoBehaviour
             transform.position = new Vector3(PlayingScirpt.Instance.HintObjectFind.transform.position.x, PlayingScirpt.Instance.HintObjectFind.transform.position.y, transform.position.z);
             MainCam.gameObject.GetComponent<Camera>().orthographicSize = Mathf.Lerp(MainCam.gameObject.GetComponent<Camera>().orthographicSize, 5.1f, Time.deltaTime * 5);
             MainCam.gameObject.GetComponent<Camera>().orthographicSize = Mathf.Clamp(MainCam.gameObject.GetComponent<Camera>().orthographicSize, 2.5f, 5.1f);
-            Vector3 newV = PlayingScirpt.Instance.HintObjectFind.transform.position;
-            // Moves a fifth of the way to the origin, so the step shrinks as the camera approaches
-            // the hint.
+            Vector3 newV = (Vector2)(PlayingScirpt.Instance.HintObjectFind.transform.position - MainCam.transform.position);
+            // Keeps four fifths of the hint's offset from the camera, so the step shrinks as the
+            // camera approaches the hint.
             newV = Vector3.Lerp(newV, Vector3.zero, .2f);
             MainCam.transform.Translate(newV.x * (Time.deltaTime * 5), newV.y * (Time.deltaTime * 5), 0);
 
@@ -182,9 +182,9 @@ public class LightDragAndDropScript : MonoBehaviour
 
 
 
-            // The magnitude is never negative, so this ends auto scroll once the remaining offset
-            // is at most 0.01.
-            if (Vector3.Magnitude(newV) >= -0.01f && Vector3.Magnitude(newV) <= 0.01f)
+            // Ends auto scroll once the camera is within 0.01 of the hint, or of the nearest point
+            // to it that the picture lets the camera reach.
+            if (Vector3.Magnitude(new Vector2(Mathf.Clamp(PlayingScirpt.Instance.HintObjectFind.transform.position.x, bounds.min.x + (cameraWidth -3), bounds.max.x - (cameraWidth -3)), Mathf.Clamp(PlayingScirpt.Instance.HintObjectFind.transform.position.y, bounds.min.y + cameraHeight, bounds.max.y - cameraHeight)) - new Vector2(moveX, moveY)) <= 0.01f)
             {
                 PlayingScirpt.Instance.isAutoScroll = false;
             }

@@ -38,6 +38,7 @@ public class PauseScript : MonoBehaviour
         PlayingScirpt.Instance.isHideWorngClickUI = true;
         Singleton<PhoenixSound>.Instance.ButtonClickSound();
         PausePanel.SetActive(false);
+        GameManager.Instance.Playing();
         // Removes the banner that ShowPauseUI showed.
         Singleton<PhoenixAds>.Instance.RemoveBannerAds();
     }

@@ -31,7 +31,7 @@ public class PlayingScirpt : MonoBehaviour
     /// </summary>
     public bool isLockedSystem = true, isLightingClickActive = true, isHideWorngClickUI, isHintInProgress, isAutoScroll, isMoving, isZoom, isLightMove;
     private LevelSelectionModel.CustomLevelClass level;
-    private int world, levelIndex;
+    public int world, levelIndex;
 
     void Awake()
     {
@@ -128,7 +128,6 @@ public class PlayingScirpt : MonoBehaviour
             // The copy flies to the target and pays the coins; the item itself hides.
             DummyObjectBasement.SetActive(true);
             GameObject dummy = Instantiate(clicked, clicked.transform.position, clicked.transform.rotation);
-            dummy.transform.SetParent(DummyObjectBasement.transform);
             dummy.AddComponent<DummyObjectAnimScript>().TargetPoint = CollectTarget.position;
             clicked.SetActive(false);
             if (ObjectsToFind.Count == 0)
@@ -140,6 +139,13 @@ public class PlayingScirpt : MonoBehaviour
     void CloseWrongClickUI()
     {
         WrongClickTimerPanel.SetActive(false);
+    }
+    public void CloseNoEnoughDiamondUI()
+    {
+        Singleton<PhoenixSound>.Instance.ButtonClickSound();
+        NoEnoughDiamondPanel.SetActive(false);
+        // The tap that closes the panel is not a miss.
+        isHideWorngClickUI = true;
     }
     /// <summary>
     /// Three stars with more than two thirds of the time left, two with more than a third, else

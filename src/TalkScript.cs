@@ -31,6 +31,11 @@ public class TalkScript : MonoBehaviour
         talkPanel.SetActive(false);
         // The tap that closes the talk is not a miss.
         PlayingScirpt.Instance.isHideWorngClickUI = true;
-        WorldNotificationScript.Instance.ShowWorldNotificationUI(LevelSelectionModel.currentWorld, LevelSelectionModel.levelWorlds[LevelSelectionModel.currentWorld].Name);
+        // The last world's clue moves currentWorld past the last world: no world opened, so none is
+        // told of.
+        if (LevelSelectionModel.currentWorld < LevelSelectionModel.levelWorlds.Count)
+        {
+            WorldNotificationScript.Instance.ShowWorldNotificationUI(LevelSelectionModel.currentWorld, LevelSelectionModel.levelWorlds[LevelSelectionModel.currentWorld].Name);
+        }
     }
 }

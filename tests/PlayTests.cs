@@ -50,7 +50,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TappedItemIsFoundAfterTheDelayAndPaysAfterItsFlight()
+        public void TappedItemsAreFoundAfterTheDelayAndEachPaysAfterItsFlight()
         {
             Start();
             GameObject item = Find("Umbrella");
@@ -63,10 +63,12 @@ namespace Game.Tests
             Assert.DoesNotContain(item, Play.ObjectsToFind);
             Assert.False(item.activeSelf);
             Assert.True(Play.DummyObjectBasement.activeSelf);
-            Assert.Equal(1, Play.DummyObjectBasement.transform.childCount);
+            Assert.Single(UnityEngine.Object.FindObjectsOfType<DummyObjectAnimScript>());
             Assert.Equal(coins, CoinManager.Instance.Coins);
+            Host.Run(0.8f);
+            Tap(Find("Clock"));
             Host.Run(2.5f);
-            Assert.Equal(coins + PhoenixStoreModel.CollectObjectCoin, CoinManager.Instance.Coins);
+            Assert.Equal(coins + 2 * PhoenixStoreModel.CollectObjectCoin, CoinManager.Instance.Coins);
             Assert.False(Play.DummyObjectBasement.activeSelf);
         }
 
@@ -200,6 +202,79 @@ namespace Game.Tests
             Assert.True(Play.NoEnoughDiamondPanel.activeSelf);
             Assert.False(Play.isHintInProgress);
             Assert.Equal(40, CoinManager.Instance.Coins);
+        }
+
+        /// <summary>
+        /// A hint glides the camera (the flashlight's script in a Light level) onto the item, as near
+        /// as the picture's edge lets it come, and then the glide ends.
+        /// </summary>
+        [Theory]
+        [InlineData(0)]
+        [InlineData(Light)]
+        public void HintGlideCentresTheItemAsFarAsThePictureAllowsAndEnds(int level)
+        {
+            Start(level);
+            Play.HintButton();
+            Vector3 item = Play.HintObjectFind.transform.position;
+            Host.Run(2f);
+            Assert.False(Play.isAutoScroll);
+            float reach = 6f - Camera.main.orthographicSize;
+            Assert.Equal(item.x, Camera.main.transform.position.x, 0.02);
+            Assert.Equal(Mathf.Clamp(item.y, -reach, reach), Camera.main.transform.position.y, 0.001);
+        }
+
+        [Fact]
+        public void ClosingTheNoCoinsPanelSwallowsTheClosingTapAndFindsCountAgain()
+        {
+            Start();
+            CoinManager.Instance.RemoveCoins(100);
+            Play.HintButton();
+            Play.CloseNoEnoughDiamondUI();
+            Assert.False(Play.NoEnoughDiamondPanel.activeSelf);
+            Tap(Find("Background"));
+            Assert.False(Play.WrongClickTimerPanel.activeSelf);
+            GameObject item = Find("Umbrella");
+            Tap(item);
+            Assert.DoesNotContain(item, Play.ObjectsToFind);
+        }
+
+        /// <summary>
+        /// The clue found in the level moves the current world on; Next and Retry still play the
+        /// world just played.
+        /// </summary>
+        [Theory]
+        [InlineData(true, 1)]
+        [InlineData(false, 0)]
+        public void NextAndRetryAfterTheClueStayInTheWorldJustPlayed(bool next, int level)
+        {
+            Start();
+            foreach (GameObject item in Play.ObjectsToFind.OrderBy(g => g.name == "Key").ToList())
+            {
+                Tap(item);
+            }
+            Assert.Equal(1, LevelSelectionModel.currentWorld);
+            Host.Run(0.6f);
+            if (next)
+            {
+                GameoverScript.Instance.NextLevelButton();
+            }
+            else
+            {
+                GameoverScript.Instance.RetryButton();
+            }
+            Host.Run(0.1f);
+            Assert.Equal(0, Play.world);
+            Assert.Equal(level, Play.levelIndex);
+        }
+
+        [Fact]
+        public void TheLastWorldsClueTalkClosesWithoutAWorldNotice()
+        {
+            LoadWorld(13);
+            Find("Key").GetComponent<ClickScript>().GetClue(14);
+            TalkScript.Instance.CloseTalkUI();
+            Assert.False(TalkScript.Instance.talkPanel.activeSelf);
+            Assert.False(WorldNotificationScript.Instance.WorldNotificationPanel.activeSelf);
         }
 
         [Fact]

@@ -181,16 +181,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LockedWorldOpensOnceThePreviousWorldsHaveTheStars()
+        public void LockedWorldOpensOnTheStarsOfTheWorldBeforeIt()
         {
             HomeReady();
             LevelSelectionModel.SetWorldStar(0, 8);
             HomeScript.Instance.PlayButton();
             Assert.True(LevelScript.Instance.WorldLockMarks[1].activeSelf);
+            LevelScript.Instance.SelectLevel(2, 0);
+            Assert.Equal(PhoenixPopupModel.BtnCondition.NotEnoghCoins, PhoenixPopupModel.PopupType);
             LevelScript.Instance.SelectLevel(1, 0);
             Assert.Equal(PhoenixPopupModel.BtnCondition.LevelUnlocked, PhoenixPopupModel.PopupType);
             Assert.False(LevelScript.Instance.WorldLockMarks[1].activeSelf);
             Assert.True(LevelSelectionModel.GetThisWorldOpened(1));
+            Assert.True(LevelScript.Instance.WorldLockMarks[2].activeSelf);
+            LevelSelectionModel.SetWorldStar(1, 8);
+            LevelScript.Instance.SelectLevel(2, 0);
+            Assert.False(LevelScript.Instance.WorldLockMarks[2].activeSelf);
             Assert.Equal("8", LevelScript.Instance.WorldStarTexts[0].text);
         }
 

@@ -230,7 +230,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void PauseAndReviveQuietenTheGameAndPlayingRestoresIt()
+        public void PauseAndReviveQuietenTheGameAndResumingOrRevivingRestoresIt()
         {
             HomeThenWorld();
             Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
@@ -239,7 +239,8 @@ namespace Game.Tests
             PlayingScirpt.Instance.PauseButton();
             Assert.Equal(GameManagerModel.GameState.Paused, GameManagerModel.CurrentGameState);
             Assert.All(Sources(), s => Assert.True(s.volume < 1f));
-            GameManager.Instance.Playing();
+            PauseScript.Instance.ResumeButton();
+            Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
             Assert.All(Sources(), s => Assert.Equal(1f, s.volume));
 
             GameoverScript.Instance.ShowReviveUI();
