@@ -14,6 +14,8 @@ namespace Example
     public static class Program
     {
         private static int logShown, urlsShown, dialogsShown;
+        private static UniAndroidPermission.Request permissionShown;
+        private static string adOpen;
 
         public static int Main(string[] args)
         {
@@ -31,6 +33,7 @@ namespace Example
                     Print();
                 }
             }
+            Host.Quit();
             return 0;
         }
 
@@ -57,6 +60,13 @@ namespace Example
                 Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             }
             logShown = urlsShown = dialogsShown = 0;
+            permissionShown = null;
+            adOpen = null;
+            // The interstitial or video showing, as the ad SDKs report it to the game, for `state`.
+            PhoenixAdsModel.InterstitialAdsOpen += n => adOpen = n + " interstitial";
+            PhoenixAdsModel.InterstitialAdsClosed += n => adOpen = null;
+            PhoenixAdsModel.VideoAdsOpen += n => adOpen = n + " video";
+            PhoenixAdsModel.VideoAdsClosed += n => adOpen = null;
             Scenes.Register();
         }
 
@@ -109,7 +119,25 @@ namespace Example
                 case "offline":
                     Host.Reachability = NetworkReachability.NotReachable;
                     break;
+                case "background":
+                    Host.Pause(true);
+                    break;
+                case "foreground":
+                    Host.Pause(false);
+                    Host.Step();
+                    break;
+                case "permission":
+                    int answer = Array.IndexOf(new[] { "allow", "deny", "never" }, w.Length > 1 ? w[1] : string.Empty);
+                    if (UniAndroidPermission.Current == null || answer < 0)
+                    {
+                        Console.WriteLine(UniAndroidPermission.Current == null ? "no permission request is open" : "answer allow, deny or never");
+                        break;
+                    }
+                    UniAndroidPermission.Press((UniAndroidPermission.Answer)answer);
+                    Host.Step();
+                    break;
                 case "state":
+                    State();
                     break;
                 default:
                     Console.WriteLine("unknown command: " + w[0]);
@@ -179,9 +207,29 @@ namespace Example
                 Console.WriteLine("  dialog: [" + d.Title + "] " + d.Message + " (" + d.Button1 + (string.IsNullOrEmpty(d.Button2) ? "" : " / " + d.Button2) + ")");
             }
             dialogsShown = NativeDialog.Shown.Count;
+            if (UniAndroidPermission.Current != null && UniAndroidPermission.Current != permissionShown)
+            {
+                Console.WriteLine("  permission asked: " + UniAndroidPermission.Current.Permission + " (allow / deny / never)");
+            }
+            permissionShown = UniAndroidPermission.Current;
             Console.WriteLine("  scene: " + UnityEngine.SceneManagement.SceneManager.GetActiveScene().name
                 + ", panels open: " + string.Join(", ", OpenPanels())
                 + ", coins: " + (AlneZo.CoinManager.Instance != null ? AlneZo.CoinManager.Instance.Coins : 0));
+        }
+
+        /// <summary>The game state, the level's time left, the main camera, the sound volume and the ads showing.</summary>
+        private static void State()
+        {
+            Camera cam = Camera.main;
+            AudioSource sound = AlneZo.PhoenixSound.Instance != null ? AlneZo.PhoenixSound.Instance.GetComponent<AudioSource>() : null;
+            string[] ads = GoogleMobileAds.Api.BannerView.Shown.Select(b => "Google banner")
+                .Concat(AudienceNetwork.AdView.Shown.Select(b => "Facebook banner")).Concat(new[] { adOpen }.Where(a => a != null)).ToArray();
+            Console.WriteLine("  game: " + AlneZo.GameManagerModel.CurrentGameState
+                + ", time left: " + (PlayingScirpt.Instance != null ? PlayingScirpt.Instance.TimeLeft.ToString("0.0", CultureInfo.InvariantCulture) : "-")
+                + ", camera: " + (cam != null ? cam.transform.position + " size " + cam.orthographicSize.ToString(CultureInfo.InvariantCulture) : "-")
+                + ", volume: " + AudioListener.volume.ToString(CultureInfo.InvariantCulture)
+                + (sound != null ? " (sounds " + sound.volume.ToString(CultureInfo.InvariantCulture) + ")" : "")
+                + ", ads showing: " + (ads.Length > 0 ? string.Join(", ", ads) : "none"));
         }
 
         public static string[] OpenPanels()

@@ -1,5 +1,6 @@
 // Stand-in for the UniAndroidPermission plug-in (Android runtime permissions): the device grants
-// nothing until asked; a request is answered on a later frame with UniAndroidPermission.NextAnswer.
+// nothing until asked; a request opens the permission dialog, which waits until the player answers
+// it with UniAndroidPermission.Press; the answer reaches the game on the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -19,8 +20,14 @@ public class UniAndroidPermission : MonoBehaviour
         DenyAndNeverAskAgain
     }
 
-    /// <summary>Test hook: how the user answers the next request (then back to Allow).</summary>
-    public static Answer NextAnswer = Answer.Allow;
+    public class Request
+    {
+        public AndroidPermission Permission;
+        public Action OnAllow, OnDeny, OnDenyAndNeverAskAgain;
+    }
+
+    /// <summary>The request the open permission dialog asks, or null.</summary>
+    public static Request Current = null;
     /// <summary>The permissions the user has allowed.</summary>
     public static List<AndroidPermission> Granted = new List<AndroidPermission>();
 
@@ -31,25 +38,31 @@ public class UniAndroidPermission : MonoBehaviour
 
     public static void RequestPermission(AndroidPermission permission, Action onAllow = null, Action onDeny = null, Action onDenyAndNeverAskAgain = null)
     {
-        Answer answer = NextAnswer;
-        NextAnswer = Answer.Allow;
+        Current = new Request { Permission = permission, OnAllow = onAllow, OnDeny = onDeny, OnDenyAndNeverAskAgain = onDenyAndNeverAskAgain };
+    }
+
+    /// <summary>The user answers the open permission dialog: it closes, and its caller hears the answer on the next frame.</summary>
+    public static void Press(Answer answer)
+    {
+        Request request = Current;
+        Current = null;
         Host.Later(() =>
         {
             if (answer == Answer.Allow)
             {
-                if (!Granted.Contains(permission))
+                if (!Granted.Contains(request.Permission))
                 {
-                    Granted.Add(permission);
+                    Granted.Add(request.Permission);
                 }
-                onAllow?.Invoke();
+                request.OnAllow?.Invoke();
             }
             else if (answer == Answer.Deny)
             {
-                onDeny?.Invoke();
+                request.OnDeny?.Invoke();
             }
             else
             {
-                onDenyAndNeverAskAgain?.Invoke();
+                request.OnDenyAndNeverAskAgain?.Invoke();
             }
         });
     }

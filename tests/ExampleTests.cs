@@ -58,6 +58,83 @@ namespace Game.Tests
             }
         }
 
+        /// <summary>At the end of its input the example writes PlayerPrefs, as the engine does at quit.</summary>
+        [Fact]
+        public void NextRunOnTheSameFolderStartsWithTheCoinsTheLastOneEndedWith()
+        {
+            string data = Path.Combine(Path.GetTempPath(), "example-test-" + Guid.NewGuid().ToString("N"));
+            try
+            {
+                Assert.Contains("coins: 150", Printed(() => Run(data, "press DailyReward ClaimButton", "wait 3")));
+                Assert.Contains("panels open: HomePanel, coins: 150", Printed(() => Run(data)));
+            }
+            finally
+            {
+                Directory.Delete(data, true);
+            }
+        }
+
+        /// <summary>Back from the background the game checks for an update and resumes the permission flow, which asks the package list.</summary>
+        [Fact]
+        public void ComingBackFromTheBackgroundChecksTheVersionAndResumesThePermissions()
+        {
+            Host.Platform = RuntimePlatform.Android;
+            LoadHome();
+            Host.Step();
+            VersionModel.VersionCode = "2.0";
+            VersionModel.Message = "Update";
+            Program.Execute("background");
+            Assert.Equal(PhoenixPopupModel.BtnCondition.None, PhoenixPopupModel.PopupType);
+            int javaCalls = Host.JavaCalls.Count;
+            Program.Execute("foreground");
+            Assert.Equal(PhoenixPopupModel.BtnCondition.VersionSoft, PhoenixPopupModel.PopupType);
+            Assert.True(Host.JavaCalls.Count > javaCalls, "the permission resume asked for the package list");
+        }
+
+        /// <summary>`state` prints the game state, the level's time left, the main camera, the volumes and the banner showing.</summary>
+        [Fact]
+        public void StatePrintsTheGameTheTimeLeftTheCameraTheVolumeAndTheAdShowing()
+        {
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            PhoenixAdsModel.Google_BannerId = "banner";
+            LoadHome();
+            Host.Step();
+            LoadWorld();
+            Assert.Contains("game: Playing, time left: 180.0, camera: (0.00, 0.00, -10.00) size 5, volume: 1 (sounds 1), ads showing: Google banner",
+                Printed(() => Program.Execute("state")));
+        }
+
+        /// <summary>The example's start on the data folder, reading the lines as its input.</summary>
+        private static void Run(string data, params string[] lines)
+        {
+            TextReader input = Console.In;
+            Console.SetIn(new StringReader(string.Join("\n", lines)));
+            try
+            {
+                Program.Main(new[] { "--data", data });
+            }
+            finally
+            {
+                Console.SetIn(input);
+            }
+        }
+
+        private static string Printed(Action run)
+        {
+            TextWriter console = Console.Out;
+            StringWriter output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                run();
+            }
+            finally
+            {
+                Console.SetOut(console);
+            }
+            return output.ToString();
+        }
+
         private static void Session(params string[] lines)
         {
             foreach (string line in lines)

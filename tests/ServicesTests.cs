@@ -252,24 +252,25 @@ namespace Game.Tests
             Assert.DoesNotContain(Sources(), s => s.isPlaying);
         }
 
+        /// <summary>The start-up location request waits for the player; any answer hides the HUD, and only allow grants it.</summary>
         [Theory]
-        [InlineData(UniAndroidPermission.Answer.Allow)]
-        [InlineData(UniAndroidPermission.Answer.Deny)]
-        [InlineData(UniAndroidPermission.Answer.DenyAndNeverAskAgain)]
-        public void StartUpAsksForLocationAndTheAnswerHidesTheHud(UniAndroidPermission.Answer answer)
+        [InlineData("allow")]
+        [InlineData("deny")]
+        [InlineData("never")]
+        public void StartUpLocationRequestWaitsForTheAnswerThatHidesTheHud(string answer)
         {
             Host.Platform = RuntimePlatform.Android;
-            UniAndroidPermission.NextAnswer = answer;
             LoadHome();
             // The scene's waiting layer is up while start-up asks.
             HudScript.Instance.HudActivated();
-            Host.Step();
-            Assert.Empty(UniAndroidPermission.Granted);
+            Host.Run(1f);
+            Assert.Equal(AndroidPermission.ACCESS_FINE_LOCATION, UniAndroidPermission.Current.Permission);
             Assert.True(HudScript.Instance.HudPanel.activeSelf);
 
-            Host.Step();
+            Example.Program.Execute("permission " + answer);
+            Assert.Null(UniAndroidPermission.Current);
             Assert.False(HudScript.Instance.HudPanel.activeSelf);
-            Assert.Equal(answer == UniAndroidPermission.Answer.Allow, UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION));
+            Assert.Equal(answer == "allow", UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION));
             Assert.False(UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE));
             Assert.Null(NativeDialog.Current);
         }

@@ -149,6 +149,8 @@ namespace Game.Tests
             Host.Platform = RuntimePlatform.Android;
             LoadHome();
             Host.Run(0.1f);
+            UniAndroidPermission.Press(UniAndroidPermission.Answer.Allow);
+            Host.Step();
             Assert.True(UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION), "the start asks for location");
             int javaCalls = Host.JavaCalls.Count;
             Assert.False(PhoenixAndroidPermission.Instance.RequestPermission(AndroidPermission.WRITE_EXTERNAL_STORAGE));
@@ -160,6 +162,7 @@ namespace Game.Tests
             PhoenixAndroidPermission.Instance.CallMethodSecured("OnAllow");
             Assert.Equal(AndroidPermission.ACCESS_FINE_LOCATION, PhoenixAndroidPermission.currentPermission);
             Assert.True(HudScript.Instance.HudPanel.activeSelf);
+            UniAndroidPermission.Press(UniAndroidPermission.Answer.Allow);
             Host.Step();
             Assert.False(HudScript.Instance.HudPanel.activeSelf);
         }
@@ -168,10 +171,11 @@ namespace Game.Tests
         [Fact]
         public void LocationDenialHidesTheHudAndStorageDenialAsksAgain()
         {
-            UniAndroidPermission.NextAnswer = UniAndroidPermission.Answer.Deny;
             LoadHome();
             HudScript.Instance.HudActivated();
             Host.Run(0.1f);
+            UniAndroidPermission.Press(UniAndroidPermission.Answer.Deny);
+            Host.Step();
             Assert.False(HudScript.Instance.HudPanel.activeSelf);
             Assert.False(UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION));
             Assert.Equal(PhoenixPopupModel.BtnCondition.None, PhoenixPopupModel.PopupType);

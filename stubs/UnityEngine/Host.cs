@@ -330,6 +330,24 @@ namespace UnityEngine
             pendingScene = name;
         }
 
+        /// <summary>The engine's OnApplicationPause to the active scripts: true going to the background, false coming back.</summary>
+        public static void Pause(bool paused)
+        {
+            foreach (MonoBehaviour mb in Behaviours().ToList())
+            {
+                if (Object.IsAlive(mb) && mb.enabled && mb.owner.IsActiveInHierarchy())
+                {
+                    Call(mb, "OnApplicationPause", paused);
+                }
+            }
+        }
+
+        /// <summary>What the engine does when the game quits: PlayerPrefs are written.</summary>
+        public static void Quit()
+        {
+            PlayerPrefs.Save();
+        }
+
         internal static void Guard(Action action)
         {
             try
