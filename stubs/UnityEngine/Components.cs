@@ -1,6 +1,6 @@
-// Stand-in for the Unity engine (not rebuilt): cameras, lights, animators, 2D colliders, sprites,
-// text assets, textures (pixels kept in memory, PNG/JPEG through SkiaSharp), audio and WWW. The
-// renderer is not rebuilt: a camera renders a blank image.
+// Stand-in for the Unity engine (not rebuilt): cameras, canvases, lights, animators, 2D colliders,
+// sprites, text assets, textures (pixels kept in memory, PNG/JPEG through SkiaSharp), audio and
+// WWW. The renderer is not rebuilt: a camera renders a blank image.
 using System;
 using System.IO;
 using System.Linq;
@@ -49,6 +49,15 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// A canvas drawn by a camera: each frame the host lays it over that camera's view, one canvas
+    /// unit to a screen pixel, its origin at the view's centre.
+    /// </summary>
+    public class Canvas : Behaviour
+    {
+        public Camera worldCamera;
+    }
+
     public class Light : Behaviour
     {
         public float intensity = 1f;
@@ -82,7 +91,7 @@ namespace UnityEngine
 
         public override Bounds bounds
         {
-            get { return new Bounds(transform.position + (Vector3)offset, new Vector3(size.x, size.y, 0f)); }
+            get { return new Bounds(transform.position + (Vector3)offset, Transform.Scale(transform.lossyScale, new Vector3(size.x, size.y, 0f))); }
         }
     }
 

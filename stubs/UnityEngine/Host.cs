@@ -228,6 +228,8 @@ namespace UnityEngine
                     Call(mb, "Start");
                 }
             }
+            LayCanvases();
+            SendTriggers();
             foreach (MonoBehaviour mb in Behaviours().Where(b => b.started).ToList())
             {
                 if (Object.IsAlive(mb) && mb.enabled && mb.owner.IsActiveInHierarchy())
@@ -281,6 +283,40 @@ namespace UnityEngine
                 string name = pendingScene;
                 pendingScene = null;
                 LoadScene(name);
+            }
+        }
+
+        /// <summary>Each canvas drawn by a camera spans the camera's view: a unit is a screen pixel from its centre.</summary>
+        private static void LayCanvases()
+        {
+            foreach (Canvas canvas in Object.FindObjectsOfType<Canvas>().Where(c => c.worldCamera != null))
+            {
+                Camera view = canvas.worldCamera;
+                float unit = view.orthographicSize * 2f / ScreenHeight;
+                canvas.transform.position = new Vector3(view.transform.position.x, view.transform.position.y, canvas.transform.position.z);
+                canvas.transform.localScale = new Vector3(unit, unit, 1f);
+            }
+        }
+
+        /// <summary>
+        /// The physics step: both objects of each overlapping pair of 2D colliders of which one is a
+        /// trigger get OnTriggerStay2D with the other's collider.
+        /// </summary>
+        private static void SendTriggers()
+        {
+            Collider2D[] colliders = Object.FindObjectsOfType<Collider2D>();
+            for (int i = 0; i < colliders.Length; i++)
+            {
+                for (int j = i + 1; j < colliders.Length; j++)
+                {
+                    Collider2D a = colliders[i], b = colliders[j];
+                    Bounds x = a.bounds, y = b.bounds;
+                    if ((a.isTrigger || b.isTrigger) && x.min.x <= y.max.x && y.min.x <= x.max.x && x.min.y <= y.max.y && y.min.y <= x.max.y)
+                    {
+                        Send(a.gameObject, "OnTriggerStay2D", b);
+                        Send(b.gameObject, "OnTriggerStay2D", a);
+                    }
+                }
             }
         }
 

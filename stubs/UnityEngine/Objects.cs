@@ -424,10 +424,26 @@ namespace UnityEngine
             }
         }
 
+        /// <summary>The parents' scales and this one's, axis by axis (rotation is not kept).</summary>
+        internal Vector3 lossyScale
+        {
+            get { return parentTransform == null ? localScale : Scale(parentTransform.lossyScale, localScale); }
+        }
+
+        internal static Vector3 Scale(Vector3 a, Vector3 b)
+        {
+            return new Vector3(a.x * b.x, a.y * b.y, a.z * b.z);
+        }
+
         public Vector3 position
         {
-            get { return parentTransform == null ? localPosition : parentTransform.position + localPosition; }
-            set { localPosition = parentTransform == null ? value : value - parentTransform.position; }
+            get { return parentTransform == null ? localPosition : parentTransform.position + Scale(parentTransform.lossyScale, localPosition); }
+            set
+            {
+                Vector3 s = parentTransform == null ? Vector3.one : parentTransform.lossyScale;
+                Vector3 offset = parentTransform == null ? value : value - parentTransform.position;
+                localPosition = new Vector3(offset.x / s.x, offset.y / s.y, offset.z / s.z);
+            }
         }
 
         public Quaternion rotation
@@ -463,7 +479,7 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A UI rectangle centred on its world position; sizeDelta is its size in world units.
+    /// A UI rectangle centred on its world position; sizeDelta is its size in its parent's units.
     /// </summary>
     public class RectTransform : Transform
     {
@@ -471,8 +487,8 @@ namespace UnityEngine
 
         public void GetWorldCorners(Vector3[] fourCornersArray)
         {
-            Vector3 p = position;
-            float hw = sizeDelta.x / 2f, hh = sizeDelta.y / 2f;
+            Vector3 p = position, s = lossyScale;
+            float hw = sizeDelta.x * s.x / 2f, hh = sizeDelta.y * s.y / 2f;
             fourCornersArray[0] = new Vector3(p.x - hw, p.y - hh, p.z);
             fourCornersArray[1] = new Vector3(p.x - hw, p.y + hh, p.z);
             fourCornersArray[2] = new Vector3(p.x + hw, p.y + hh, p.z);
