@@ -34,7 +34,7 @@ namespace Example
             return 0;
         }
 
-        /// <summary>A 1080x1920 touch phone at 440 dpi; "--android", "--ios", "--online", "--data DIR".</summary>
+        /// <summary>A 1080x1920 touch phone at 440 dpi; "--android", "--ios", "--online", "--data DIR", "--screen WIDTHxHEIGHT".</summary>
         public static void Setup(string[] args)
         {
             int data = Array.IndexOf(args, "--data");
@@ -42,7 +42,9 @@ namespace Example
             Directory.CreateDirectory(Path.Combine(folder, "Resources"));
             Host.EchoLog = false;
             Host.Reset(folder, Path.Combine(folder, "Resources"));
-            Host.SetScreen(1080, 1920, 440f);
+            int screen = Array.IndexOf(args, "--screen");
+            string[] size = (screen >= 0 && screen + 1 < args.Length ? args[screen + 1] : "1080x1920").Split('x');
+            Host.SetScreen((int)Number(size, 0, 1080f), (int)Number(size, 1, 1920f), 440f);
             Host.TouchSupported = true;
             if (args.Contains("--android"))
             {
@@ -97,10 +99,16 @@ namespace Example
                     Host.Step();
                     break;
                 case "touch":
-                    Vector2 at = new Vector2(Number(w, 1, 0f), Number(w, 2, 0f));
-                    Vector2 from = Input.touchCount > 0 ? Input.GetTouch(0).position : at;
-                    TouchPhase phase = w.Length > 3 && w[3] == "began" ? TouchPhase.Began : w.Length > 3 && w[3] == "ended" ? TouchPhase.Ended : TouchPhase.Moved;
-                    Host.SetTouches(new Touch { position = at, deltaPosition = at - from, phase = phase });
+                    // "touch X Y [X2 Y2] began|moved|ended": one finger, or two; each moves from where it was.
+                    TouchPhase phase = w[w.Length - 1] == "began" ? TouchPhase.Began : w[w.Length - 1] == "ended" ? TouchPhase.Ended : TouchPhase.Moved;
+                    Touch[] fingers = new Touch[w.Length > 4 ? 2 : 1];
+                    for (int i = 0; i < fingers.Length; i++)
+                    {
+                        Vector2 at = new Vector2(Number(w, 1 + 2 * i, 0f), Number(w, 2 + 2 * i, 0f));
+                        Vector2 from = Input.touchCount > i ? Input.GetTouch(i).position : at;
+                        fingers[i] = new Touch { fingerId = i, position = at, deltaPosition = at - from, phase = phase };
+                    }
+                    Host.SetTouches(fingers);
                     Host.Step();
                     break;
                 case "online":
@@ -164,9 +172,10 @@ namespace Example
         /// <summary>What the game did since the last print, and where it stands now.</summary>
         public static void Print()
         {
-            foreach (string line in Host.Log.Skip(logShown))
+            // A line logged again and again (each frame, say) is shown once, with its count.
+            foreach (IGrouping<string, string> line in Host.Log.Skip(logShown).GroupBy(l => l))
             {
-                Console.WriteLine("  log: " + line);
+                Console.WriteLine("  log: " + line.Key + (line.Count() > 1 ? " (" + line.Count() + " times)" : string.Empty));
             }
             logShown = Host.Log.Count;
             foreach (string url in Host.OpenedUrls.Skip(urlsShown))

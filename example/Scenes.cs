@@ -48,7 +48,14 @@ namespace Example
             PhoenixManager manager = Make("PhoenixManager", root.transform).AddComponent<PhoenixManager>();
             manager.Prefab = Host.NewPrefab("ManagerPrefab");
             Make("GameManager", root.transform).AddComponent<GameManager>();
-            Make("Camera", root.transform).AddComponent<Camera>().transform.position = new Vector3(0f, 0f, -10f);
+            GameObject cam = Make("Camera", root.transform);
+            cam.transform.position = new Vector3(0f, 0f, -10f);
+            cam.AddComponent<Camera>();
+            cam.AddComponent<MultiResoluationScript>();
+            GameObject sparkle = Host.NewPrefab("Sparkle");
+            sparkle.AddComponent<Light>();
+            sparkle.AddComponent<lightScript>();
+            Make("SparkleLoop", root.transform).AddComponent<loopScript>().chosenEffect = sparkle;
             BuildCommonUI(root.transform, true);
             root.SetActive(true);
         }
@@ -61,8 +68,9 @@ namespace Example
 
             GameObject cam = Make("Main Camera", r);
             cam.transform.position = new Vector3(0f, 0f, -10f);
-            cam.AddComponent<Camera>();
+            Camera camera = cam.AddComponent<Camera>();
             cam.AddComponent<CameraZoom>();
+            cam.AddComponent<PhoenixAspectRatio>();
 
             GameObject level = Make("LevelBackground", r, false);
             BoxCollider2D bounds = level.AddComponent<BoxCollider2D>();
@@ -80,11 +88,18 @@ namespace Example
             }
             Make("LightWorldSprite", r);
 
-            GameObject light = Make("Flashlight", r, false);
+            // The flashlight is UI: it moves in screen pixels on a canvas over the camera's view.
+            GameObject canvas = Make("Canvas", r);
+            canvas.AddComponent<Canvas>().worldCamera = camera;
+            canvas.AddComponent<CanvasScaler>();
+            canvas.AddComponent<CanvasScalerScript>();
+            GameObject light = Make("Flashlight", canvas.transform, false);
             LightDragAndDropScript drag = light.AddComponent<LightDragAndDropScript>();
-            drag.ClickableAreaImage = Button("ClickableArea", light.transform, Vector3.zero, new Vector2(1.5f, 1.5f));
+            drag.ClickableAreaImage = Button("ClickableArea", light.transform, Vector3.zero, new Vector2(300f, 300f));
             GameObject circle = Make("LightCircle", light.transform);
-            circle.AddComponent<BoxCollider2D>().isTrigger = true;
+            BoxCollider2D circleArea = circle.AddComponent<BoxCollider2D>();
+            circleArea.isTrigger = true;
+            circleArea.size = new Vector2(300f, 300f);
             circle.AddComponent<LightCircleAreaScript>();
 
             GameObject wrongClick = Host.NewPrefab("WrongClick");
