@@ -11,9 +11,7 @@ namespace Game.Tests
         [Fact]
         public void MultiResolutionSetsTheMainCameraSizeEveryFrame()
         {
-            LoadWorld();
-            Find("Main Camera").AddComponent<MultiResoluationScript>();
-            Host.Step();
+            LoadHome();
             Assert.Equal(5.69f, Camera.main.orthographicSize, 3);
             // 640 / 1080 * 2340 = 1386.7, rounded to 1387 pixels.
             Host.SetScreen(1080, 2340, 440f);
@@ -86,12 +84,13 @@ namespace Game.Tests
             Assert.InRange(Time.time - started, 0.44f, 0.49f);
         }
 
+        /// <summary>The home scene's loop spawns an effect whose light fades out, then the next one 2 s after the first.</summary>
         [Fact]
-        public void LightFadesOverAboutTwentyFourFramesAndDestroysItsObject()
+        public void HomeLoopEffectsLightFadesOverAboutTwentyFourFramesAndDestroysIt()
         {
-            GameObject go = new GameObject("Light");
-            Light light = go.AddComponent<Light>();
-            go.AddComponent<lightScript>();
+            LoadHome();
+            GameObject go = Find("Sparkle(Clone)");
+            Light light = go.GetComponent<Light>();
             Host.Step();
             Assert.Equal(7f - 0.294f, light.intensity, 3);
             for (int i = 0; i < 22; i++)
@@ -101,6 +100,8 @@ namespace Game.Tests
             Assert.True(go != null && light.intensity > 0f);
             Host.Step();
             Assert.True(go == null, "destroyed once the intensity reaches 0");
+            Host.Run(1.7f);
+            Find("Sparkle(Clone)");
         }
 
         [Fact]
@@ -149,6 +150,19 @@ namespace Game.Tests
             script.NormalScal = 0.3f;
             Host.Step();
             Assert.Equal(match, scaler.matchWidthOrHeight);
+        }
+
+        /// <summary>
+        /// The example's start option sets the screen: on a 2048x2732 tablet PhoenixAspectRatio keeps
+        /// the world camera's 1080x1920 width (5 / (2048 / 2732 / 0.5625)) and the canvas matches width.
+        /// </summary>
+        [Fact]
+        public void ScreenOptionFitsTheWorldCameraAndCanvas()
+        {
+            Example.Program.Setup(new[] { "--screen", "2048x2732", "--data", Host.DataFolder });
+            LoadWorld();
+            Assert.Equal(3.752f, Camera.main.orthographicSize, 3);
+            Assert.Equal(0f, Find("Canvas").GetComponent<CanvasScaler>().matchWidthOrHeight);
         }
 
         [Fact]

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using AlneZo;
+using Example;
 using UnityEngine;
 using Xunit;
 
@@ -136,6 +137,48 @@ namespace Game.Tests
             Assert.DoesNotContain(lit, Play.ObjectsToFind);
         }
 
+        /// <summary>
+        /// World 1's Light level from the example's commands: the view pans while the light is held
+        /// at the screen's edges, the host's trigger step lists what the released light covers, an
+        /// item tapped outside the light is not found and each one lit and tapped is.
+        /// </summary>
+        [Fact]
+        public void LightLevelIsWonByDraggingTheLightOverEachItemAndTappingIt()
+        {
+            Start(Light);
+            string[][] steps = { new[] { "Key", "200 800 0.5" }, new[] { "Umbrella", "1000 600 1" }, new[] { "Clock", "1000 1500 1" }, new[] { "Teapot", "200 600 3" } };
+            foreach (string[] step in steps)
+            {
+                Drag(step[1]);
+                Vector3 item = Camera.main.WorldToScreenPoint(Find(step[0]).transform.position);
+                Drag((int)item.x + 250 + " " + ((int)item.y - 250) + " 1");
+                if (step[0] == "Key")
+                {
+                    Program.Execute("tap Teapot");
+                    Assert.True(GameObject.Find("Teapot") != null, "an item outside the light is not found");
+                }
+                Program.Execute("tap " + step[0]);
+                Assert.True(GameObject.Find(step[0]) == null, step[0] + " is found");
+                if (step[0] == "Key")
+                {
+                    // The clue's talk; the tap after closing it is swallowed.
+                    Program.Execute("press Talk CloseTalkUI");
+                    Program.Execute("tap Background");
+                }
+            }
+            Host.Run(0.6f);
+            Assert.True(GameoverScript.Instance.LevelCompletePanel.activeSelf);
+        }
+
+        /// <summary>The example's pointer held down at "X Y" for the seconds, then lifted.</summary>
+        private static void Drag(string xySeconds)
+        {
+            string[] w = xySeconds.Split(' ');
+            Program.Execute("pointer " + w[0] + " " + w[1] + " down");
+            Program.Execute("wait " + w[2]);
+            Program.Execute("pointer " + w[0] + " " + w[1] + " up");
+        }
+
         [Fact]
         public void FindingTheLastItemStoresTheStarsAndOpensLevelComplete()
         {
@@ -245,7 +288,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(800f, 1200f, 0, 0)]
         [InlineData(1060f, 1200f, 1, 0)]
-        [InlineData(100f, 1200f, -1, 0)]
+        [InlineData(100f, 700f, -1, 0)]
         [InlineData(800f, 1700f, 0, 1)]
         [InlineData(800f, 300f, 0, -1)]
         public void DraggingTheLightMovesItAndPansTheCameraAtTheScreensEdge(float x, float y, int panX, int panY)
@@ -274,12 +317,12 @@ namespace Game.Tests
         {
             Start();
             Camera cam = Camera.main;
-            Host.SetTouches(Finger(0, 440f, 960f, TouchPhase.Moved, 100f), Finger(1, 640f, 960f, TouchPhase.Moved, -100f));
-            Host.Step();
+            // The example's two-finger touch: 400 px apart, then 200 (out), then 600 (in).
+            Program.Execute("touch 340 960 740 960 began");
+            Program.Execute("touch 440 960 640 960 moved");
             Assert.True(Play.isZoom);
             Assert.Equal(5.1f, cam.orthographicSize, 3);
-            Host.SetTouches(Finger(0, 340f, 960f, TouchPhase.Moved, -100f), Finger(1, 740f, 960f, TouchPhase.Moved, 100f));
-            Host.Run(0.2f);
+            Program.Execute("touch 340 960 940 960 moved");
             Assert.Equal(2.5f, cam.orthographicSize, 3);
         }
 
