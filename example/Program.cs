@@ -84,6 +84,31 @@ namespace Example
                     NativeDialog.Press((int)Number(w, 1, 1f));
                     Host.Step();
                     break;
+                case "tapad":
+                    // The open interstitial, else the newest banner shown, is tapped.
+                    if (GoogleMobileAds.Api.InterstitialAd.Showing != null)
+                    {
+                        GoogleMobileAds.Api.InterstitialAd.Showing.Click();
+                    }
+                    else if (AudienceNetwork.InterstitialAd.Showing != null)
+                    {
+                        AudienceNetwork.InterstitialAd.Showing.Click();
+                    }
+                    else if (GoogleMobileAds.Api.BannerView.Shown.Count > 0)
+                    {
+                        GoogleMobileAds.Api.BannerView.Shown.Last().Click();
+                    }
+                    else if (AudienceNetwork.AdView.Shown.Count > 0)
+                    {
+                        AudienceNetwork.AdView.Shown.Last().Click();
+                    }
+                    else
+                    {
+                        Console.WriteLine("no ad is showing");
+                        break;
+                    }
+                    Host.Run(0.2f);
+                    break;
                 case "pointer":
                     Host.SetPointer(Number(w, 1, 0f), Number(w, 2, 0f));
                     if (w.Length > 3 && w[3] == "down")

@@ -90,9 +90,8 @@ public class CommonScript : Singleton<CommonScript>
     {
         PhoenixSound.Instance.ButtonClickSound();
         string isInstalled = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdsShow, string.Empty);
-        // A stored "true" in any case means ad blocking is already on; an empty value counts as
-        // off.
-        if (isInstalled.ToUpper() == "TRUE")
+        // Any stored value means ad blocking is already on; an empty value counts as off.
+        if (isInstalled != string.Empty)
         {
             MobileNativeRequest.NativeRequest(PhoenixPopupModel.BtnCondition.AdblockAlreadyActivate);
         }

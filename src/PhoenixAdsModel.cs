@@ -12,8 +12,8 @@ public class PhoenixAdsModel : MonoBehaviour
 {
     #region default Values
     /// <summary>
-    /// Built-in defaults, the same for both platforms: ads shown, no ad ids (so nothing is
-    /// requested until the settings give ids), waiting times in seconds. Declared above the
+    /// Built-in defaults, the same for both platforms: ads shown, placeholder ad ids (no native
+    /// id, so the bottom banner is the plain one), waiting times in seconds. Declared above the
     /// fields below, whose initialisers read it.
     /// </summary>
     private static Data Default = new Data();
@@ -318,9 +318,9 @@ public class PhoenixAdsModel : MonoBehaviour
         public string IsTest = "false";
         public string Is_FbPriority = "false";
         public string Is_FbTesting = "false";
-        public string Google_BannerId = "";
-        public string Google_InterstrialId = "";
-        public string Google_VideoId = "";
+        public string Google_BannerId = "example-google-banner";
+        public string Google_InterstrialId = "example-google-interstitial";
+        public string Google_VideoId = "example-google-video";
         public string Google_NativeId = "";
         public string Google_Test_BannerId = "";
         public string Google_Test_InterstrialId = "";
@@ -328,12 +328,12 @@ public class PhoenixAdsModel : MonoBehaviour
         public string Google_Test_NativeId = "";
         public string Google_TestAds_Device_List = "";
         public string Google_Filter_Country = "";
-        public string Facebook_BannerId = "";
-        public string Facebook_InterstrialId = "";
+        public string Facebook_BannerId = "example-facebook-banner";
+        public string Facebook_InterstrialId = "example-facebook-interstitial";
         public string Facebook_TestId = "";
         public string Facebook_Filter_Country = "";
-        public string Unity_GameId = "";
-        public string Unity_PlacementId = "";
+        public string Unity_GameId = "example-unity-game";
+        public string Unity_PlacementId = "example-unity-placement";
         public string AdblockSec = "3600";
         public string ClickActiveSec = "86400";
         public string MiniBannerSec = "0";

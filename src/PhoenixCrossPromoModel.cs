@@ -9,8 +9,7 @@ using System;
 public class PhoenixCrossPromoModel : MonoBehaviour
 {
     /// <summary>
-    /// This list is static and only ever appended to. SetData never clears it, so each call adds
-    /// the games again.
+    /// This list is static; SetData fills it afresh on each call.
     /// </summary>
     internal static List<CrossPromoGamesList> crossList = new List<CrossPromoGamesList>();
 
@@ -73,6 +72,7 @@ public class PhoenixCrossPromoModel : MonoBehaviour
         DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo_search, GamesList);
 
         RootCrossPromoListObject GameList = JsonUtility.FromJson<RootCrossPromoListObject>(GamesList);
+        crossList.Clear();
         if (Application.platform == RuntimePlatform.Android)
         {
             // Android entries fill only Name, Bundle and ic_Android, so the iOS fields stay null.

@@ -12,7 +12,7 @@ public class PhoenixIAP : Singleton<PhoenixIAP>
         if (type == PhoenixIAPModel.TypePurchase.Adblock)
         {
             string isadblock = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KIsAdsShow, string.Empty);
-            if (isadblock.ToUpper() == "YES")
+            if (isadblock != string.Empty)
             {
                 AlneZo.MobileNativeRequest.NativeRequest(PhoenixPopupModel.BtnCondition.AdblockAlreadyActivate);
                 return;

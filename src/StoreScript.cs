@@ -48,6 +48,17 @@ public class StoreScript : MonoBehaviour
         PhoenixIAP.Instance.PurchaseButton(PhoenixIAPModel.TypePurchase.Bunch1 + index);
     }
 
+    /// <summary>
+    /// The reward arrives through PhoenixAds.RewardVideoWatchDone, which pays
+    /// PhoenixStoreModel.VideoCoin through the coin collector.
+    /// </summary>
+    public void VideoCoinButton()
+    {
+        PhoenixSound.Instance.ButtonClickSound();
+        PhoenixAdsModel.VType = PhoenixAdsModel.VideoType.AddCoin;
+        PhoenixAds.Instance.WatchVideo();
+    }
+
     public void RemoveAdsButton()
     {
         PhoenixSound.Instance.ButtonClickSound();

@@ -21,7 +21,7 @@ public class VersionUpdater : Singleton<VersionUpdater>
             // Versions are compared as single floats, so "1.10" counts as lower than "1.9". A
             // value that does not parse as a number throws.
             if (System.Convert.ToSingle(VersionModel.VersionCode) > System.Convert.ToSingle(Application.version) &&
-                System.Convert.ToSingle(_appVersionShow) <= System.Convert.ToSingle(VersionModel.VersionCode))
+                System.Convert.ToSingle(_appVersionShow) < System.Convert.ToSingle(VersionModel.VersionCode))
             {
                 // Only the value GlobalConst.one makes the update mandatory; any other value gives
                 // the optional prompt.

@@ -26,12 +26,10 @@ namespace AudienceNetwork
     {
         /// <summary>
         /// Decides a load at the moment it is asked: null when it will succeed, else the error
-        /// message. A set failNext switch is used up by this load.
+        /// message.
         /// </summary>
-        internal static string Error(string placementId, ref bool failNext)
+        internal static string Error(string placementId)
         {
-            bool fail = failNext;
-            failNext = false;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 return "Network Error";
@@ -40,13 +38,13 @@ namespace AudienceNetwork
             {
                 return "Invalid placement id";
             }
-            return fail ? "No Fill" : null;
+            return null;
         }
 
         /// <summary>Answers the load on the next frame with loaded, or failed and the message.</summary>
-        internal static void Answer(string placementId, ref bool failNext, Action loaded, Action<string> failed)
+        internal static void Answer(string placementId, Action loaded, Action<string> failed)
         {
-            string error = Error(placementId, ref failNext);
+            string error = Error(placementId);
             Host.Later(() =>
             {
                 if (error == null)
@@ -63,8 +61,6 @@ namespace AudienceNetwork
 
     public class AdView : IDisposable
     {
-        /// <summary>Test hook: the next banner load fails with "No Fill".</summary>
-        public static bool FailNextLoad = false;
         /// <summary>Every banner shown, oldest first.</summary>
         public static List<AdView> Shown = new List<AdView>();
 
@@ -86,7 +82,7 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdLoad.Answer(placementId, ref FailNextLoad, () => AdViewDidLoad?.Invoke(), e => AdViewDidFailWithError?.Invoke(e));
+            AdLoad.Answer(placementId, () => AdViewDidLoad?.Invoke(), e => AdViewDidFailWithError?.Invoke(e));
         }
 
         public bool Show(AdPosition position)
@@ -100,19 +96,17 @@ namespace AudienceNetwork
             Shown.Remove(this);
         }
 
-        /// <summary>Test hook: the user taps the banner; the click is reported on the next frame.</summary>
+        /// <summary>The user taps the banner; the click is reported on the next frame.</summary>
         public void Click()
         {
             Host.Later(() => AdViewDidClick?.Invoke());
         }
     }
 
-    public sealed class InterstitialAd : IDisposable
+    public sealed class InterstitialAd
     {
-        /// <summary>Test hook: the next interstitial load fails with "No Fill".</summary>
-        public static bool FailNextLoad = false;
-        /// <summary>Test hook: the user taps the next interstitial shown before it closes.</summary>
-        public static bool ClickNextShow = false;
+        /// <summary>The interstitial on the screen, or null.</summary>
+        public static InterstitialAd Showing = null;
 
         public FBInterstitialAdBridgeCallback InterstitialAdDidLoad;
         public FBInterstitialAdBridgeErrorCallback InterstitialAdDidFailWithError;
@@ -120,7 +114,7 @@ namespace AudienceNetwork
         public FBInterstitialAdBridgeCallback InterstitialAdDidClose;
 
         private string placementId;
-        private bool loaded;
+        private bool loaded, clicked;
 
         public InterstitialAd(string placementId)
         {
@@ -134,14 +128,17 @@ namespace AudienceNetwork
 
         public void LoadAd()
         {
-            AdLoad.Answer(placementId, ref FailNextLoad, () =>
+            AdLoad.Answer(placementId, () =>
             {
                 loaded = true;
                 InterstitialAdDidLoad?.Invoke();
             }, e => InterstitialAdDidFailWithError?.Invoke(e));
         }
 
-        /// <summary>A loaded ad is shown and closed by the user on the next frame.</summary>
+        /// <summary>
+        /// A loaded ad is on the screen from the next frame and is closed by the user on the frame
+        /// after; a tap made while it is on the screen is reported just before it closes.
+        /// </summary>
         public bool Show()
         {
             if (!loaded)
@@ -149,22 +146,26 @@ namespace AudienceNetwork
                 return false;
             }
             loaded = false;
-            bool click = ClickNextShow;
-            ClickNextShow = false;
             Host.Later(() =>
             {
-                if (click)
+                Showing = this;
+                Host.Later(() =>
                 {
-                    InterstitialAdDidClick?.Invoke();
-                }
-                InterstitialAdDidClose?.Invoke();
+                    Showing = null;
+                    if (clicked)
+                    {
+                        InterstitialAdDidClick?.Invoke();
+                    }
+                    InterstitialAdDidClose?.Invoke();
+                });
             });
             return true;
         }
 
-        public void Dispose()
+        /// <summary>The user taps the ad on the screen.</summary>
+        public void Click()
         {
-            loaded = false;
+            clicked = true;
         }
     }
 }

@@ -45,12 +45,10 @@ namespace GoogleMobileAds.Api
     {
         /// <summary>
         /// Decides a load at the moment it is asked: null when it will succeed, else the error
-        /// message. A set failNext switch is used up by this load.
+        /// message.
         /// </summary>
-        internal static string Error(string adUnitId, ref bool failNext)
+        internal static string Error(string adUnitId, bool fail)
         {
-            bool fail = failNext;
-            failNext = false;
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
                 return "Network Error";
@@ -63,9 +61,9 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>Answers the load on the next frame with loaded, or failed and the message.</summary>
-        internal static void Answer(string adUnitId, ref bool failNext, Action loaded, Action<AdFailedToLoadEventArgs> failed)
+        internal static void Answer(string adUnitId, bool fail, Action loaded, Action<AdFailedToLoadEventArgs> failed)
         {
-            string error = Error(adUnitId, ref failNext);
+            string error = Error(adUnitId, fail);
             Host.Later(() =>
             {
                 if (error == null)
@@ -82,8 +80,6 @@ namespace GoogleMobileAds.Api
 
     public class BannerView
     {
-        /// <summary>Test hook: the next banner load fails with "No fill".</summary>
-        public static bool FailNextLoad = false;
         /// <summary>Every banner shown, oldest first.</summary>
         public static List<BannerView> Shown = new List<BannerView>();
 
@@ -102,7 +98,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            AdLoad.Answer(adUnitId, ref FailNextLoad, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
+            AdLoad.Answer(adUnitId, false, () => OnAdLoaded?.Invoke(this, EventArgs.Empty), e => OnAdFailedToLoad?.Invoke(this, e));
         }
 
         public void Show()
@@ -116,8 +112,8 @@ namespace GoogleMobileAds.Api
         }
 
         /// <summary>
-        /// Test hook: the user taps the banner. It opens, leaves the app, and closes when the user
-        /// comes back on the frame after.
+        /// The user taps the banner. It opens, leaves the app, and closes when the user comes back
+        /// on the frame after.
         /// </summary>
         public void Click()
         {
@@ -134,8 +130,8 @@ namespace GoogleMobileAds.Api
     {
         /// <summary>Test hook: the next interstitial load fails with "No fill".</summary>
         public static bool FailNextLoad = false;
-        /// <summary>Test hook: the user taps the next interstitial shown (leaving the app) before it closes.</summary>
-        public static bool ClickNextShow = false;
+        /// <summary>The interstitial open on the screen, or null.</summary>
+        public static InterstitialAd Showing = null;
 
         public event EventHandler<EventArgs> OnAdLoaded;
         public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
@@ -144,7 +140,7 @@ namespace GoogleMobileAds.Api
         public event EventHandler<EventArgs> OnAdLeavingApplication;
 
         private string adUnitId;
-        private bool loaded;
+        private bool loaded, clicked;
 
         public InterstitialAd(string adUnitId)
         {
@@ -153,7 +149,9 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request)
         {
-            AdLoad.Answer(adUnitId, ref FailNextLoad, () =>
+            bool fail = FailNextLoad;
+            FailNextLoad = false;
+            AdLoad.Answer(adUnitId, fail, () =>
             {
                 loaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);
@@ -165,7 +163,10 @@ namespace GoogleMobileAds.Api
             return loaded;
         }
 
-        /// <summary>A loaded ad opens on the next frame and is closed by the user on the frame after.</summary>
+        /// <summary>
+        /// A loaded ad opens on the next frame and is closed by the user on the frame after; a tap
+        /// made while it is open leaves the app just before it closes.
+        /// </summary>
         public void Show()
         {
             if (!loaded)
@@ -173,17 +174,26 @@ namespace GoogleMobileAds.Api
                 return;
             }
             loaded = false;
-            bool click = ClickNextShow;
-            ClickNextShow = false;
             Host.Later(() =>
             {
+                Showing = this;
                 OnAdOpening?.Invoke(this, EventArgs.Empty);
-                if (click)
+                Host.Later(() =>
                 {
-                    OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
-                }
-                Host.Later(() => OnAdClosed?.Invoke(this, EventArgs.Empty));
+                    Showing = null;
+                    if (clicked)
+                    {
+                        OnAdLeavingApplication?.Invoke(this, EventArgs.Empty);
+                    }
+                    OnAdClosed?.Invoke(this, EventArgs.Empty);
+                });
             });
+        }
+
+        /// <summary>The user taps the open ad.</summary>
+        public void Click()
+        {
+            clicked = true;
         }
 
         public void Destroy()
@@ -195,8 +205,6 @@ namespace GoogleMobileAds.Api
     public class RewardBasedVideoAd
     {
         public static RewardBasedVideoAd Instance = new RewardBasedVideoAd();
-        /// <summary>Test hook: the next video load fails with "No fill".</summary>
-        public static bool FailNextLoad = false;
         /// <summary>Test hook: the user skips the next video shown, so it closes without completing or rewarding.</summary>
         public static bool SkipNextShow = false;
 
@@ -213,7 +221,7 @@ namespace GoogleMobileAds.Api
 
         public void LoadAd(AdRequest request, string adUnitId)
         {
-            AdLoad.Answer(adUnitId, ref FailNextLoad, () =>
+            AdLoad.Answer(adUnitId, false, () =>
             {
                 loaded = true;
                 OnAdLoaded?.Invoke(this, EventArgs.Empty);

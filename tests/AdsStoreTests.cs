@@ -103,7 +103,8 @@ namespace Game.Tests
 
             DatabaseScript.SetData(Key.KAppInstalledTime, Ago(400));
             Interstitial(true);
-            Assert.Equal(1, loaded);
+            // Google's and Facebook's.
+            Assert.Equal(2, loaded);
             PhoenixAdsModel.InterstitialTimeTicks = Ago(30);
             PhoenixAds.Instance.InterstitialAds();
             Host.Run(0.1f);
@@ -124,7 +125,7 @@ namespace Game.Tests
             PhoenixAdsModel.InterstitialAdsLoad += n => loaded++;
             if (closed == "adsRemoved")
             {
-                DatabaseScript.SetData(Key.KIsAdsShow, "yes");
+                DatabaseScript.SetData(Key.KIsAdsShow, "no");
             }
             if (closed == "adBlockWindow")
             {
@@ -146,14 +147,30 @@ namespace Game.Tests
         {
             Start(installAge);
             Interstitial(true);
-            InterstitialAd.ClickNextShow = true;
-            Interstitial();
+            PhoenixAdsModel.InterstitialTimeTicks = Ago(61);
+            PhoenixAds.Instance.InterstitialAds();
+            Host.Step();
+            Program.Execute("tapad");
 
             Assert.Equal(1, opened);
             Assert.Equal(blocks, PhoenixAdblockActivated.Instance.PhoenixAdblockPanel.activeSelf);
             Assert.Equal(blocks, PhoenixAds.Instance.AdblockDeactived());
             // Without the block the close goes on as usual and offers ad removal.
             Assert.Equal(!blocks, PhoenixAdblock.Instance.PhoenixAdblockPanel.activeSelf);
+        }
+
+        /// <summary>The example's tapad taps the banner the start shows (built-in ids) and starts the ad block.</summary>
+        [Fact]
+        public void TappingTheStartBannerStartsTheAdBlock()
+        {
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            DatabaseScript.SetData(Key.KAppInstalledTime, Ago(90000));
+            LoadHome();
+            Host.Step();
+            Program.Execute("tapad");
+            Assert.True(PhoenixAdblockActivated.Instance.PhoenixAdblockPanel.activeSelf);
+            Assert.True(PhoenixAds.Instance.AdblockDeactived());
+            Assert.Empty(BannerView.Shown);
         }
 
         [Theory]
@@ -191,7 +208,7 @@ namespace Game.Tests
             DatabaseScript.SetDataWithoutKey("PhoenixGoogleVideoLimit", "10");
             DatabaseScript.SetDataWithoutKey("PhoenixUnityVideoLimit", "10");
 
-            PhoenixAds.Instance.WatchVideo();
+            StoreScript.Instance.VideoCoinButton();
 
             Assert.Equal(popup, PhoenixPopupModel.PopupType);
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.Internet, NativeDialog.Current != null);
@@ -226,6 +243,22 @@ namespace Game.Tests
             LoadHome();
             PhoenixAdsModel.SetData();
             Assert.False(PhoenixAdsModel.IsAdsShow);
+        }
+
+        /// <summary>Once remove-ads is bought, every remove-ads button only says so and buys nothing again.</summary>
+        [Fact]
+        public void RemoveAdsButtonsAfterThePurchaseShowTheAlreadyActivatedNotice()
+        {
+            LoadHome();
+            Store.MarkPaid("adblock");
+            StoreScript.Instance.RemoveAdsButton();
+            Host.Run(0.1f);
+            foreach (Action button in new Action[] { StoreScript.Instance.RemoveAdsButton, PhoenixAdblock.Instance.BuyButton, CommonScript.Instance.ActivateAdblock })
+            {
+                button();
+                Host.Run(0.1f);
+                Assert.Equal(PhoenixPopupModel.BtnCondition.AdblockAlreadyActivate, PhoenixPopupModel.PopupType);
+            }
         }
 
         [Theory]

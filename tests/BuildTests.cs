@@ -42,6 +42,21 @@ namespace Game.Tests
             Assert.Equal(expected == PhoenixPopupModel.BtnCondition.None ? 0 : 1, NativeServices.NativeDialog.Shown.Count);
         }
 
+        /// <summary>"Later" on the soft prompt keeps it away for that version, not for a newer one.</summary>
+        [Fact]
+        public void LaterOnTheSoftPromptIsRememberedForItsVersion()
+        {
+            LoadHome();
+            DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, NewerOnIos);
+            VersionModel.SetData();
+            NativeServices.NativeDialog.Press(2);
+            VersionModel.SetData();
+            Assert.Single(NativeServices.NativeDialog.Shown);
+            DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, NewerOnIos.Replace("2.0", "2.1"));
+            VersionModel.SetData();
+            Assert.Equal(2, NativeServices.NativeDialog.Shown.Count);
+        }
+
         [Fact]
         public void FinishedCollectedObjectFlightPaysTheCollectedObjectCoins()
         {

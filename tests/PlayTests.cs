@@ -218,6 +218,24 @@ namespace Game.Tests
             Assert.True(GameoverScript.Instance.RevivePanel.activeSelf);
         }
 
+        /// <summary>Online, revive by video readies a Unity video; tapped again, it plays and the level resumes.</summary>
+        [Fact]
+        public void ReviveByVideoTappedAgainOnceReadyResumesTheLevel()
+        {
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            Start();
+            Play.TimeLeft = 0.5f;
+            Host.Run(1f);
+            GameoverScript.Instance.ReviveVideoButton();
+            Host.Run(0.1f);
+            Assert.True(GameoverScript.Instance.RevivePanel.activeSelf);
+            GameoverScript.Instance.ReviveVideoButton();
+            Host.Run(0.1f);
+            Assert.False(GameoverScript.Instance.RevivePanel.activeSelf);
+            Assert.False(Play.isLockedSystem);
+            Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
+        }
+
         [Fact]
         public void TimeAddPopupBuysTimeWithEnoughCoinsElseOpensNoEnoughDiamond()
         {

@@ -36,7 +36,6 @@ namespace Game.Tests
         public void StartShowsHomeAndAsksForTheBanner()
         {
             Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            PhoenixAdsModel.Google_BannerId = "test-banner";
             List<int> shownOnLoad = new List<int>();
             LoadHome();
             Assert.True(HomeScript.Instance.HomePanel.activeSelf);
@@ -119,6 +118,18 @@ namespace Game.Tests
             Host.Step();
             Assert.True(panel().activeSelf);
             Assert.False(PhoenixAds.Instance.IsInterstrialAdsReadyForOpenClose());
+        }
+
+        /// <summary>Every home load reads the cross-promo settings again; the list keeps each game once.</summary>
+        [Fact]
+        public void ReturningHomeKeepsEachPromotedGameOnce()
+        {
+            DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo_search, "{\"Games\":{\"iOS\":[{\"Name\":\"A\"},{\"Name\":\"B\"}]}}");
+            for (int i = 0; i < 6; i++)
+            {
+                HomeReady();
+            }
+            Assert.Equal(new[] { "A", "B" }, PhoenixCrossPromoModel.crossList.Select(g => g.Name));
         }
 
         [Fact]

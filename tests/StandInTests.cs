@@ -26,7 +26,8 @@ namespace Game.Tests
             Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
             DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, DateTime.Now.AddDays(-2).Ticks.ToString());
             PhoenixAdsModel.GameStartTime = PhoenixAdsModel.InterstitialTimeTicks = DateTime.Now.AddMinutes(-5).Ticks.ToString();
-            PhoenixAdsModel.Google_InterstrialId = "interstitial-unit";
+            // Google's interstitial alone.
+            PhoenixAdsModel.Facebook_InterstrialId = string.Empty;
         }
 
         private static bool StampedNow()
@@ -85,19 +86,15 @@ namespace Game.Tests
             LoadHomeOnline();
             if (network == VideoNetwork.Google)
             {
-                PhoenixAdsModel.Google_VideoId = "video-unit";
                 PhoenixAds.Instance.Google_RequestVideoAd();
             }
             else
             {
-                PhoenixAdsModel.Unity_GameId = "1234567";
-                PhoenixAdsModel.Unity_PlacementId = "rewardedVideo";
                 // No video is ready yet: the game says so and starts Unity Ads.
-                PhoenixAds.Instance.WatchVideo();
+                StoreScript.Instance.VideoCoinButton();
                 Assert.Equal(PhoenixPopupModel.BtnCondition.WatchVideoPoor, PhoenixPopupModel.PopupType);
             }
             Host.Step();
-            PhoenixAdsModel.VType = PhoenixAdsModel.VideoType.AddCoin;
             return CoinManager.Instance.Coins;
         }
 
@@ -105,7 +102,7 @@ namespace Game.Tests
         public void RewardedGoogleVideoPaysTheVideoCoins()
         {
             int before = PrepareVideo(VideoNetwork.Google);
-            PhoenixAds.Instance.WatchVideo();
+            StoreScript.Instance.VideoCoinButton();
             Host.Run(3f);
             Assert.Equal(before + PhoenixStoreModel.VideoCoin, CoinManager.Instance.Coins);
             Assert.Equal(PhoenixAdsModel.VideoType.None, PhoenixAdsModel.VType);
@@ -117,7 +114,7 @@ namespace Game.Tests
         {
             int before = PrepareVideo(VideoNetwork.Google);
             GoogleMobileAds.Api.RewardBasedVideoAd.SkipNextShow = true;
-            PhoenixAds.Instance.WatchVideo();
+            StoreScript.Instance.VideoCoinButton();
             Host.Run(3f);
             Assert.Equal(before, CoinManager.Instance.Coins);
             Assert.Equal(PhoenixAdsModel.VideoType.AddCoin, PhoenixAdsModel.VType);
@@ -131,7 +128,7 @@ namespace Game.Tests
         {
             int before = PrepareVideo(VideoNetwork.Unity);
             Advertisement.NextShowResult = result;
-            PhoenixAds.Instance.WatchVideo();
+            StoreScript.Instance.VideoCoinButton();
             Host.Run(3f);
             Assert.Equal(before + (rewarded ? PhoenixStoreModel.VideoCoin : 0), CoinManager.Instance.Coins);
             Assert.Equal(rewarded, PhoenixAdsModel.unityVideoTimer > 0f);
