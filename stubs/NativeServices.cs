@@ -44,7 +44,6 @@ namespace NativeServices
         }
 
         public static List<Notification> Scheduled = new List<Notification>();
-        public static bool PermissionRequested = false;
 
         private static int nextId = 1;
 
@@ -62,7 +61,6 @@ namespace NativeServices
 
         public static void RequestPermission()
         {
-            PermissionRequested = true;
         }
     }
 
@@ -70,19 +68,19 @@ namespace NativeServices
     {
         public class Share
         {
-            public string Text, ImagePath, Subject;
+            public string Text, ImagePath;
         }
 
         public static List<Share> Shared = new List<Share>();
 
-        public static void ShareText(string text, string subject = "")
+        public static void ShareText(string text)
         {
-            Shared.Add(new Share { Text = text, Subject = subject });
+            Shared.Add(new Share { Text = text });
         }
 
         public static void ShareImage(string imagePath, string message, string subject = "")
         {
-            Shared.Add(new Share { Text = message, ImagePath = imagePath, Subject = subject });
+            Shared.Add(new Share { Text = message, ImagePath = imagePath });
         }
     }
 }

@@ -65,12 +65,8 @@ namespace UnityEngine
 
     public class Animator : Behaviour
     {
-        /// <summary>The state last asked for with Play.</summary>
-        public string currentState;
-
         public void Play(string stateName)
         {
-            currentState = stateName;
         }
     }
 
@@ -158,15 +154,12 @@ namespace UnityEngine
 
     public class Texture2D : Texture
     {
-        public TextureFormat format;
-
         public Texture2D(int width, int height) : this(width, height, TextureFormat.RGBA32, true)
         {
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
         {
-            format = textureFormat;
             SetRgba(width, height, new byte[width * height * 4]);
         }
 
@@ -243,7 +236,6 @@ namespace UnityEngine
 
     public class AudioClip : Object
     {
-        public float length;
     }
 
     /// <summary>The speaker is not rebuilt: a source keeps what it was asked to play.</summary>
@@ -252,7 +244,6 @@ namespace UnityEngine
         public AudioClip clip;
         public bool loop;
         public float volume = 1f;
-        public bool mute;
         private bool playing;
 
         public bool isPlaying
@@ -278,7 +269,6 @@ namespace UnityEngine
     public static class AudioListener
     {
         public static float volume = 1f;
-        public static bool pause;
     }
 
     /// <summary>Downloads its address with HttpClient (http, https and file addresses).</summary>
@@ -286,11 +276,9 @@ namespace UnityEngine
     {
         private static readonly HttpClient Client = new HttpClient();
         private readonly Task<byte[]> download;
-        public readonly string url;
 
         public WWW(string url)
         {
-            this.url = url;
             download = Fetch(url);
         }
 

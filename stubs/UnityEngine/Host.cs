@@ -51,7 +51,7 @@ namespace UnityEngine
         internal static float ScreenDpi = 440f;
 
         internal static Vector3 MousePosition;
-        internal static bool MouseHeld, MouseDown, MouseUp;
+        internal static bool MouseDown, MouseUp;
         internal static List<Touch> Touches = new List<Touch>();
         internal static Dictionary<string, float> Axes = new Dictionary<string, float>();
         internal static Dictionary<string, string> Prefs = new Dictionary<string, string>();
@@ -91,7 +91,7 @@ namespace UnityEngine
             Version = "1.0";
             SetScreen(1080, 1920, 440f);
             MousePosition = Vector3.zero;
-            MouseHeld = MouseDown = MouseUp = false;
+            MouseDown = MouseUp = false;
             Touches = new List<Touch>();
             Axes = new Dictionary<string, float>();
             Random = new System.Random();
@@ -173,24 +173,17 @@ namespace UnityEngine
 
         public static void PointerDown()
         {
-            MouseHeld = true;
             MouseDown = true;
         }
 
         public static void PointerUp()
         {
-            MouseHeld = false;
             MouseUp = true;
         }
 
         public static void SetTouches(params Touch[] touches)
         {
             Touches = touches.ToList();
-        }
-
-        public static void SetAxis(string name, float value)
-        {
-            Axes[name] = value;
         }
 
         /// <summary>Runs the action at the start of the next frame.</summary>

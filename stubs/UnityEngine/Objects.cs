@@ -114,13 +114,6 @@ namespace UnityEngine
 
     public class UnityException : Exception
     {
-        public UnityException()
-        {
-        }
-
-        public UnityException(string message) : base(message)
-        {
-        }
     }
 
     public sealed class GameObject : Object
@@ -250,11 +243,6 @@ namespace UnityEngine
             return components.OfType<T>().ToArray();
         }
 
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
-        }
-
         public T[] GetComponentsInChildren<T>(bool includeInactive = false)
         {
             CheckAlive();
@@ -311,16 +299,6 @@ namespace UnityEngine
         public T GetComponent<T>()
         {
             return gameObject.GetComponent<T>();
-        }
-
-        public T GetComponentInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentInChildren<T>(includeInactive);
-        }
-
-        public T[] GetComponentsInChildren<T>(bool includeInactive = false)
-        {
-            return gameObject.GetComponentsInChildren<T>(includeInactive);
         }
     }
 
@@ -471,11 +449,6 @@ namespace UnityEngine
         {
             localPosition = localPosition + new Vector3(x, y, z);
         }
-
-        public void Translate(Vector3 translation)
-        {
-            localPosition = localPosition + translation;
-        }
     }
 
     /// <summary>
@@ -525,23 +498,9 @@ namespace UnityEngine
     {
     }
 
-    public abstract class CustomYieldInstruction : IEnumerator
+    public abstract class CustomYieldInstruction
     {
         public abstract bool keepWaiting { get; }
-
-        public object Current
-        {
-            get { return null; }
-        }
-
-        public bool MoveNext()
-        {
-            return keepWaiting;
-        }
-
-        public void Reset()
-        {
-        }
     }
 
     [AttributeUsage(AttributeTargets.Field)]

@@ -101,11 +101,6 @@ namespace UnityEngine
             return button == 0 && Host.MouseUp;
         }
 
-        public static bool GetMouseButton(int button)
-        {
-            return button == 0 && Host.MouseHeld;
-        }
-
         /// <summary>Throws for an axis the host did not define, as the engine does.</summary>
         public static float GetAxis(string axisName)
         {
