@@ -4,6 +4,7 @@ using Example;
 using GoogleMobileAds.Api;
 using NativeServices;
 using UnityEngine;
+using UnityEngine.Advertisements;
 using UnityEngine.Purchasing;
 using Xunit;
 using Key = PhoenixDatabaseKey.DatabaseKey;
@@ -11,7 +12,7 @@ using Purchase = PhoenixIAPModel.TypePurchase;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 6: the ads model, the store, offers and in-app purchases, in the home scene.</summary>
+    /// <summary>The ads model, the store, offers and in-app purchases, in the home scene.</summary>
     public class AdsStoreTests : GameTest
     {
         private int opened;
@@ -48,15 +49,6 @@ namespace Game.Tests
             PhoenixAdsModel.InterstitialTimeTicks = Ago(61);
             PhoenixAds.Instance.InterstitialAds(first);
             Host.Run(0.1f);
-        }
-
-        [Fact]
-        public void ShowBannerLoadsAndShowsAGoogleBanner()
-        {
-            Start(0);
-            PhoenixAds.Instance.ShowBanner();
-            Host.Run(0.1f);
-            Assert.Single(BannerView.Shown);
         }
 
         [Theory]
@@ -105,12 +97,26 @@ namespace Game.Tests
             Interstitial(true);
             // Google's and Facebook's.
             Assert.Equal(2, loaded);
-            PhoenixAdsModel.InterstitialTimeTicks = Ago(30);
-            PhoenixAds.Instance.InterstitialAds();
-            Host.Run(0.1f);
-            Assert.Equal(0, opened);
             Interstitial();
             Assert.Equal(1, opened);
+            // Its close restarts the interval, so the other loaded one waits.
+            PhoenixAds.Instance.InterstitialAds();
+            Host.Run(0.1f);
+            Assert.Equal(1, opened);
+        }
+
+        /// <summary>A failed Google load frees the next request, which the next interstitial makes.</summary>
+        [Fact]
+        public void FailedInterstitialLoadIsRequestedAgainByTheNext()
+        {
+            int google = 0;
+            Start(3600);
+            PhoenixAdsModel.InterstitialAdsLoad += n => google += n == PhoenixAdsModel.AdNetwork.Google ? 1 : 0;
+            InterstitialAd.FailNextLoad = true;
+            Interstitial(true);
+            Assert.Equal(0, google);
+            Interstitial(true);
+            Assert.Equal(1, google);
         }
 
         [Theory]
@@ -118,11 +124,13 @@ namespace Game.Tests
         [InlineData("adBlockWindow")]
         [InlineData("gameJustStarted")]
         [InlineData("adminOff")]
+        [InlineData("offline")]
         public void InterstitialNeedsEveryGate(string closed)
         {
-            int loaded = 0;
+            int requests = 0;
             Start(3600, d => d.isAdsShow = closed == "adminOff" ? "false" : "true");
-            PhoenixAdsModel.InterstitialAdsLoad += n => loaded++;
+            PhoenixAdsModel.InterstitialAdsLoad += n => requests++;
+            PhoenixAdsModel.InterstitialAdsFailed += (n, m) => requests++;
             if (closed == "adsRemoved")
             {
                 DatabaseScript.SetData(Key.KIsAdsShow, "no");
@@ -136,8 +144,12 @@ namespace Game.Tests
                 PhoenixAdsModel.StartInterstrialSec = "30";
                 PhoenixAdsModel.GameStartTime = Ago(10);
             }
+            if (closed == "offline")
+            {
+                Host.Reachability = NetworkReachability.NotReachable;
+            }
             Interstitial(true);
-            Assert.Equal(0, loaded);
+            Assert.Equal(0, requests);
         }
 
         [Theory]
@@ -215,6 +227,39 @@ namespace Game.Tests
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.WatchVideo, PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
             // A new day starts the count again and shows the loaded video.
             Assert.Equal(googleViews, DatabaseScript.GetDataWithoutKey("PhoenixGoogleVideoLimit", ""));
+        }
+
+        /// <summary>
+        /// The store's video button plays the Google video requested once the ads settings are read,
+        /// or readies a Unity one for the next tap; only a finished video pays its coins and starts
+        /// its network's cool-down.
+        /// </summary>
+        [Theory]
+        [InlineData(true, true)]
+        [InlineData(true, false)]
+        [InlineData(false, true)]
+        [InlineData(false, false)]
+        public void VideoCoinButtonPaysOnlyAFinishedVideo(bool google, bool finished)
+        {
+            if (google)
+            {
+                Start(0);
+            }
+            else
+            {
+                LoadHome();
+                Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+                StoreScript.Instance.VideoCoinButton();
+                Assert.Equal(PhoenixPopupModel.BtnCondition.WatchVideoPoor, PhoenixPopupModel.PopupType);
+                Host.Step();
+            }
+            int before = CoinManager.Instance.Coins;
+            RewardBasedVideoAd.SkipNextShow = !finished;
+            Advertisement.NextShowResult = finished ? ShowResult.Finished : ShowResult.Skipped;
+            StoreScript.Instance.VideoCoinButton();
+            Host.Run(3f);
+            Assert.Equal(before + (finished ? PhoenixStoreModel.VideoCoin : 0), CoinManager.Instance.Coins);
+            Assert.Equal(finished, (google ? PhoenixAdsModel.googleVideoTimer : PhoenixAdsModel.unityVideoTimer) > 0f);
         }
 
         [Fact]

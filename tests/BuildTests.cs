@@ -4,29 +4,19 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>The compile-level mends of src/ (issue 2), through the scripts that use them.</summary>
+    /// <summary>The update prompt and the collected object's flight, through the scripts that use them.</summary>
     public class BuildTests : GameTest
     {
         private const string NewerOnIos = "{\"Android\":{\"Version\":\"0\"},\"iOS\":{\"Version\":\"2.0\",\"Hard\":\"0\",\"Message\":\"Update\"}}";
 
-        [Fact]
-        public void CheckUpdateAvailableReadsTheStoredHardPopupVersion()
-        {
-            LoadHome();
-            DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, NewerOnIos);
-            DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KHardPopUpVersion, Application.version);
-            VersionModel.SetData();
-            Assert.Equal(PhoenixPopupModel.BtnCondition.None, PhoenixPopupModel.PopupType);
-        }
-
         /// <summary>
-        /// The stored version gates the prompt: none stored or an older one prompts, one above the
-        /// settings' version does not; only Hard "1" makes it mandatory.
+        /// The stored version gates the prompt: none stored or an older one prompts, the running
+        /// version does not; only Hard "1" makes it mandatory.
         /// </summary>
         [Theory]
         [InlineData("", "0", PhoenixPopupModel.BtnCondition.VersionSoft)]
+        [InlineData("1.0", "0", PhoenixPopupModel.BtnCondition.None)]
         [InlineData("0.5", "0", PhoenixPopupModel.BtnCondition.VersionSoft)]
-        [InlineData("3.0", "0", PhoenixPopupModel.BtnCondition.None)]
         [InlineData("", "1", PhoenixPopupModel.BtnCondition.VersionHard)]
         public void UpdatePromptFollowsStoredVersionAndHardFlag(string stored, string hard, PhoenixPopupModel.BtnCondition expected)
         {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 10: the example program plays world 1's first level from typed commands.</summary>
+    /// <summary>The example program: a level played from typed commands, the saved data, the background and the state print.</summary>
     public class ExampleTests : GameTest
     {
         [Fact]
@@ -96,7 +96,6 @@ namespace Game.Tests
         public void StatePrintsTheGameTheTimeLeftTheCameraTheVolumeAndTheAdShowing()
         {
             Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            PhoenixAdsModel.Google_BannerId = "banner";
             LoadHome();
             Host.Step();
             LoadWorld();

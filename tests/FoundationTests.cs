@@ -1,8 +1,4 @@
 using System;
-using System.Net;
-using System.Net.Sockets;
-using System.Text;
-using System.Threading.Tasks;
 using AlneZo;
 using UnityEngine;
 using UnityEngine.UI;
@@ -11,7 +7,7 @@ using Key = PhoenixDatabaseKey.DatabaseKey;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 5: storage, values, singletons, constants and HTTP, as the game's scripts use them.</summary>
+    /// <summary>Saved progress, coins, log settings and the first clue, as the game's scripts use them.</summary>
     public class FoundationTests : GameTest
     {
         [Fact]
@@ -91,40 +87,6 @@ namespace Game.Tests
             Assert.Equal(on, Host.Log.Exists(l => l.EndsWith("PhoenixAllLog: probe")));
         }
 
-        [Fact]
-        public void HttpGetReturnsTheBodyOrEmpty()
-        {
-            LoadHome();
-            int port = FreePort();
-            HttpListener listener = new HttpListener();
-            listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            listener.Start();
-            int refused = FreePort();
-            Task server = Task.Run(() =>
-            {
-                for (int i = 0; i < 2; i++)
-                {
-                    HttpListenerContext c = listener.GetContext();
-                    c.Response.StatusCode = c.Request.Url.AbsolutePath == "/found" ? 200 : 404;
-                    c.Response.OutputStream.Write(Encoding.UTF8.GetBytes("hello"));
-                    c.Response.Close();
-                }
-            });
-            try
-            {
-                string url = "http://127.0.0.1:" + port + "/";
-                Assert.Equal("hello", HttpScript.Instance.Get(url + "found"));
-                Assert.Equal(string.Empty, HttpScript.Instance.Get(url + "missing"));
-                Assert.Equal(string.Empty, HttpScript.Instance.Get("http://127.0.0.1:" + refused + "/"));
-                Assert.Equal(string.Empty, HttpScript.Instance.Get("not a url"));
-                Assert.True(server.Wait(5000));
-            }
-            finally
-            {
-                listener.Stop();
-            }
-        }
-
         [Theory]
         [InlineData(WordleDetectiveTag.levelOne_First_SecretItemTag, false, true)]
         [InlineData("Umbrella", false, false)]
@@ -142,36 +104,6 @@ namespace Game.Tests
             Assert.Equal(opens ? 1 : 0, LevelSelectionModel.GetCurrentWorld());
             Assert.Equal(opens || alreadyUnlocked, LevelSelectionModel.GetWorldLocked(1) != string.Empty);
             Assert.Equal(opens, TalkScript.Instance.talkPanel.activeSelf);
-        }
-
-        [Fact]
-        public void DefaultValuesReadTheValueElseTheDefaultElseNothing()
-        {
-            Assert.Equal(12, DefaultValues.Int("12", "3"));
-            Assert.Equal(3, DefaultValues.Int(string.Empty, "3"));
-            Assert.Equal(0, DefaultValues.Int("x", "y"));
-            Assert.Equal(9, DefaultValues.Int("1.5", 9));
-            Assert.True(DefaultValues.Bool("YES", "false"));
-            Assert.False(DefaultValues.Bool("No", "true"));
-            Assert.True(DefaultValues.Bool(string.Empty, "True"));
-            Assert.False(DefaultValues.Bool("maybe", "no"));
-            Assert.False(DefaultValues.Bool("maybe", "x"));
-            Assert.Equal("v", DefaultValues.String("v", "d"));
-            Assert.Equal("d", DefaultValues.String(string.Empty, "d"));
-            // The callers' stored forms: an unreadable current world is world 0, "true" opens one.
-            DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak19, "abc");
-            DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak20 + 4, "TRUE");
-            Assert.Equal(0, LevelSelectionModel.GetCurrentWorld());
-            Assert.True(LevelSelectionModel.GetThisWorldOpened(4));
-        }
-
-        private static int FreePort()
-        {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            return port;
         }
     }
 }

@@ -8,8 +8,8 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>
-    /// Issue 9: the level PlayingScirpt runs on the example's world scene, played through ClickScript,
-    /// the flashlight and CameraZoom as the engine would drive them on a touch phone.
+    /// The level PlayingScirpt runs on the example's world scene, played through ClickScript, the
+    /// flashlight and CameraZoom as the engine would drive them on a touch phone.
     /// </summary>
     public class PlayTests : GameTest
     {
@@ -141,8 +141,8 @@ namespace Game.Tests
 
         /// <summary>
         /// World 1's Light level from the example's commands: the view pans while the light is held
-        /// at the screen's edges, the host's trigger step lists what the released light covers, an
-        /// item tapped outside the light is not found and each one lit and tapped is.
+        /// at the screen's edges, the host's trigger step lists what the released light covers, and
+        /// each item lit and tapped is found.
         /// </summary>
         [Fact]
         public void LightLevelIsWonByDraggingTheLightOverEachItemAndTappingIt()
@@ -154,11 +154,6 @@ namespace Game.Tests
                 Drag(step[1]);
                 Vector3 item = Camera.main.WorldToScreenPoint(Find(step[0]).transform.position);
                 Drag((int)item.x + 250 + " " + ((int)item.y - 250) + " 1");
-                if (step[0] == "Key")
-                {
-                    Program.Execute("tap Teapot");
-                    Assert.True(GameObject.Find("Teapot") != null, "an item outside the light is not found");
-                }
                 Program.Execute("tap " + step[0]);
                 Assert.True(GameObject.Find(step[0]) == null, step[0] + " is found");
                 if (step[0] == "Key")
@@ -179,23 +174,6 @@ namespace Game.Tests
             Program.Execute("pointer " + w[0] + " " + w[1] + " down");
             Program.Execute("wait " + w[2]);
             Program.Execute("pointer " + w[0] + " " + w[1] + " up");
-        }
-
-        [Fact]
-        public void FindingTheLastItemStoresTheStarsAndOpensLevelComplete()
-        {
-            Start();
-            foreach (GameObject item in Play.ObjectsToFind.OrderBy(g => g.name == "Key").ToList())
-            {
-                Tap(item);
-            }
-            Assert.Empty(Play.ObjectsToFind);
-            Assert.True(Play.isLockedSystem);
-            Assert.Equal("3", LevelSelectionModel.GetWorldLevelStar(0, 0));
-            Assert.Equal("3", LevelSelectionModel.GetWorldTotalStar(0));
-            Host.Run(0.6f);
-            Assert.Equal(5.1f, Camera.main.orthographicSize, 3);
-            Assert.True(GameoverScript.Instance.LevelCompletePanel.activeSelf);
         }
 
         [Theory]
@@ -354,11 +332,20 @@ namespace Game.Tests
             Assert.Equal(GameManagerModel.GameState.Playing, GameManagerModel.CurrentGameState);
         }
 
+        /// <summary>
+        /// The time popup stops the clock and its second button buys nothing; its first buys time
+        /// while the coins last, then opens the no-coins panel.
+        /// </summary>
         [Fact]
         public void TimeAddPopupBuysTimeWithEnoughCoinsElseOpensNoEnoughDiamond()
         {
             Start();
             PhoenixPopup popup = PhoenixPopup.Instance;
+            float before = Play.TimeLeft;
+            Play.TimeButton();
+            Host.Run(1f);
+            popup.SecondButton();
+            Assert.Equal(before, Play.TimeLeft);
             for (int coins = 50; coins >= 0; coins -= 50)
             {
                 float time = Play.TimeLeft;

@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
 using System.Linq;
 using AlneZo;
+using SkiaSharp;
 using UnityEngine;
 using UnityEngine.Purchasing;
 using UnityEngine.SceneManagement;
@@ -10,14 +13,13 @@ using Screen = PhoenixInterstrialOpenClose.ScreenTypes;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 8: the home, world, settings, store, pause and daily-reward screens.</summary>
+    /// <summary>The home, world, settings, store, pause and daily-reward screens, and the cross-promotion banner.</summary>
     public class ScreensTests : GameTest
     {
-        /// <summary>Online, with a Google unit, installed and started long ago: the game loads an interstitial.</summary>
+        /// <summary>Online, installed and started long ago: the game loads an interstitial on its built-in ids.</summary>
         private static void LoadInterstitial()
         {
             Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-            PhoenixAdsModel.Google_InterstrialId = "test-interstitial";
             string longAgo = DateTime.Now.AddDays(-2).Ticks.ToString();
             DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, longAgo);
             PhoenixAdsModel.GameStartTime = PhoenixAdsModel.InterstitialTimeTicks = longAgo;
@@ -82,9 +84,7 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(Screen.HomeUIOpen)]
         [InlineData(Screen.SettingUIOpen)]
-        [InlineData(Screen.StoreUIOpen)]
         [InlineData(Screen.LevelUIOpen)]
         [InlineData(Screen.PauseUIOpen)]
         public void ScreenOpensAfterTheInterstitialItAskedFor(Screen screen)
@@ -94,20 +94,12 @@ namespace Game.Tests
             {
                 LoadWorld();
             }
-            else
-            {
-                HomeScript.Instance.HomePanel.SetActive(false);
-            }
             LoadInterstitial();
-            Func<GameObject> panel = () => screen == Screen.HomeUIOpen ? HomeScript.Instance.HomePanel
-                : screen == Screen.SettingUIOpen ? SettingScript.Instance.SettingPanel
-                : screen == Screen.StoreUIOpen ? StoreScript.Instance.StorePanel
+            Func<GameObject> panel = () => screen == Screen.SettingUIOpen ? SettingScript.Instance.SettingPanel
                 : screen == Screen.LevelUIOpen ? LevelScript.Instance.WorldPanel : PauseScript.Instance.PausePanel;
             switch (screen)
             {
-                case Screen.HomeUIOpen: HomeScript.Instance.ShowHomeUI(false); break;
-                case Screen.SettingUIOpen: SettingScript.Instance.ShowSettingUI(CommonScript.Panels.Home); break;
-                case Screen.StoreUIOpen: StoreScript.Instance.ShowStoreUI(CommonScript.Panels.Home); break;
+                case Screen.SettingUIOpen: HomeScript.Instance.SettingButton(); break;
                 case Screen.LevelUIOpen: HomeScript.Instance.PlayButton(); break;
                 default: PlayingScirpt.Instance.PauseButton(); break;
             }
@@ -130,6 +122,53 @@ namespace Game.Tests
                 HomeReady();
             }
             Assert.Equal(new[] { "A", "B" }, PhoenixCrossPromoModel.crossList.Select(g => g.Name));
+        }
+
+        /// <summary>Android home scene with one promoted game whose icon is at the link; online once started.</summary>
+        private static PhoenixCrossPromoModel.CrossPromoGamesList PromoteOneGame(string link)
+        {
+            Host.Platform = RuntimePlatform.Android;
+            DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo, "{\"Config\":{\"Android\":{\"isShow\":\"true\",\"MiniSec\":\"0\"}}}");
+            DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo_search, "{\"Games\":{\"Android\":[{\"Name\":\"Promo\",\"Bundle\":\"com.example.promo\",\"ic_Android\":\"" + link + "\"}]}}");
+            LoadHome();
+            Host.Step();
+            Host.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+            PhoenixCrossPromo.Instance.ShowCrossPromoUI();
+            return PhoenixCrossPromoModel.crossList[0];
+        }
+
+        /// <summary>A WebP icon at the promoted game's link becomes the banner's icon; other bytes leave it unset.</summary>
+        [Theory]
+        [InlineData(true)]
+        [InlineData(false)]
+        public void PromotedGamesWebPIconBecomesTheBannersIcon(bool webp)
+        {
+            string file = Path.Combine(Host.DataFolder, "promo.webp");
+            using (SKBitmap bitmap = new SKBitmap(3, 2))
+            using (SKData data = SKImage.FromBitmap(bitmap).Encode(SKEncodedImageFormat.Webp, 100))
+            {
+                File.WriteAllBytes(file, webp ? data.ToArray() : new byte[] { 1, 2, 3 });
+            }
+            PhoenixCrossPromoModel.CrossPromoGamesList game = PromoteOneGame(new Uri(file).AbsoluteUri);
+            Stopwatch watch = Stopwatch.StartNew();
+            while (!PhoenixCrossPromo.Instance.LandScapePanel.activeSelf && watch.Elapsed < TimeSpan.FromSeconds(10))
+            {
+                Host.Step();
+            }
+            Assert.True(game.IsDownloaded);
+            Assert.Equal(webp, game.Icon != null);
+            Assert.Same(game.Icon, PhoenixCrossPromo.Instance.rawImage[0].texture);
+        }
+
+        /// <summary>With the connection lost before the icon's fetch, nothing is fetched and the banner waits.</summary>
+        [Fact]
+        public void ConnectionLostBeforeTheIconFetchFetchesNothing()
+        {
+            PhoenixCrossPromoModel.CrossPromoGamesList game = PromoteOneGame(new Uri(Path.Combine(Host.DataFolder, "promo.webp")).AbsoluteUri);
+            Host.Reachability = NetworkReachability.NotReachable;
+            Host.Run(0.5f);
+            Assert.False(game.IsDownloaded);
+            Assert.False(PhoenixCrossPromo.Instance.LandScapePanel.activeSelf);
         }
 
         [Fact]

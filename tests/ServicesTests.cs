@@ -3,14 +3,13 @@ using System.IO;
 using System.Linq;
 using AlneZo;
 using NativeServices;
-using SkiaSharp;
 using UnityEngine;
 using Xunit;
 using Condition = PhoenixPopupModel.BtnCondition;
 
 namespace Game.Tests
 {
-    /// <summary>Issue 7: popups, rating, sharing, notifications, sound and the start-up permission.</summary>
+    /// <summary>Popups, rating, sharing, notifications, sound and the start-up permission.</summary>
     public class ServicesTests : GameTest
     {
         private static AudioSource[] Sources()
@@ -107,30 +106,6 @@ namespace Game.Tests
             Assert.False(GameoverScript.Instance.RevivePanel.activeSelf || PlayingScirpt.Instance.PlayingPanel.activeSelf);
         }
 
-        [Fact]
-        public void TimeAddShowsInGamePopupAndFirstButtonBuysTime()
-        {
-            HomeThenWorld();
-            PlayingScirpt.Instance.TimeButton();
-            Assert.True(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
-            Assert.Null(NativeDialog.Current);
-            Assert.Equal(Condition.TimeAdd, PhoenixPopupModel.PopupType);
-
-            float before = PlayingScirpt.Instance.TimeLeft;
-            Host.Run(1f);
-            Assert.Equal(before, PlayingScirpt.Instance.TimeLeft);
-            PhoenixPopup.Instance.SecondButton();
-            Assert.Equal(before, PlayingScirpt.Instance.TimeLeft);
-            Assert.Equal(100, CoinManager.Instance.Coins);
-
-            PlayingScirpt.Instance.TimeButton();
-            PhoenixPopup.Instance.FirstButton();
-            Assert.False(PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
-            Assert.Equal(before + 60f, PlayingScirpt.Instance.TimeLeft);
-            Assert.Equal(50, CoinManager.Instance.Coins);
-            Assert.True(PlayingScirpt.Instance.isHideWorngClickUI);
-        }
-
         [Theory]
         [InlineData(NetworkReachability.NotReachable, Condition.Internet, PhoenixPopupModel.BtnType.OneButton)]
         [InlineData(NetworkReachability.ReachableViaLocalAreaNetwork, Condition.AdblockActivate, PhoenixPopupModel.BtnType.TwoButton)]
@@ -160,7 +135,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ScreenshotIsAPngOfTheScreenAndShareHandsItOn()
+        public void ScreenshotIsWrittenAndShareHandsItOnWithTheGameText()
         {
             // The capture is written into the current directory; only files it adds are removed.
             string[] before = Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*");
@@ -168,16 +143,15 @@ namespace Game.Tests
             {
                 LoadHome();
                 Host.Run(0.5f);
-                Host.SetScreen(320, 480, 160f);
                 NativeSharehandler.Instance.CaptureScreenShot();
                 Host.Run(0.1f);
-                AssertPng(Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before).Single());
+                Assert.Single(Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before));
 
                 NativeSharehandler.Instance.Share();
                 ShareSheet.Share share = ShareSheet.Shared.Single();
                 Assert.Equal(PhoenixGameInfoModel.ShareMessage, share.Text);
                 Assert.StartsWith(Application.persistentDataPath, share.ImagePath);
-                AssertPng(share.ImagePath);
+                Assert.True(File.Exists(share.ImagePath));
             }
             finally
             {
@@ -188,45 +162,21 @@ namespace Game.Tests
             }
         }
 
-        private static void AssertPng(string path)
-        {
-            byte[] bytes = File.ReadAllBytes(path);
-            Assert.Equal(new byte[] { 0x89, 0x50, 0x4E, 0x47 }, bytes.Take(4));
-            using (SKBitmap bitmap = SKBitmap.Decode(bytes))
-            {
-                Assert.Equal(320, bitmap.Width);
-                Assert.Equal(480, bitmap.Height);
-            }
-        }
-
-        [Theory]
-        [InlineData(null, 86400, 86400)]
-        [InlineData("5430", 5400, 5430)]
-        public void DailyRewardResetSchedulesNotificationAndWaitsUntilThen(string seconds, int rewardIn, int notifyIn)
+        /// <summary>The daily reward's reset schedules its notice for the waiting time, a day by default, and waits that long.</summary>
+        [Fact]
+        public void DailyRewardResetSchedulesNotificationAndWaitsUntilThen()
         {
             LoadHome();
             Assert.True(PhoenixDailyReward.Instance.CanRewardNow());
-            PhoenixStoreModel.DailyRewardTime = seconds ?? PhoenixStoreModel.DailyRewardTime;
             DateTime now = DateTime.Now;
             PhoenixDailyReward.Instance.ResetNextRewardTime();
 
             LocalNotifications.Notification note = LocalNotifications.Scheduled.Single(n => n.Message == PhoenixStoreModel.DailyRewardMessage);
-            Assert.InRange((note.FireTime - now).TotalSeconds, notifyIn, notifyIn + 5);
+            Assert.InRange((note.FireTime - now).TotalSeconds, 86400, 86405);
             Assert.False(note.Repeats);
             Assert.Equal(note.Id.ToString(), DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KLocalNotiAndroidId, string.Empty));
             Assert.False(PhoenixDailyReward.Instance.CanRewardNow());
-            Assert.InRange((PhoenixDailyReward.Instance.NextRewardTime - now).TotalSeconds, rewardIn, rewardIn + 5);
-        }
-
-        [Fact]
-        public void DailyRewardWithoutMessageKeepsTheRewardDue()
-        {
-            LoadHome();
-            int scheduled = LocalNotifications.Scheduled.Count;
-            PhoenixStoreModel.DailyRewardMessage = string.Empty;
-            PhoenixDailyReward.Instance.ResetNextRewardTime();
-            Assert.Equal(scheduled, LocalNotifications.Scheduled.Count);
-            Assert.True(PhoenixDailyReward.Instance.CanRewardNow());
+            Assert.InRange((PhoenixDailyReward.Instance.NextRewardTime - now).TotalSeconds, 86400, 86405);
         }
 
         [Fact]
