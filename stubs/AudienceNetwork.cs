@@ -1,6 +1,6 @@
 // Stand-in for the Facebook Audience Network SDK (banner and interstitial ads, and the Android
-// bridge that gives the device's screen sizes): a load succeeds when the device is online and a
-// placement id is given; every answer comes on a later frame.
+// bridge of its ad utility): a load succeeds when the device is online and a placement id is
+// given; every answer comes on a later frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -173,38 +173,10 @@ namespace AudienceNetwork
 namespace AudienceNetwork.Utility
 {
     /// <summary>
-    /// The device's sizes: pixels from Screen, points as pixels divided by the density dpi/160.
+    /// The Android bridge that AdUtilityBridge chooses off the macOS editor. Nothing in the game
+    /// asks it for a size, so it overrides none of the bridge's answers.
     /// </summary>
     internal class AdUtilityBridgeAndroid : AdUtilityBridge
     {
-        private static double density()
-        {
-            return Screen.dpi / 160.0;
-        }
-
-        public override double deviceWidth()
-        {
-            return Screen.width;
-        }
-
-        public override double deviceHeight()
-        {
-            return Screen.height;
-        }
-
-        public override double width()
-        {
-            return Screen.width / density();
-        }
-
-        public override double height()
-        {
-            return Screen.height / density();
-        }
-
-        public override double convert(double deviceSize)
-        {
-            return density();
-        }
     }
 }

@@ -141,11 +141,6 @@ namespace UnityEngine
             rgba = pixels;
         }
 
-        internal byte[] Rgba
-        {
-            get { return rgba; }
-        }
-
         internal void Clear()
         {
             rgba = new byte[pixelWidth * pixelHeight * 4];
