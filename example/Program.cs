@@ -214,8 +214,14 @@ namespace Example
                 MethodInfo m = c.GetType().GetMethod(w[2], BindingFlags.Public | BindingFlags.Instance, null, args.Select(a => a.GetType()).ToArray(), null);
                 if (m != null)
                 {
+                    AlneZo.CoinManager coins = AlneZo.CoinManager.Instance;
                     Host.Guard(() => m.Invoke(c, args));
                     Host.Step();
+                    if (AlneZo.CoinManager.Instance != coins)
+                    {
+                        // A scene loaded at the frame's end: its scripts start on the next frame.
+                        Host.Step();
+                    }
                     return;
                 }
             }
@@ -251,16 +257,18 @@ namespace Example
                 + ", coins: " + (AlneZo.CoinManager.Instance != null ? AlneZo.CoinManager.Instance.Coins : 0));
         }
 
-        /// <summary>The game state, the level's time left, the main camera, the sound volume and the ads showing.</summary>
+        /// <summary>The game state, the level's time left, the main camera, the world canvas's match, the sound volume and the ads showing.</summary>
         private static void State()
         {
             Camera cam = Camera.main;
+            UnityEngine.UI.CanvasScaler scaler = UnityEngine.Object.FindObjectOfType<UnityEngine.UI.CanvasScaler>();
             AudioSource sound = AlneZo.PhoenixSound.Instance != null ? AlneZo.PhoenixSound.Instance.GetComponent<AudioSource>() : null;
             string[] ads = GoogleMobileAds.Api.BannerView.Shown.Select(b => "Google banner")
                 .Concat(AudienceNetwork.AdView.Shown.Select(b => "Facebook banner")).Concat(new[] { adOpen }.Where(a => a != null)).ToArray();
             Console.WriteLine("  game: " + AlneZo.GameManagerModel.CurrentGameState
                 + ", time left: " + (PlayingScirpt.Instance != null ? PlayingScirpt.Instance.TimeLeft.ToString("0.0", CultureInfo.InvariantCulture) : "-")
                 + ", camera: " + (cam != null ? cam.transform.position + " size " + cam.orthographicSize.ToString(CultureInfo.InvariantCulture) : "-")
+                + (scaler != null ? ", canvas match: " + scaler.matchWidthOrHeight.ToString(CultureInfo.InvariantCulture) : "")
                 + ", volume: " + AudioListener.volume.ToString(CultureInfo.InvariantCulture)
                 + (sound != null ? " (sounds " + sound.volume.ToString(CultureInfo.InvariantCulture) + ")" : "")
                 + ", ads showing: " + (ads.Length > 0 ? string.Join(", ", ads) : "none"));

@@ -1,6 +1,8 @@
 // Stand-in for the UniAndroidPermission plug-in (Android runtime permissions): the device grants
 // nothing until asked; a request opens the permission dialog, which waits until the player answers
-// it with UniAndroidPermission.Press; the answer reaches the game on the next frame.
+// it with UniAndroidPermission.Press; the answer reaches the game on the next frame. As Android
+// does, a request for a permission already granted opens no dialog and is answered as allowed on
+// the next frame.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -38,6 +40,11 @@ public class UniAndroidPermission : MonoBehaviour
 
     public static void RequestPermission(AndroidPermission permission, Action onAllow = null, Action onDeny = null, Action onDenyAndNeverAskAgain = null)
     {
+        if (IsPermitted(permission))
+        {
+            Host.Later(() => onAllow?.Invoke());
+            return;
+        }
         Current = new Request { Permission = permission, OnAllow = onAllow, OnDeny = onDeny, OnDenyAndNeverAskAgain = onDenyAndNeverAskAgain };
     }
 

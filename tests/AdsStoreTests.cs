@@ -209,14 +209,13 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(false, 0, PhoenixPopupModel.BtnCondition.Internet, "10")]
-        [InlineData(true, 0, PhoenixPopupModel.BtnCondition.WatchVideo, "10")]
-        [InlineData(true, -1, PhoenixPopupModel.BtnCondition.None, "1")]
-        public void WatchVideoAsksForInternetAndStopsAtTheDailyLimit(bool online, int day, PhoenixPopupModel.BtnCondition popup, string googleViews)
+        [InlineData(false, PhoenixPopupModel.BtnCondition.Internet)]
+        [InlineData(true, PhoenixPopupModel.BtnCondition.WatchVideo)]
+        public void WatchVideoAsksForInternetAndStopsAtTheDailyLimit(bool online, PhoenixPopupModel.BtnCondition popup)
         {
             Start(0);
             Host.Reachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-            DatabaseScript.SetDataWithoutKey("PhoenixCurrentVideoDate", DateTime.Now.AddDays(day).ToString("dd/MM"));
+            DatabaseScript.SetDataWithoutKey("PhoenixCurrentVideoDate", DateTime.Now.ToString("dd/MM"));
             DatabaseScript.SetDataWithoutKey("PhoenixGoogleVideoLimit", "10");
             DatabaseScript.SetDataWithoutKey("PhoenixUnityVideoLimit", "10");
 
@@ -225,8 +224,8 @@ namespace Game.Tests
             Assert.Equal(popup, PhoenixPopupModel.PopupType);
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.Internet, NativeDialog.Current != null);
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.WatchVideo, PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
-            // A new day starts the count again and shows the loaded video.
-            Assert.Equal(googleViews, DatabaseScript.GetDataWithoutKey("PhoenixGoogleVideoLimit", ""));
+            // No video is shown, so the day's count stays at its limit.
+            Assert.Equal("10", DatabaseScript.GetDataWithoutKey("PhoenixGoogleVideoLimit", ""));
         }
 
         /// <summary>

@@ -69,8 +69,6 @@ namespace Game.Tests
         public void VersionSetDataWithNothingStoredReadsItsDefaultJson(RuntimePlatform platform)
         {
             Host.Platform = platform;
-            LoadHome();
-            PlayerPrefs.DeleteKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON.ToString());
             VersionModel.VersionCode = "9";
             VersionModel.isHardUpdate = true;
             int logged = Host.Log.Count;

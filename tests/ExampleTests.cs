@@ -29,6 +29,8 @@ namespace Game.Tests
                 Session("press Home PlayButton", "press Level SelectLevel 0 0", "wait 1");
                 Assert.Equal("WorldScene", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
                 Assert.Contains("PlayingPanel", Program.OpenPanels());
+                // The print after the scene load shows the new scene's coin manager started.
+                Assert.DoesNotContain("coins: 0", output.ToString());
 
                 // The clue item opens the talk; the tap after closing it is swallowed.
                 Session("tap Key", "wait 2.5", "press Talk CloseTalkUI", "tap Umbrella");
@@ -74,7 +76,7 @@ namespace Game.Tests
             }
         }
 
-        /// <summary>Back from the background the game checks for an update and resumes the permission flow, which asks the package list.</summary>
+        /// <summary>In the background the game gets no frames; back from it, the game checks for an update and runs the permission resume's package check.</summary>
         [Fact]
         public void ComingBackFromTheBackgroundChecksTheVersionAndResumesThePermissions()
         {
@@ -84,6 +86,9 @@ namespace Game.Tests
             VersionModel.VersionCode = "2.0";
             VersionModel.Message = "Update";
             Program.Execute("background");
+            float time = Time.time;
+            Program.Execute("wait 10");
+            Assert.Equal(time, Time.time);
             Assert.Equal(PhoenixPopupModel.BtnCondition.None, PhoenixPopupModel.PopupType);
             int javaCalls = Host.JavaCalls.Count;
             Program.Execute("foreground");
@@ -91,7 +96,7 @@ namespace Game.Tests
             Assert.True(Host.JavaCalls.Count > javaCalls, "the permission resume asked for the package list");
         }
 
-        /// <summary>`state` prints the game state, the level's time left, the main camera, the volumes and the banner showing.</summary>
+        /// <summary>`state` prints the game state, the level's time left, the main camera, the canvas match, the volumes and the banner showing.</summary>
         [Fact]
         public void StatePrintsTheGameTheTimeLeftTheCameraTheVolumeAndTheAdShowing()
         {
@@ -99,7 +104,7 @@ namespace Game.Tests
             LoadHome();
             Host.Step();
             LoadWorld();
-            Assert.Contains("game: Playing, time left: 180.0, camera: (0.00, 0.00, -10.00) size 5, volume: 1 (sounds 1), ads showing: Google banner",
+            Assert.Contains("game: Playing, time left: 180.0, camera: (0.00, 0.00, -10.00) size 5, canvas match: 0.5, volume: 1 (sounds 1), ads showing: Google banner",
                 Printed(() => Program.Execute("state")));
         }
 

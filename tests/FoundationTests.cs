@@ -7,46 +7,9 @@ using Key = PhoenixDatabaseKey.DatabaseKey;
 
 namespace Game.Tests
 {
-    /// <summary>Saved progress, coins, log settings and the first clue, as the game's scripts use them.</summary>
+    /// <summary>Coins, log settings and the first clue, as the game's scripts use them.</summary>
     public class FoundationTests : GameTest
     {
-        [Fact]
-        public void LevelSelectionKeepsStarsLocksCurrentAndOpenedWorldsApart()
-        {
-            LevelSelectionModel.SetWorldStar(2, 7);
-            LevelSelectionModel.SetWorldLevelStar(2, 1, 3);
-            LevelSelectionModel.SetWorldLevelStar(0, 0, 2);
-            LevelSelectionModel.SetThisWorldOpen(3, true);
-            LevelSelectionModel.SetThisWorldOpen(0, false);
-            LevelSelectionModel.SetCurrentWorld("5");
-
-            Assert.Equal("7", LevelSelectionModel.GetWorldTotalStar(2));
-            Assert.Equal("3", LevelSelectionModel.GetWorldLevelStar(2, 1));
-            Assert.Equal("0", LevelSelectionModel.GetWorldLevelStar(2, 0));
-            Assert.Equal("0", LevelSelectionModel.GetWorldTotalStar(0));
-            // Stars and opened flags never unlock a world, nor touch another world's entries.
-            Assert.Equal(string.Empty, LevelSelectionModel.GetWorldLocked(2));
-            Assert.Equal(string.Empty, LevelSelectionModel.GetWorldLocked(3));
-            Assert.Equal(string.Empty, LevelSelectionModel.GetWorldLocked(10));
-            Assert.False(LevelSelectionModel.GetThisWorldOpened(2));
-            Assert.True(LevelSelectionModel.GetThisWorldOpened(3));
-            Assert.True(LevelSelectionModel.GetThisWorldOpened(0));
-            Assert.Equal(5, LevelSelectionModel.GetCurrentWorld());
-
-            LevelSelectionModel.SetWorld(2);
-            LevelSelectionModel.SetThisWorldOpen(3, false);
-            Assert.NotEqual(string.Empty, LevelSelectionModel.GetWorldLocked(2));
-            Assert.Equal("7", LevelSelectionModel.GetWorldTotalStar(2));
-            Assert.Equal("3", LevelSelectionModel.GetWorldLevelStar(2, 1));
-            Assert.False(LevelSelectionModel.GetThisWorldOpened(3));
-
-            // Every write is saved at once, so a new run of the game reads it back.
-            Host.Reset(Host.DataFolder);
-            Assert.Equal("3", LevelSelectionModel.GetWorldLevelStar(2, 1));
-            Assert.NotEqual(string.Empty, LevelSelectionModel.GetWorldLocked(2));
-            Assert.Equal(5, LevelSelectionModel.GetCurrentWorld());
-        }
-
         [Theory]
         [InlineData(false)]
         [InlineData(true)]

@@ -118,25 +118,23 @@ namespace Game.Tests
             Assert.DoesNotContain(item, Play.ObjectsToFind);
         }
 
+        /// <summary>With the light on one item, a tap outside its clickable area, on another item or on the background, is neither a find nor a miss.</summary>
         [Fact]
-        public void InALightLevelOnlyALitItemTappedThroughTheClickableAreaIsFound()
+        public void InALightLevelATapOutsideTheLightsClickableAreaIsNeitherAFindNorAMiss()
         {
             Start(Light);
-            GameObject lit = Find("Umbrella"), unlit = Find("Clock");
-            Assert.True(Play.LightgameObject.activeSelf);
-            Host.Send(Find("LightCircle"), "OnTriggerStay2D", lit.GetComponent<BoxCollider2D>());
+            Vector3 lit = Camera.main.WorldToScreenPoint(Find("Umbrella").transform.position);
+            // Briefly: held in the screen's edge zone the light would pan the view off the item.
+            Drag((int)lit.x + 250 + " " + ((int)lit.y - 250) + " 0.1");
+            Program.Execute("wait 0.1");
             Assert.Contains("Umbrella", Play.lightAreaObjects);
 
-            Vector3 off = Camera.main.WorldToScreenPoint(lit.transform.position);
-            TapAt(lit, off.x, off.y);
-            Assert.False(Play.isLightingClickActive);
-            Assert.Contains(lit, Play.ObjectsToFind);
-
-            TapAt(unlit, 540f, 960f);
-            Assert.True(Play.isLightingClickActive);
+            GameObject unlit = Find("Clock");
+            Program.Execute("tap Clock");
             Assert.Contains(unlit, Play.ObjectsToFind);
-            TapAt(lit, 540f, 960f);
-            Assert.DoesNotContain(lit, Play.ObjectsToFind);
+            Program.Execute("tap Background");
+            Assert.False(Play.isLightingClickActive);
+            Assert.False(Play.WrongClickTimerPanel.activeSelf);
         }
 
         /// <summary>
@@ -379,9 +377,9 @@ namespace Game.Tests
             Host.PointerDown();
             Host.Step();
             Assert.True(Play.isLightMove);
-            Host.Send(Find("LightCircle"), "OnTriggerStay2D", Find("Clock").GetComponent<BoxCollider2D>());
-            Assert.Empty(Play.lightAreaObjects);
             Host.Run(1f);
+            // What the moving light passes over is not listed.
+            Assert.Empty(Play.lightAreaObjects);
 
             Assert.Equal(Mathf.Clamp(x - 790f, -705f, 490f), light.localPosition.x, 0);
             Assert.Equal(Mathf.Clamp(y - 710f, -800f, 910f), light.localPosition.y, 0);

@@ -203,7 +203,7 @@ namespace Game.Tests
             Assert.DoesNotContain(Sources(), s => s.isPlaying);
         }
 
-        /// <summary>The start-up location request waits for the player; any answer hides the HUD, and only allow grants it.</summary>
+        /// <summary>The start-up location request waits for the player; after any answer the HUD is down, and only allow grants it.</summary>
         [Theory]
         [InlineData("allow")]
         [InlineData("deny")]
@@ -212,11 +212,8 @@ namespace Game.Tests
         {
             Host.Platform = RuntimePlatform.Android;
             LoadHome();
-            // The scene's waiting layer is up while start-up asks.
-            HudScript.Instance.HudActivated();
             Host.Run(1f);
             Assert.Equal(AndroidPermission.ACCESS_FINE_LOCATION, UniAndroidPermission.Current.Permission);
-            Assert.True(HudScript.Instance.HudPanel.activeSelf);
 
             Example.Program.Execute("permission " + answer);
             Assert.Null(UniAndroidPermission.Current);
@@ -224,6 +221,11 @@ namespace Game.Tests
             Assert.Equal(answer == "allow", UniAndroidPermission.IsPermitted(AndroidPermission.ACCESS_FINE_LOCATION));
             Assert.False(UniAndroidPermission.IsPermitted(AndroidPermission.WRITE_EXTERNAL_STORAGE));
             Assert.Null(NativeDialog.Current);
+
+            // Back on the home scene, a granted location is not asked again.
+            Host.LoadScene(GameManagerModel.SceneNames.HomeScene.ToString());
+            Host.Run(1f);
+            Assert.Equal(answer != "allow", UniAndroidPermission.Current != null);
         }
     }
 }

@@ -1,7 +1,9 @@
 // Stand-in for the Unity engine's player loop (not rebuilt): the host that the example and the
-// tests drive. It keeps the scene's objects, steps frames (Start, Update, Invoke, coroutines,
-// end-of-frame destruction), sends messages by name, loads scenes through registered builders and
-// holds the device settings and input that Screen, Application and Input report.
+// tests drive. It keeps the scene's objects, steps frames (Start, canvas layout over the cameras,
+// 2D trigger messages, Update, Invoke, coroutines, end-of-frame destruction; none while the game
+// is in the background), sends messages by name, sends the pause to and from the background,
+// writes PlayerPrefs at quit, loads scenes through registered builders and holds the device
+// settings and input that Screen, Application and Input report.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -32,6 +34,7 @@ namespace UnityEngine
         private static string pendingScene;
         internal static float TimeNow, DeltaTime = 1f / 60f;
         internal static string ActiveScene = string.Empty;
+        private static bool inBackground;
 
         /// <summary>Every Debug line and every exception a script threw.</summary>
         public static List<string> Log = new List<string>();
@@ -53,7 +56,6 @@ namespace UnityEngine
         internal static Vector3 MousePosition;
         internal static bool MouseDown, MouseUp;
         internal static List<Touch> Touches = new List<Touch>();
-        internal static Dictionary<string, float> Axes = new Dictionary<string, float>();
         internal static Dictionary<string, string> Prefs = new Dictionary<string, string>();
         internal static System.Random Random = new System.Random();
 
@@ -78,6 +80,7 @@ namespace UnityEngine
             resources = new Dictionary<string, Object>();
             pendingScene = null;
             ActiveScene = string.Empty;
+            inBackground = false;
             TimeNow = 0f;
             DeltaTime = 1f / 60f;
             Log = new List<string>();
@@ -93,7 +96,6 @@ namespace UnityEngine
             MousePosition = Vector3.zero;
             MouseDown = MouseUp = false;
             Touches = new List<Touch>();
-            Axes = new Dictionary<string, float>();
             Random = new System.Random();
             ResourcesFolder = resourcesFolder;
             DataFolder = dataFolder ?? Path.Combine(Path.GetTempPath(), "game-data-" + Guid.NewGuid().ToString("N"));
@@ -195,14 +197,19 @@ namespace UnityEngine
         public static void Run(float seconds, float deltaTime = 1f / 60f)
         {
             float end = TimeNow + seconds - deltaTime / 2f;
-            while (TimeNow < end)
+            while (TimeNow < end && !inBackground)
             {
                 Step(deltaTime);
             }
         }
 
+        /// <summary>One frame; a game in the background gets none.</summary>
         public static void Step(float deltaTime = 1f / 60f)
         {
+            if (inBackground)
+            {
+                return;
+            }
             DeltaTime = deltaTime;
             TimeNow += deltaTime;
 
@@ -362,6 +369,7 @@ namespace UnityEngine
         /// <summary>The engine's OnApplicationPause to the active scripts: true going to the background, false coming back.</summary>
         public static void Pause(bool paused)
         {
+            inBackground = paused;
             foreach (MonoBehaviour mb in Behaviours().ToList())
             {
                 if (Object.IsAlive(mb) && mb.enabled && mb.owner.IsActiveInHierarchy())

@@ -452,7 +452,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// A UI rectangle centred on its world position; sizeDelta is its size in its parent's units.
+    /// A UI rectangle centred on its world position; sizeDelta is its size in its own units, which
+    /// GetWorldCorners scales by its lossyScale into world units.
     /// </summary>
     public class RectTransform : Transform
     {

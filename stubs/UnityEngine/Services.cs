@@ -101,15 +101,10 @@ namespace UnityEngine
             return button == 0 && Host.MouseUp;
         }
 
-        /// <summary>Throws for an axis the host did not define, as the engine does.</summary>
+        /// <summary>Throws, as the engine does for an axis its input settings do not define: the host defines none.</summary>
         public static float GetAxis(string axisName)
         {
-            float value;
-            if (!Host.Axes.TryGetValue(axisName, out value))
-            {
-                throw new ArgumentException("Input Axis " + axisName + " is not setup.");
-            }
-            return value;
+            throw new ArgumentException("Input Axis " + axisName + " is not setup.");
         }
     }
 
@@ -198,11 +193,6 @@ namespace UnityEngine
         public static void SetString(string key, string value)
         {
             Host.Prefs[key] = value ?? string.Empty;
-        }
-
-        public static void DeleteKey(string key)
-        {
-            Host.Prefs.Remove(key);
         }
 
         public static void Save()
