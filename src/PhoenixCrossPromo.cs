@@ -203,14 +203,14 @@ public class PhoenixCrossPromo : MonoBehaviour
     {
         if (Application.platform == RuntimePlatform.Android)
         {
-            AndroidJavaClass up = new AndroidJavaClass(Common.android_unity_player);
-            AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>(Common.android_current_activity);
-            AndroidJavaObject intent = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
-            AndroidJavaObject intentConfi = intent.Call<AndroidJavaObject>(Common.android_intent_labelled_activity, 0);
+            using AndroidJavaClass up = new AndroidJavaClass(Common.android_unity_player);
+            using AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>(Common.android_current_activity);
+            using AndroidJavaObject intent = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
+            using AndroidJavaObject intentConfi = intent.Call<AndroidJavaObject>(Common.android_intent_labelled_activity, 0);
             var listSize = intentConfi.Call<int>(Common.android_intent_size);
             for (int i = 0; i < listSize; i++)
             {
-                AndroidJavaObject confi = intentConfi.Call<AndroidJavaObject>(Common.android_intent_get, i);
+                using AndroidJavaObject confi = intentConfi.Call<AndroidJavaObject>(Common.android_intent_get, i);
                 string str = confi.Get<string>(Common.android_intent_package_name);
                 if (str.CompareTo(package) == 0)
                     return true;

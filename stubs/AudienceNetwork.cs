@@ -173,7 +173,7 @@ namespace AudienceNetwork
 namespace AudienceNetwork.Utility
 {
     /// <summary>
-    /// The Android bridge that AdUtilityBridge chooses off the macOS editor. Nothing in the game
+    /// The Android bridge that AdUtilityBridge chooses on Android. Nothing in the game
     /// asks it for a size, so it overrides none of the bridge's answers.
     /// </summary>
     internal class AdUtilityBridgeAndroid : AdUtilityBridge

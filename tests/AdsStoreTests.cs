@@ -77,6 +77,9 @@ namespace Game.Tests
             Host.Run(0.1f);
 
             Assert.Equal(shown ? 1 : 0, BannerView.Shown.Count);
+            // Nor does a Facebook banner come later in place of a held-back one.
+            Host.Run(61f);
+            Assert.Empty(AudienceNetwork.AdView.Shown);
             Assert.Equal(situation == "native", GameObject.Find("PhoenixGoogleNativeAds") != null);
             // A passed window is cleared; the coins kept under the same name stay.
             Assert.Equal(situation == "adBlockWindow", DatabaseScript.GetData(Key.KPhoenixAdsBlockTime, "") != "");
@@ -209,37 +212,42 @@ namespace Game.Tests
         }
 
         [Theory]
-        [InlineData(false, PhoenixPopupModel.BtnCondition.Internet)]
-        [InlineData(true, PhoenixPopupModel.BtnCondition.WatchVideo)]
-        public void WatchVideoAsksForInternetAndStopsAtTheDailyLimit(bool online, PhoenixPopupModel.BtnCondition popup)
+        [InlineData(false, 10, PhoenixPopupModel.BtnCondition.Internet)]
+        [InlineData(true, 10, PhoenixPopupModel.BtnCondition.WatchVideo)]
+        [InlineData(true, 9, PhoenixPopupModel.BtnCondition.None)]
+        public void WatchVideoAsksForInternetAndStopsAtTheDailyLimit(bool online, int unityViews, PhoenixPopupModel.BtnCondition popup)
         {
             Start(0);
             Host.Reachability = online ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
             DatabaseScript.SetDataWithoutKey("PhoenixCurrentVideoDate", DateTime.Now.ToString("dd/MM"));
             DatabaseScript.SetDataWithoutKey("PhoenixGoogleVideoLimit", "10");
-            DatabaseScript.SetDataWithoutKey("PhoenixUnityVideoLimit", "10");
+            DatabaseScript.SetDataWithoutKey("PhoenixUnityVideoLimit", unityViews.ToString());
 
             StoreScript.Instance.VideoCoinButton();
 
             Assert.Equal(popup, PhoenixPopupModel.PopupType);
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.Internet, NativeDialog.Current != null);
             Assert.Equal(popup == PhoenixPopupModel.BtnCondition.WatchVideo, PhoenixPopup.Instance.GameCustomPopupPanel.activeSelf);
-            // No video is shown, so the day's count stays at its limit.
+            // Google's count stays at its limit; Unity, under its own, plays the video instead.
             Assert.Equal("10", DatabaseScript.GetDataWithoutKey("PhoenixGoogleVideoLimit", ""));
+            Assert.Equal("10", DatabaseScript.GetDataWithoutKey("PhoenixUnityVideoLimit", ""));
         }
 
         /// <summary>
         /// The store's video button plays the Google video requested once the ads settings are read,
         /// or readies a Unity one for the next tap; only a finished video pays its coins and starts
-        /// its network's cool-down.
+        /// its network's cool-down, and the sound comes back however it ends.
         /// </summary>
         [Theory]
-        [InlineData(true, true)]
-        [InlineData(true, false)]
-        [InlineData(false, true)]
-        [InlineData(false, false)]
-        public void VideoCoinButtonPaysOnlyAFinishedVideo(bool google, bool finished)
+        [InlineData(true, ShowResult.Finished)]
+        [InlineData(true, ShowResult.Skipped)]
+        [InlineData(false, ShowResult.Finished)]
+        [InlineData(false, ShowResult.Skipped)]
+        [InlineData(false, ShowResult.Failed)]
+        public void VideoCoinButtonPaysOnlyAFinishedVideo(bool google, ShowResult result)
         {
+            bool finished = result == ShowResult.Finished;
+            int loads = 0;
             if (google)
             {
                 Start(0);
@@ -253,12 +261,22 @@ namespace Game.Tests
                 Host.Step();
             }
             int before = CoinManager.Instance.Coins;
+            PhoenixAdsModel.VideoAdsLoad += n => loads++;
             RewardBasedVideoAd.SkipNextShow = !finished;
-            Advertisement.NextShowResult = finished ? ShowResult.Finished : ShowResult.Skipped;
+            Advertisement.NextShowResult = result;
             StoreScript.Instance.VideoCoinButton();
             Host.Run(3f);
             Assert.Equal(before + (finished ? PhoenixStoreModel.VideoCoin : 0), CoinManager.Instance.Coins);
             Assert.Equal(finished, (google ? PhoenixAdsModel.googleVideoTimer : PhoenixAdsModel.unityVideoTimer) > 0f);
+            Assert.Equal(1f, AudioListener.volume);
+            // A closed Google video is loaded again, once.
+            Assert.Equal(google ? 1 : 0, loads);
+
+            // Tapped again at once, a video plays and pays unless only Unity is left, cooling down.
+            before = CoinManager.Instance.Coins;
+            StoreScript.Instance.VideoCoinButton();
+            Host.Run(3f);
+            Assert.Equal(before + (!google && finished ? 0 : PhoenixStoreModel.VideoCoin), CoinManager.Instance.Coins);
         }
 
         [Fact]

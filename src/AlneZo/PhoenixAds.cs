@@ -200,9 +200,12 @@ namespace AlneZo
         public static AdRequest CreateAdRequest()
         {
             AdRequest.Builder builder = new AdRequest.Builder();
-            // The current device is always registered as a test device, along with each configured
-            // id, so Google serves test ads on those devices even when live ids are used.
-            builder.AddTestDevice(PhoenixConstant.Device);
+            // In test mode the current device is registered as a test device; each configured id
+            // always is, so Google serves test ads on those devices even when live ids are used.
+            if (PhoenixAdsModel.IsTest)
+            {
+                builder.AddTestDevice(PhoenixConstant.Device);
+            }
             for (int i = 0; i < PhoenixAdsModel.Google_TestAds_Device_List.Count; i++)
             {
                 builder.AddTestDevice(PhoenixAdsModel.Google_TestAds_Device_List[i]);
@@ -497,12 +500,12 @@ namespace AlneZo
         {
             if (PhoenixAdsModel.IsAdsShow && PhoenixAdsModel.Is_Admin_AdsShow && !AdblockDeactived() && BannerAdsMinmumTime())
             {
-                // With Facebook priority and Facebook testing both on, no banner is requested here
-                // at all.
+                // With Facebook priority and Facebook testing both on, only Facebook is used.
                 if (PhoenixAdsModel.Is_FbPriority == true)
                 {
                     if (PhoenixAdsModel.Is_FbTesting == true)
                     {
+                        FacebookBannerAds();
                     }
                     else
                     {
@@ -517,7 +520,7 @@ namespace AlneZo
             else
             {
                 // When any banner gate fails, the Facebook banner loader runs after 60 seconds. It
-                // does not recheck these gates.
+                // checks these gates again.
                 Invoke("FacebookBannerAds", 60);
             }
         }
@@ -561,7 +564,10 @@ namespace AlneZo
 
         public void FacebookBannerAds()
         {
-            ChangeFacebookBannerAds(AudienceNetwork.AdPosition.BOTTOM);
+            if (PhoenixAdsModel.IsAdsShow && PhoenixAdsModel.Is_Admin_AdsShow && !AdblockDeactived() && BannerAdsMinmumTime())
+            {
+                ChangeFacebookBannerAds(AudienceNetwork.AdPosition.BOTTOM);
+            }
         }
         #endregion
 
@@ -1153,9 +1159,11 @@ namespace AlneZo
             {
                 if (PhoenixAdsModel.DailyVideoLimit != 0)
                 {
-                    if (Google_IsVideoAdReady() == false)
+                    // A Google video at its daily cap leaves the tap to Unity, as one not ready
+                    // does; Unity plays only off its own cool-down.
+                    if (Google_IsVideoAdReady() == false || PhoenixAdsModel.GoogleVideoLimit >= PhoenixAdsModel.DailyVideoLimit)
                     {
-                        if (RequestUnityVideoAds())
+                        if (RequestUnityVideoAds() && (int)PhoenixAdsModel.unityVideoTimer == 0)
                         {
                             if (PhoenixAdsModel.UnityVideoLimit >= PhoenixAdsModel.DailyVideoLimit)
                             {
@@ -1204,7 +1212,7 @@ namespace AlneZo
                 {
                     if (Google_IsVideoAdReady() == false)
                     {
-                        if (RequestUnityVideoAds())
+                        if (RequestUnityVideoAds() && (int)PhoenixAdsModel.unityVideoTimer == 0)
                         {
                             ShowUnityVideoAds();
                         }
@@ -1359,26 +1367,28 @@ namespace AlneZo
                 return;
             }
 
-            // RewardBasedVideoAd.Instance is a shared singleton. Each call to this method adds
-            // another set of handlers to it, and this method is called again after every close and
-            // every failed load.
-            Google_RewardedVideoView = RewardBasedVideoAd.Instance;
-            // Called when an ad request has successfully loaded.
-            Google_RewardedVideoView.OnAdLoaded += Google_RewardBasedVideoLoaded;
-            // Called when an ad request failed to load.
-            Google_RewardedVideoView.OnAdFailedToLoad += Google_RewardBasedVideoFailedToLoad;
-            // Called when an ad is shown.
-            Google_RewardedVideoView.OnAdOpening += Google_RewardBasedVideoOpened;
-            // Called when the ad has finished playing.
-            Google_RewardedVideoView.OnAdCompleted += Google_RewardBasedVideoShow;
-            // Called when the ad starts to play.
-            Google_RewardedVideoView.OnAdStarted += Google_RewardBasedVideoStarted;
-            // Called when the user should be rewarded for watching a video.
-            Google_RewardedVideoView.OnAdRewarded += Google_RewardBasedVideoRewarded;
-            // Called when the ad is closed.
-            Google_RewardedVideoView.OnAdClosed += Google_RewardBasedVideoClosed;
-            // Called when the ad click caused the user to leave the application.
-            Google_RewardedVideoView.OnAdLeavingApplication += Google_RewardBasedVideoLeftApplication;
+            // RewardBasedVideoAd.Instance is a shared singleton, and this method is called again
+            // after every close and every failed load, so its handlers are added only once.
+            if (Google_RewardedVideoView == null)
+            {
+                Google_RewardedVideoView = RewardBasedVideoAd.Instance;
+                // Called when an ad request has successfully loaded.
+                Google_RewardedVideoView.OnAdLoaded += Google_RewardBasedVideoLoaded;
+                // Called when an ad request failed to load.
+                Google_RewardedVideoView.OnAdFailedToLoad += Google_RewardBasedVideoFailedToLoad;
+                // Called when an ad is shown.
+                Google_RewardedVideoView.OnAdOpening += Google_RewardBasedVideoOpened;
+                // Called when the ad has finished playing.
+                Google_RewardedVideoView.OnAdCompleted += Google_RewardBasedVideoShow;
+                // Called when the ad starts to play.
+                Google_RewardedVideoView.OnAdStarted += Google_RewardBasedVideoStarted;
+                // Called when the user should be rewarded for watching a video.
+                Google_RewardedVideoView.OnAdRewarded += Google_RewardBasedVideoRewarded;
+                // Called when the ad is closed.
+                Google_RewardedVideoView.OnAdClosed += Google_RewardBasedVideoClosed;
+                // Called when the ad click caused the user to leave the application.
+                Google_RewardedVideoView.OnAdLeavingApplication += Google_RewardBasedVideoLeftApplication;
+            }
 
             Google_RewardedVideoView.LoadAd(CreateAdRequest(), CurrentAdsId(PhoenixAdsModel.AdsType.Video, PhoenixAdsModel.AdNetwork.Google));
         }
@@ -1615,6 +1625,8 @@ namespace AlneZo
             else if (obj == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY FAILED - Message - " + message);
+                // Only a Unity show reports a failure here, after the volume was set to 0.
+                Singleton<PhoenixSound>.Instance.SetVolume(1);
             }
         }
 

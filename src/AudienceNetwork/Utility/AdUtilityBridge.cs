@@ -26,9 +26,8 @@ namespace AudienceNetwork.Utility
 
         private static IAdUtilityBridge createInstance()
         {
-            // Every platform except the macOS editor gets the Android bridge, so these fixed
-            // values are returned only there.
-            if (Application.platform != RuntimePlatform.OSXEditor)
+            // Only Android gets the Android bridge; every other platform gets these fixed values.
+            if (Application.platform == RuntimePlatform.Android)
             {
                 return new AdUtilityBridgeAndroid();
             }
@@ -38,7 +37,7 @@ namespace AudienceNetwork.Utility
 
         public virtual double deviceWidth()
         {
-            // Fixed editor values: the 2208×1242 device size is twice the 1104×621 size from
+            // Fixed values: the 2208×1242 device size is twice the 1104×621 size from
             // width() and height().
             return 2208;
         }
