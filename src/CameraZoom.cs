@@ -74,11 +74,12 @@ public class CameraZoom : MonoBehaviour
         try
         {
             // Pixels divided by dpi gives inches. A 1080×1920 screen at 440 dpi is 2.45×4.36 in, a
-            // 5.0 in diagonal, so it is not a tablet.
+            // 5.0 in diagonal, so it is not a tablet. An unknown dpi (0) divides to infinity, not
+            // an exception, so it answers not a tablet here, as the catch does.
             float screenWidth = Screen.width / Screen.dpi;
             float screenHeight = Screen.height / Screen.dpi;
             double diagonal = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));
-            return diagonal >= 6;
+            return Screen.dpi != 0 && diagonal >= 6;
         }
         catch (UnityException)
         {
@@ -158,7 +159,7 @@ public class CameraZoom : MonoBehaviour
                 // The glide keeps 80% of the last delta each frame, so 1.0 falls below 0.01 after
                 // about 21 frames, when it stops.
                 touchDeltaPosition = Vector3.Lerp(touchDeltaPosition, Vector3.zero, 0.2f);
-                transform.Translate(-touchDeltaPosition.x * (Time.deltaTime * 1.5f), -touchDeltaPosition.y * (Time.deltaTime * 1.5f), 0 );
+                transform.Translate(touchDeltaPosition.x * (Time.deltaTime * 1.5f), touchDeltaPosition.y * (Time.deltaTime * 1.5f), 0 );
                 float cameraHeight = linkedCamera.orthographicSize;
                 float cameraWidth = cameraHeight * Screen.width / Screen.height;
                 Vector3 temppositionSecond = transform.position;
@@ -222,12 +223,8 @@ public class CameraZoom : MonoBehaviour
                 float prevMagnitude = (touchZeroPrevPos - touchOnePrevPos).magnitude;
                 float currentMagnitude = (touchZero.position - touchOne.position).magnitude;
 
-                // If the finger spread is unchanged, the previous frame's difference keeps being
-                // applied.
-                if (prevMagnitude != currentMagnitude)
-                {
-                    deltaMagnitudeDiff = prevMagnitude - currentMagnitude;
-                }
+                // Fingers held still, or a new pinch's first frame, give no difference, so no zoom.
+                deltaMagnitudeDiff = prevMagnitude - currentMagnitude;
                 // A positive difference means the fingers closed, so the size grows and the view
                 // zooms out. Going from 400 to 380 px apart at 60 fps adds 20×0.5×0.0167 ≈ 0.17.
                 linkedCamera.orthographicSize += deltaMagnitudeDiff * (orthoZoomSpeed * Time.deltaTime);

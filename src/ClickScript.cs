@@ -105,10 +105,10 @@ public class ClickScript : MonoBehaviour
             string isLocked = LevelSelectionModel.GetWorldLocked(currentWorld + 1);
 
             // An empty lock value for the next world means it is still closed, so the first secret
-            // item of the current world opens it.
-            if (isLocked == string.Empty)
+            // item of the current world opens it; not while a hint for another item runs, as that
+            // tap found nothing.
+            if (isLocked == string.Empty && !PlayingScirpt.Instance.isHintInProgress)
             {
-                // No branch handles world 9, so a tap there never opens the next world.
                 if (currentWorld == 0)
                 {
                     if (gameObject.name == WordleDetectiveTag.levelOne_First_SecretItemTag)
@@ -170,6 +170,13 @@ public class ClickScript : MonoBehaviour
                     if (gameObject.name == WordleDetectiveTag.levelNine_First_SecretItemTag)
                     {
                         GetClue(9);
+                    }
+                }
+                else if (currentWorld == 9)
+                {
+                    if (gameObject.name == WordleDetectiveTag.levelTen_First_SecretItemTag)
+                    {
+                        GetClue(10);
                     }
                 }
                 else if (currentWorld == 10)

@@ -22,9 +22,8 @@ public class CollectedObjectAnimScript : MonoBehaviour
             // Lerps from the current position each frame, so it moves faster as the ratio grows
             // and goes past the target when it exceeds 1.
             transform.position = Vector3.LerpUnclamped(transform.position, TargetPoint, (elapsedTime / time) );
-            // Steps by the fixed timestep, not frame time, so the real length depends on frame
-            // rate.
-            elapsedTime += Time.fixedDeltaTime;
+            // Steps by the frame's time, so the flight lasts 1.5 seconds at any frame rate.
+            elapsedTime += Time.deltaTime;
             // Coins are added once, half a second into the flight, and not when it ends.
             if (elapsedTime >= 0.5f && !isCollected)
             {

@@ -80,6 +80,7 @@ public static class WordleDetectiveTag
     public const string levelSeven_First_SecretItemTag = "Letter";
     public const string levelEight_First_SecretItemTag = "Badge";
     public const string levelNine_First_SecretItemTag = "Camera";
+    public const string levelTen_First_SecretItemTag = "Handcuffs";
     public const string levelEleven_First_SecretItemTag = "Ring";
     public const string levelTwelve_First_SecretItemTag = "Notebook";
     public const string levelThirteen_First_SecretItemTag = "Medal";

@@ -23,9 +23,8 @@ public class DummyObjectAnimScript : MonoBehaviour {
 		float time = 1.5f;
 		while (elapsedTime <= time) {
 			transform.position = Vector3.LerpUnclamped (transform.position, TargetPoint, (elapsedTime) / time);
-			// Steps by fixedDeltaTime once per frame, so the flight lasts a frame count (about 75
-			// at 0.02), not 1.5 real seconds.
-			elapsedTime += Time.fixedDeltaTime;
+			// Steps by the frame's time, so the flight lasts 1.5 seconds at any frame rate.
+			elapsedTime += Time.deltaTime;
 
 
 			if (elapsedTime >= 0.3f) {

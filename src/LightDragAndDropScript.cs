@@ -37,13 +37,13 @@ public class LightDragAndDropScript : MonoBehaviour
         try
         {
             // Screen.dpi can be 0 on some devices, which makes these divisions infinite rather
-            // than throwing, so the 6-inch test then reports a tablet. Example: 1080 by 1920
-            // pixels at 440 dpi gives about 2.45 by 4.36 inches, a 5.0-inch diagonal, so not a
-            // tablet.
+            // than throwing, so that case answers not a tablet, as the catch does. Example: 1080
+            // by 1920 pixels at 440 dpi gives about 2.45 by 4.36 inches, a 5.0-inch diagonal, so
+            // not a tablet.
             float screenWidth = Screen.width / Screen.dpi;
             float screenHeight = Screen.height / Screen.dpi;
             double diagonalInches = Mathf.Sqrt(Mathf.Pow(screenWidth, 2) + Mathf.Pow(screenHeight, 2));
-            return (diagonalInches >= 6.0);
+            return (Screen.dpi != 0 && diagonalInches >= 6.0);
         }
 
         catch (UnityException)
@@ -67,6 +67,14 @@ public class LightDragAndDropScript : MonoBehaviour
         {
             PlayingScirpt.Instance.isLightingClickActive = false;
             DragActive();
+        }
+
+        // The release ends the drag wherever the pointer is, over the clickable area, an ignored
+        // object or a panel too.
+        if (Input.GetMouseButtonUp(0))
+        {
+            PlayingScirpt.Instance.isLightMove = false;
+            isDown = false;
         }
     }
 
@@ -105,12 +113,6 @@ public class LightDragAndDropScript : MonoBehaviour
                 // The light is offset 250 pixels left and up from the finger so the finger does
                 // not cover what it lights.
                 TargetPoint = Input.mousePosition + new Vector3(-250, 250, 0);
-            }
-
-            if (Input.GetMouseButtonUp(0))
-            {
-                PlayingScirpt.Instance.isLightMove = false;
-                isDown = false;
             }
 
             if (isDown)

@@ -20,10 +20,10 @@ public class lightScript : MonoBehaviour
         if (Impact)
         {
 
-            // Dividing by deltaTime makes the fade faster on faster frames: at 60 fps each frame
-            // removes about 0.29, so 7 reaches 0 in about 24 frames. The object is destroyed once
-            // intensity reaches 0.
-            gameObject.GetComponent<Light>().intensity -= 1 / Time.deltaTime * Sqr * 0.0001f;
+            // The fade is Sqr * 0.36 a second, whatever the frame rate: at 60 fps each frame
+            // removes about 0.29, so 7 reaches 0 in about 24 frames (0.4 s). The object is
+            // destroyed once intensity reaches 0.
+            gameObject.GetComponent<Light>().intensity -= Time.deltaTime * Sqr * 0.36f;
             if (gameObject.GetComponent<Light>().intensity <= 0)
             {
                 Destroy(gameObject);

@@ -10,6 +10,9 @@ public class loopScript : MonoBehaviour
 {
     public GameObject chosenEffect;
     public float loopTimeLimit = 2f;
+    // The effect now shown, kept here so that it goes with this object even if the loop stopped
+    // while waiting.
+    GameObject effectPlayer;
 
     void Start()
     {
@@ -27,12 +30,17 @@ public class loopScript : MonoBehaviour
     /// </summary>
     IEnumerator EffectLoop()
     {
-        GameObject effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation) as GameObject;
+        effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation) as GameObject;
 
         yield return new WaitForSeconds(loopTimeLimit);
 
         Destroy(effectPlayer);
 
         PlayEffect();
+    }
+
+    void OnDestroy()
+    {
+        Destroy(effectPlayer);
     }
 }

@@ -54,7 +54,7 @@ namespace Game.Tests
             int before = CoinManager.Instance.Coins;
             GameObject item = new GameObject("Collected");
             item.AddComponent<CollectedObjectAnimScript>().TargetPoint = PlayingScirpt.Instance.CollectTarget.position;
-            Host.Run(1.5f);
+            Host.Run(1.55f);
             Assert.True(item == null, "the object is removed at the end of its flight");
             Host.Run(2f);
             Assert.Equal(before + PhoenixStoreModel.CollectObjectCoin, CoinManager.Instance.Coins);

@@ -48,23 +48,28 @@ namespace Game.Tests
             Assert.InRange(Time.time - started, 0.44f, 0.49f);
         }
 
-        /// <summary>The home scene's loop spawns an effect whose light fades out, then the next one 2 s after the first.</summary>
-        [Fact]
-        public void HomeLoopEffectsLightFadesOverAboutTwentyFourFramesAndDestroysIt()
+        /// <summary>
+        /// The home scene's loop spawns an effect whose light fades out in about 0.4 s at any frame
+        /// rate (24 frames at 60 fps, 12 at 30), then the next one 2 s after the first.
+        /// </summary>
+        [Theory]
+        [InlineData(60)]
+        [InlineData(30)]
+        public void HomeLoopEffectsLightFadesOverAboutTwentyFourFramesAndDestroysIt(int fps)
         {
             LoadHome();
             GameObject go = Find("Sparkle(Clone)");
             Light light = go.GetComponent<Light>();
-            Host.Step();
-            Assert.Equal(7f - 0.294f, light.intensity, 3);
-            for (int i = 0; i < 22; i++)
+            Host.Step(1f / fps);
+            Assert.Equal(7f - 0.294f * 60 / fps, light.intensity, 3);
+            for (int i = 0; i < fps * 2 / 5 - 2; i++)
             {
-                Host.Step();
+                Host.Step(1f / fps);
             }
             Assert.True(go != null && light.intensity > 0f);
-            Host.Step();
+            Host.Step(1f / fps);
             Assert.True(go == null, "destroyed once the intensity reaches 0");
-            Host.Run(1.7f);
+            Host.Run(1.7f, 1f / fps);
             Find("Sparkle(Clone)");
         }
 

@@ -54,18 +54,26 @@ namespace Game.Tests
         [InlineData(WordleDetectiveTag.levelOne_First_SecretItemTag, false, true)]
         [InlineData("Umbrella", false, false)]
         [InlineData(WordleDetectiveTag.levelOne_First_SecretItemTag, true, false)]
-        public void FirstSecretItemOfWorldZeroOpensWorldOne(string item, bool alreadyUnlocked, bool opens)
+        [InlineData(WordleDetectiveTag.levelTen_First_SecretItemTag, false, true, 9)]
+        public void FirstSecretItemOfTheCurrentWorldOpensTheNext(string item, bool alreadyUnlocked, bool opens, int world = 0)
         {
             if (alreadyUnlocked)
             {
-                LevelSelectionModel.SetWorld(1);
+                LevelSelectionModel.SetWorld(world + 1);
             }
-            LoadWorld(0, 0);
+            LoadWorld(world, 0);
+            if (world > 0)
+            {
+                // As the clue before it leaves it; the example's picture holds world 0's items, so its
+                // Key stands for this world's first secret item.
+                LevelSelectionModel.SetCurrentWorld(world.ToString());
+                Find(WordleDetectiveTag.levelOne_First_SecretItemTag).name = item;
+            }
             Tap(Find(item));
 
-            Assert.Equal(opens, LevelSelectionModel.GetThisWorldOpened(1));
-            Assert.Equal(opens ? 1 : 0, LevelSelectionModel.GetCurrentWorld());
-            Assert.Equal(opens || alreadyUnlocked, LevelSelectionModel.GetWorldLocked(1) != string.Empty);
+            Assert.Equal(opens, LevelSelectionModel.GetThisWorldOpened(world + 1));
+            Assert.Equal(opens ? world + 1 : world, LevelSelectionModel.GetCurrentWorld());
+            Assert.Equal(opens || alreadyUnlocked, LevelSelectionModel.GetWorldLocked(world + 1) != string.Empty);
             Assert.Equal(opens, TalkScript.Instance.talkPanel.activeSelf);
         }
     }

@@ -388,6 +388,20 @@ namespace Game.Tests
             Host.PointerUp();
             Host.Step();
             Assert.False(Play.isLightMove);
+
+            // Released over the light's own clickable area, or over the pause button, it stops too.
+            foreach (Vector3 over in new[] { light.position, Find("PauseButton").transform.position })
+            {
+                Host.SetPointer(x, y);
+                Host.PointerDown();
+                Host.Step();
+                Assert.True(Play.isLightMove);
+                Vector3 at = Camera.main.WorldToScreenPoint(over);
+                Host.SetPointer(at.x, at.y);
+                Host.PointerUp();
+                Host.Step();
+                Assert.False(Play.isLightMove);
+            }
         }
 
         [Fact]
@@ -402,6 +416,13 @@ namespace Game.Tests
             Assert.Equal(5.1f, cam.orthographicSize, 3);
             Program.Execute("touch 340 960 940 960 moved");
             Assert.Equal(2.5f, cam.orthographicSize, 3);
+            // A new pinch from 420 to 400 px apart zooms out by 10 / 60; fingers held still then
+            // zoom no further.
+            Program.Execute("touch 340 960 940 960 ended");
+            Program.Execute("touch 330 960 750 960 began");
+            Program.Execute("touch 340 960 740 960 moved");
+            Program.Execute("wait 0.5");
+            Assert.Equal(2.5f + 10f / 60f, cam.orthographicSize, 3);
         }
 
         [Fact]
