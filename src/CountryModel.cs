@@ -37,11 +37,15 @@ public class CountryModel
             {
                 if (Application.internetReachability != NetworkReachability.NotReachable)
                 {
-                    // A blocking request; its result is saved whole, even if it fails to parse.
+                    // A blocking request; an answer is saved whole, while a failed request (an empty
+                    // body) keeps the detail as it was and nothing is saved, so a later call asks again.
                     string GeoData = HttpScript.Instance.Get(WordleDetectiveTag.wordleDetective_CountryDetail);
-                    countryDetail = JsonUtility.FromJson<GeoJson>(GeoData);
+                    if (GeoData != string.Empty)
+                    {
+                        countryDetail = JsonUtility.FromJson<GeoJson>(GeoData);
 
-                    DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KCountryDetail, GeoData, true);
+                        DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KCountryDetail, GeoData, true);
+                    }
                 }
                 else
                 {

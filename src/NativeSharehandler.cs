@@ -8,9 +8,14 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
     public Texture2D CapturedScreenshot { get; private set; }
 
     /// <summary>
-    /// Built once when the object is created, so every capture reuses this name.
+    /// Built once when the object wakes, so every capture reuses this name.
     /// </summary>
-    private string ScreenshotName = "IQ_" + Time.time + ".png";
+    private string ScreenshotName;
+
+    private void Awake()
+    {
+        ScreenshotName = "IQ_" + Time.time + ".png";
+    }
 
     public void CaptureScreenShot()
     {
@@ -31,9 +36,8 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
         yield return null;
 
         RenderTexture.active = tempRT;                      // Activate rendered screen
-        // Created at the first capture and reused afterwards, so its size stays that of the first
-        // capture.
-        if(CapturedScreenshot == null)
+        // Created at the first capture and again when the screen size changes, else reused.
+        if(CapturedScreenshot == null || CapturedScreenshot.width != tempRT.width || CapturedScreenshot.height != tempRT.height)
         {
             CapturedScreenshot = new Texture2D(tempRT.width, tempRT.height, TextureFormat.RGB24, false);
         }
@@ -43,8 +47,8 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
         RenderTexture.ReleaseTemporary(tempRT);           // Release temporary render texture
 
         byte[] bytes = CapturedScreenshot.EncodeToPNG();
-        string filename = ScreenshotName + ".png";
-        File.WriteAllBytes(filename, bytes);
+        string filename = ScreenshotName;
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, filename), bytes);
     }
 
     public void Share()

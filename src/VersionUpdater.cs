@@ -1,5 +1,6 @@
 using static PhoenixDatabaseKey;
 using AlneZo;
+using System.Globalization;
 using UnityEngine;
 
 public class VersionUpdater : Singleton<VersionUpdater>
@@ -18,10 +19,10 @@ public class VersionUpdater : Singleton<VersionUpdater>
             if (_appVersionShow == string.Empty)
                 _appVersionShow = GlobalConst.ZeroFloat;
 
-            // Versions are compared as single floats, so "1.10" counts as lower than "1.9". A
-            // value that does not parse as a number throws.
-            if (System.Convert.ToSingle(VersionModel.VersionCode) > System.Convert.ToSingle(Application.version) &&
-                System.Convert.ToSingle(_appVersionShow) < System.Convert.ToSingle(VersionModel.VersionCode))
+            // Versions are compared as single floats with a dot as the decimal point on any locale,
+            // so "1.10" counts as lower than "1.9". A value that does not parse as a number throws.
+            if (System.Convert.ToSingle(VersionModel.VersionCode, CultureInfo.InvariantCulture) > System.Convert.ToSingle(Application.version, CultureInfo.InvariantCulture) &&
+                System.Convert.ToSingle(_appVersionShow, CultureInfo.InvariantCulture) < System.Convert.ToSingle(VersionModel.VersionCode, CultureInfo.InvariantCulture))
             {
                 // Only the value GlobalConst.one makes the update mandatory; any other value gives
                 // the optional prompt.

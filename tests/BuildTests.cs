@@ -1,3 +1,4 @@
+using System.Globalization;
 using AlneZo;
 using UnityEngine;
 using Xunit;
@@ -11,25 +12,35 @@ namespace Game.Tests
 
         /// <summary>
         /// The stored version gates the prompt: none stored or an older one prompts, the running
-        /// version does not; only Hard "1" makes it mandatory.
+        /// version does not; only Hard "1" makes it mandatory. A comma-decimal locale reads them alike.
         /// </summary>
         [Theory]
         [InlineData("", "0", PhoenixPopupModel.BtnCondition.VersionSoft)]
         [InlineData("1.0", "0", PhoenixPopupModel.BtnCondition.None)]
         [InlineData("0.5", "0", PhoenixPopupModel.BtnCondition.VersionSoft)]
         [InlineData("", "1", PhoenixPopupModel.BtnCondition.VersionHard)]
-        public void UpdatePromptFollowsStoredVersionAndHardFlag(string stored, string hard, PhoenixPopupModel.BtnCondition expected)
+        [InlineData("0.25", "0", PhoenixPopupModel.BtnCondition.VersionSoft, "de-DE")]
+        public void UpdatePromptFollowsStoredVersionAndHardFlag(string stored, string hard, PhoenixPopupModel.BtnCondition expected, string culture = "")
         {
-            LoadHome();
-            DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, NewerOnIos.Replace("\"Hard\":\"0\"", "\"Hard\":\"" + hard + "\""));
-            if (stored != string.Empty)
+            CultureInfo before = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = culture == string.Empty ? before : new CultureInfo(culture);
+            try
             {
-                DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KHardPopUpVersion, stored);
+                LoadHome();
+                DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, NewerOnIos.Replace("\"Hard\":\"0\"", "\"Hard\":\"" + hard + "\""));
+                if (stored != string.Empty)
+                {
+                    DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KHardPopUpVersion, stored);
+                }
+                VersionModel.SetData();
+                Assert.Equal(expected, PhoenixPopupModel.PopupType);
+                Assert.Equal(expected == PhoenixPopupModel.BtnCondition.VersionHard, VersionModel.isHardUpdate);
+                Assert.Equal(expected == PhoenixPopupModel.BtnCondition.None ? 0 : 1, NativeServices.NativeDialog.Shown.Count);
             }
-            VersionModel.SetData();
-            Assert.Equal(expected, PhoenixPopupModel.PopupType);
-            Assert.Equal(expected == PhoenixPopupModel.BtnCondition.VersionHard, VersionModel.isHardUpdate);
-            Assert.Equal(expected == PhoenixPopupModel.BtnCondition.None ? 0 : 1, NativeServices.NativeDialog.Shown.Count);
+            finally
+            {
+                CultureInfo.CurrentCulture = before;
+            }
         }
 
         /// <summary>"Later" on the soft prompt keeps it away for that version, not for a newer one.</summary>

@@ -132,20 +132,22 @@ namespace Game.Tests
             Assert.NotEqual(string.Empty, PhoenixGameInfoModel.ShareMessage);
             Assert.Equal(PhoenixGameInfoModel.ShareMessage, ShareSheet.Shared.Single().Text);
             Assert.Empty(Host.JavaCalls);
+            // The default game info, line breaks and all, is stored as JSON that a strict reader takes.
+            System.Text.Json.JsonDocument.Parse(DatabaseScript.GetDataWithoutKey(PhoenixRemote.gameinfo, string.Empty)).Dispose();
         }
 
         [Fact]
         public void ScreenshotIsWrittenAndShareHandsItOnWithTheGameText()
         {
-            // The capture is written into the current directory; only files it adds are removed.
-            string[] before = Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*");
+            // The capture is written into the data folder; only files it adds are removed.
+            string[] before = Directory.GetFiles(Application.persistentDataPath, "IQ_*");
             try
             {
                 LoadHome();
                 Host.Run(0.5f);
                 NativeSharehandler.Instance.CaptureScreenShot();
                 Host.Run(0.1f);
-                Assert.Single(Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before));
+                Assert.Single(Directory.GetFiles(Application.persistentDataPath, "IQ_*").Except(before));
 
                 NativeSharehandler.Instance.Share();
                 ShareSheet.Share share = ShareSheet.Shared.Single();
@@ -155,7 +157,7 @@ namespace Game.Tests
             }
             finally
             {
-                foreach (string file in Directory.GetFiles(Directory.GetCurrentDirectory(), "IQ_*").Except(before))
+                foreach (string file in Directory.GetFiles(Application.persistentDataPath, "IQ_*").Except(before))
                 {
                     File.Delete(file);
                 }

@@ -34,9 +34,9 @@ public class PhoenixGameInfoModel : MonoBehaviour
 
     #region default server string
     /// <summary>
-    /// Values are inserted unescaped, so no default may contain a double quote.
+    /// Line breaks in the values are escaped as JSON needs; no default may contain a double quote.
     /// </summary>
-    private static string DefaultString = @"{""FbPageLink"":""" + Both_Facebook_Page_Link + @""",""Android"":{""ShareMessage"":""" + Android_ShareMessage + @""",""FbAppLink"":""" + Android_FbAppLink + @""",""HomePage"":""" + Android_HomePage + @"""},""iOS"":{""ShareMessage"":""" + iOS_ShareMessage + @""",""FbAppLink"":""" + iOS_FbAppLink + @""",""HomePage"":""" + iOS_HomePage + @"""}}";
+    private static string DefaultString = (@"{""FbPageLink"":""" + Both_Facebook_Page_Link + @""",""Android"":{""ShareMessage"":""" + Android_ShareMessage + @""",""FbAppLink"":""" + Android_FbAppLink + @""",""HomePage"":""" + Android_HomePage + @"""},""iOS"":{""ShareMessage"":""" + iOS_ShareMessage + @""",""FbAppLink"":""" + iOS_FbAppLink + @""",""HomePage"":""" + iOS_HomePage + @"""}}").Replace("\n", "\\n");
     #endregion
 
     public static void SetData()
@@ -120,6 +120,7 @@ namespace AlneZo
                 // alive until the UI thread runs it.
                 targetClass.Dispose();
             }));
+            activity.Dispose();
         }
     }
     
