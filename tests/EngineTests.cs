@@ -55,7 +55,7 @@ namespace Game.Tests
         [Theory]
         [InlineData(60)]
         [InlineData(30)]
-        public void HomeLoopEffectsLightFadesOverAboutTwentyFourFramesAndDestroysIt(int fps)
+        public void HomeLoopEffectsLightFadesInAboutFourTenthsOfASecondAndDestroysIt(int fps)
         {
             LoadHome();
             GameObject go = Find("Sparkle(Clone)");

@@ -12,8 +12,6 @@ namespace UnityEngine
 {
     public static class Time
     {
-        public static float fixedDeltaTime = 0.02f;
-
         public static float time
         {
             get { return Host.TimeNow; }
