@@ -119,7 +119,7 @@ namespace Example
             play.IgnoreThisGameObjects = new[]
             {
                 Button("PauseButton", play.PlayingPanel.transform, new Vector3(2.2f, 4.5f, 0f), new Vector2(0.8f, 0.8f)),
-                Button(ALL_STRINGS_CLASS.FuckYouIAELeak23, play.PlayingPanel.transform, new Vector3(-2.2f, -4.5f, 0f), new Vector2(0.8f, 0.8f))
+                Button(ALL_STRINGS_CLASS.LightButtonName, play.PlayingPanel.transform, new Vector3(-2.2f, -4.5f, 0f), new Vector2(0.8f, 0.8f))
             };
             play.WrongClickPrefab = wrongClick;
             play.HintLightPrefab = Host.NewPrefab("HintLight");

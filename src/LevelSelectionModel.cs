@@ -73,7 +73,7 @@ public class LevelSelectionModel : MonoBehaviour {
             // SubLevel is set only on Light levels and says which hunt runs under the flashlight:
             // Image for worlds 0 to 5, Shadow for 6 to 8, Name for 9 to 13.
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true ,SubLevel = Levels.Image});
-            levelWorlds.Add(new LevelSelectionClass{Index = 0,Name = ALL_STRINGS_CLASS.FuckYouIAELeak,Levels = a,TotalStartToUnlock = 8});
+            levelWorlds.Add(new LevelSelectionClass{Index = 0,Name = ALL_STRINGS_CLASS.WorldName1,Levels = a,TotalStartToUnlock = 8});
 
            
             a = new List<CustomLevelClass>();
@@ -81,56 +81,56 @@ public class LevelSelectionModel : MonoBehaviour {
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 1, Name = ALL_STRINGS_CLASS.FuckYouIAELeak1, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 1, Name = ALL_STRINGS_CLASS.WorldName2, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 2, Name = ALL_STRINGS_CLASS.FuckYouIAELeak2, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 2, Name = ALL_STRINGS_CLASS.WorldName3, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 3, Name = ALL_STRINGS_CLASS.FuckYouIAELeak3, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 3, Name = ALL_STRINGS_CLASS.WorldName4, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 4, Name = ALL_STRINGS_CLASS.FuckYouIAELeak4, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 4, Name = ALL_STRINGS_CLASS.WorldName5, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 5, Name = ALL_STRINGS_CLASS.FuckYouIAELeak5, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 5, Name = ALL_STRINGS_CLASS.WorldName6, Levels = a, TotalStartToUnlock = 8 });
            
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 6, Name = ALL_STRINGS_CLASS.FuckYouIAELeak6, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 6, Name = ALL_STRINGS_CLASS.WorldName7, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 7, Name = ALL_STRINGS_CLASS.FuckYouIAELeak7, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 7, Name = ALL_STRINGS_CLASS.WorldName8, Levels = a, TotalStartToUnlock = 8 });
             
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 8, Name = ALL_STRINGS_CLASS.FuckYouIAELeak8, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 8, Name = ALL_STRINGS_CLASS.WorldName9, Levels = a, TotalStartToUnlock = 8 });
 
             // Worlds 9 and 10 start with the Name hunt instead of Image.
             a = new List<CustomLevelClass>();
@@ -138,14 +138,14 @@ public class LevelSelectionModel : MonoBehaviour {
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 9, Name = ALL_STRINGS_CLASS.FuckYouIAELeak9, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 9, Name = ALL_STRINGS_CLASS.WorldName10, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 10, Name = ALL_STRINGS_CLASS.FuckYouIAELeak10, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 10, Name = ALL_STRINGS_CLASS.WorldName11, Levels = a, TotalStartToUnlock = 8 });
             
             // Worlds 11 to 13 put Shadow second and Name third.
             a = new List<CustomLevelClass>();
@@ -153,21 +153,21 @@ public class LevelSelectionModel : MonoBehaviour {
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 11, Name = ALL_STRINGS_CLASS.FuckYouIAELeak11, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 11, Name = ALL_STRINGS_CLASS.WorldName12, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 12, Name = ALL_STRINGS_CLASS.FuckYouIAELeak12, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 12, Name = ALL_STRINGS_CLASS.WorldName13, Levels = a, TotalStartToUnlock = 8 });
 
             a = new List<CustomLevelClass>();
             a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
             a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 13, Name = ALL_STRINGS_CLASS.FuckYouIAELeak13, Levels = a, TotalStartToUnlock = 8 });
+            levelWorlds.Add(new LevelSelectionClass { Index = 13, Name = ALL_STRINGS_CLASS.WorldName14, Levels = a, TotalStartToUnlock = 8 });
 
         }
 
@@ -181,7 +181,7 @@ public class LevelSelectionModel : MonoBehaviour {
     /// </summary>
     public static String GetWorldTotalStar(int worldIndex)
     {
-        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1) + ALL_STRINGS_CLASS.FuckYouIAELeak15, ALL_STRINGS_CLASS.FuckYouIAELeak16);
+        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1) + ALL_STRINGS_CLASS.WorldStarsKeySuffix, ALL_STRINGS_CLASS.DefaultZero);
     }
 
     /// <summary>
@@ -190,15 +190,15 @@ public class LevelSelectionModel : MonoBehaviour {
     /// </summary>
     public static void SetWorldStar(int worldIndex, int stars)
     {
-        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1) + ALL_STRINGS_CLASS.FuckYouIAELeak15, stars.ToString(), true);
+        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1) + ALL_STRINGS_CLASS.WorldStarsKeySuffix, stars.ToString(), true);
     }
     public static String GetWorldLevelStar(int worldIndex,int levelIndex)
     {
-        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1) + ALL_STRINGS_CLASS.FuckYouIAELeak17 + (levelIndex + 1).ToString(), ALL_STRINGS_CLASS.FuckYouIAELeak16);
+        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1) + ALL_STRINGS_CLASS.LevelKeyInfix + (levelIndex + 1).ToString(), ALL_STRINGS_CLASS.DefaultZero);
     }
     public static void SetWorldLevelStar(int worldIndex,int levelIndex,int stars)
     {
-        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1) + ALL_STRINGS_CLASS.FuckYouIAELeak17 + (levelIndex + 1).ToString(), stars.ToString(), true);
+        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1) + ALL_STRINGS_CLASS.LevelKeyInfix + (levelIndex + 1).ToString(), stars.ToString(), true);
     }
 
 
@@ -212,12 +212,12 @@ public class LevelSelectionModel : MonoBehaviour {
     /// </summary>
     public static String GetWorldLocked(int worldIndex)
     {
-        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1).ToString(), string.Empty);
+        return DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1).ToString(), string.Empty);
     }
     
     public static void SetWorld(int worldIndex)
     {
-        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak14 + (worldIndex + 1).ToString(), ALL_STRINGS_CLASS.FuckYouIAELeak18, true);
+        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.WorldKeyPrefix + (worldIndex + 1).ToString(), ALL_STRINGS_CLASS.UnlockedMark, true);
     }
 
     #endregion
@@ -229,11 +229,11 @@ public class LevelSelectionModel : MonoBehaviour {
     /// </summary>
     public static int GetCurrentWorld()
     {
-        return DefaultValues.Int(DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak19, string.Empty),ALL_STRINGS_CLASS.FuckYouIAELeak16);
+        return DefaultValues.Int(DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.CurrentWorldKey, string.Empty),ALL_STRINGS_CLASS.DefaultZero);
     }
     public static void SetCurrentWorld(string index)
     {
-        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak19, index, true);
+        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.CurrentWorldKey, index, true);
     }
 
     /// <summary>
@@ -244,14 +244,14 @@ public class LevelSelectionModel : MonoBehaviour {
     {
         if (worldIndex == 0)
             return true;
-        return DefaultValues.Bool(DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak20 + worldIndex, string.Empty), ALL_STRINGS_CLASS.FuckYouIAELeak21);
+        return DefaultValues.Bool(DatabaseScript.GetDataWithoutKey(ALL_STRINGS_CLASS.WorldOpenedKeyPrefix + worldIndex, string.Empty), ALL_STRINGS_CLASS.DefaultFalse);
     }
 
     public static void SetThisWorldOpen(int worldIndex,bool isOpen)
     {
         // Writes lowercase "true" or "false" so the stored text has one fixed form when read back
         // by DefaultValues.Bool.
-        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.FuckYouIAELeak20 + worldIndex, isOpen.ToString().ToLower(),true);
+        DatabaseScript.SetDataWithoutKey(ALL_STRINGS_CLASS.WorldOpenedKeyPrefix + worldIndex, isOpen.ToString().ToLower(),true);
     }
     #endregion
 }

@@ -10,7 +10,7 @@ public class LightCircleAreaScript : MonoBehaviour
     /// </summary>
     private void OnTriggerStay2D(Collider2D collision)
     {
-            Debug.Log(ALL_STRINGS_CLASS.FuckYouIAELeak22 + collision.gameObject.name);
+            Debug.Log(ALL_STRINGS_CLASS.LightAreaLogPrefix + collision.gameObject.name);
         if (!PlayingScirpt.Instance.isLightMove)
             PlayingScirpt.Instance.lightAreaObjects.Add(collision.gameObject.name);
 

@@ -91,7 +91,7 @@ public class LightDragAndDropScript : MonoBehaviour
             {
                 // Objects with this one name are skipped; a press over any other listed object
                 // cancels dragging for that frame.
-                if (PlayingScirpt.Instance.IgnoreThisGameObjects[i].name != ALL_STRINGS_CLASS.FuckYouIAELeak23)
+                if (PlayingScirpt.Instance.IgnoreThisGameObjects[i].name != ALL_STRINGS_CLASS.LightButtonName)
                 {
                     Vector3[] UIWorldPosition = new Vector3[4];
 
