@@ -128,7 +128,7 @@ public class CameraZoom : MonoBehaviour
                 isMovingZoomedImage = true;
                 // The screen delta is converted to world units, and the camera moves against the
                 // finger so the picture follows it.
-                touchDeltaPosition =(Vector2) (linkedCamera.ScreenToWorldPoint(new Vector3(firstPressPos.x, firstPressPos.y)) - linkedCamera.ScreenToWorldPoint(new Vector3(secondPressPos.x, secondPressPos.y)));
+                touchDeltaPosition = linkedCamera.ScreenToWorldPoint(new Vector3(firstPressPos.x, firstPressPos.y)) - linkedCamera.ScreenToWorldPoint(new Vector3(secondPressPos.x, secondPressPos.y));
                 transform.position = transform.position + new Vector3(touchDeltaPosition.x, touchDeltaPosition.y, 0);
                 // touchDeltaPosition is kept after release to drive the glide.
                 realPosition = realPosition - new Vector2(touchDeltaPosition.x, touchDeltaPosition.y);
@@ -279,8 +279,7 @@ public class CameraZoom : MonoBehaviour
         else
         {
             // Devices without touch zoom with the scroll axis instead.
-            float mouseScrollFloat = Input.GetAxis(坱.哨);
-            Zoom(mouseScrollFloat);
+            Zoom(Input.GetAxis(坱.哨));
         }
     }
     void Zoom(float deltaMagnitudeDiff)
@@ -314,10 +313,10 @@ public class CameraZoom : MonoBehaviour
             elapsedTime += Time.deltaTime;
             // The lerp starts from the current size each frame, which eases out. At elapsedTime /
             // totalTime = 1 it lands exactly on maxCameraSize over 0.5 s.
-            float floatNew = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
+            float newSize = Mathf.Lerp(linkedCamera.orthographicSize, maxCameraSize, (elapsedTime / totalTime));
             if (linkedCamera.orthographicSize < maxCameraSize)
             {
-                linkedCamera.orthographicSize = floatNew;
+                linkedCamera.orthographicSize = newSize;
                 float cameraHeight = linkedCamera.orthographicSize;
                 float cameraWidth = cameraHeight * Screen.width / Screen.height;
                 Vector3 temppositionSecond = transform.position;

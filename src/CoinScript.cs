@@ -53,12 +53,12 @@ public class CoinScript : MonoBehaviour
         CoinManager.CollectorUpdated -= CoinManager_CollectorUpdated;
     }
 
-    private void CoinManager_CollectorUpdated(int obj)
+    private void CoinManager_CollectorUpdated(int collected)
     {
         if (Type == CoinType.Collector)
         {
             // Coin added.
-            if (obj != 0)
+            if (collected != 0)
             {
                 PhoenixSound.Instance.PlaySound(PhoenixSound.Instance.CoinSound);
                 if (Anim != null)
@@ -70,20 +70,20 @@ public class CoinScript : MonoBehaviour
                 }
             }
             // Collector panels only; other types ignore this event.
-            CoinText.text = obj.ToString();
+            CoinText.text = collected.ToString();
         }
     }
 
-    private void CoinManager_CoinsUpdated(int obj, bool isAdd)
+    private void CoinManager_CoinsUpdated(int coins, bool isAdd)
     {
         if (Type == CoinType.Normal)
         {
-            CoinText.text = obj.ToString(fmt);
+            CoinText.text = coins.ToString(fmt);
         }
         else if (Type == CoinType.Playing)
         {
             // Coin added.
-            if (obj != 0)
+            if (coins != 0)
             {
                 // A spend still plays the animation but stays silent; only additions play the
                 // sound.
@@ -97,7 +97,7 @@ public class CoinScript : MonoBehaviour
                     Anim.gameObject.SetActive(true);
                 }
             }
-            CoinText.text = obj.ToString(fmt);
+            CoinText.text = coins.ToString(fmt);
         }
     }
 

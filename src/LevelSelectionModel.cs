@@ -64,110 +64,110 @@ public class LevelSelectionModel : MonoBehaviour {
         {
             // Every world builds a fresh list, because the list object itself is stored in the
             // world; reusing one list would make all worlds share and mutate the same levels.
-            List<CustomLevelClass> a = new List<CustomLevelClass>();
+            List<CustomLevelClass> worldLevels = new List<CustomLevelClass>();
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass{Index = 0,Level = Levels.Image, TotalTimeInSec = 180,isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass{Index = 0,Level = Levels.Image, TotalTimeInSec = 180,isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
             // SubLevel is set only on Light levels and says which hunt runs under the flashlight:
             // Image for worlds 0 to 5, Shadow for 6 to 8, Name for 9 to 13.
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true ,SubLevel = Levels.Image});
-            levelWorlds.Add(new LevelSelectionClass{Index = 0,Name = ALL_STRINGS_CLASS.WorldName1,Levels = a,TotalStartToUnlock = 8});
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true ,SubLevel = Levels.Image});
+            levelWorlds.Add(new LevelSelectionClass{Index = 0,Name = ALL_STRINGS_CLASS.WorldName1,Levels = worldLevels,TotalStartToUnlock = 8});
 
            
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 1, Name = ALL_STRINGS_CLASS.WorldName2, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
+            levelWorlds.Add(new LevelSelectionClass { Index = 1, Name = ALL_STRINGS_CLASS.WorldName2, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 2, Name = ALL_STRINGS_CLASS.WorldName3, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
+            levelWorlds.Add(new LevelSelectionClass { Index = 2, Name = ALL_STRINGS_CLASS.WorldName3, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 3, Name = ALL_STRINGS_CLASS.WorldName4, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
+            levelWorlds.Add(new LevelSelectionClass { Index = 3, Name = ALL_STRINGS_CLASS.WorldName4, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 4, Name = ALL_STRINGS_CLASS.WorldName5, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
+            levelWorlds.Add(new LevelSelectionClass { Index = 4, Name = ALL_STRINGS_CLASS.WorldName5, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
-            levelWorlds.Add(new LevelSelectionClass { Index = 5, Name = ALL_STRINGS_CLASS.WorldName6, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Image });
+            levelWorlds.Add(new LevelSelectionClass { Index = 5, Name = ALL_STRINGS_CLASS.WorldName6, Levels = worldLevels, TotalStartToUnlock = 8 });
            
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 6, Name = ALL_STRINGS_CLASS.WorldName7, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
+            levelWorlds.Add(new LevelSelectionClass { Index = 6, Name = ALL_STRINGS_CLASS.WorldName7, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 7, Name = ALL_STRINGS_CLASS.WorldName8, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
+            levelWorlds.Add(new LevelSelectionClass { Index = 7, Name = ALL_STRINGS_CLASS.WorldName8, Levels = worldLevels, TotalStartToUnlock = 8 });
             
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
-            levelWorlds.Add(new LevelSelectionClass { Index = 8, Name = ALL_STRINGS_CLASS.WorldName9, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Shadow });
+            levelWorlds.Add(new LevelSelectionClass { Index = 8, Name = ALL_STRINGS_CLASS.WorldName9, Levels = worldLevels, TotalStartToUnlock = 8 });
 
             // Worlds 9 and 10 start with the Name hunt instead of Image.
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 9, Name = ALL_STRINGS_CLASS.WorldName10, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
+            levelWorlds.Add(new LevelSelectionClass { Index = 9, Name = ALL_STRINGS_CLASS.WorldName10, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 10, Name = ALL_STRINGS_CLASS.WorldName11, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
+            levelWorlds.Add(new LevelSelectionClass { Index = 10, Name = ALL_STRINGS_CLASS.WorldName11, Levels = worldLevels, TotalStartToUnlock = 8 });
             
             // Worlds 11 to 13 put Shadow second and Name third.
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 11, Name = ALL_STRINGS_CLASS.WorldName12, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
+            levelWorlds.Add(new LevelSelectionClass { Index = 11, Name = ALL_STRINGS_CLASS.WorldName12, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 12, Name = ALL_STRINGS_CLASS.WorldName13, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
+            levelWorlds.Add(new LevelSelectionClass { Index = 12, Name = ALL_STRINGS_CLASS.WorldName13, Levels = worldLevels, TotalStartToUnlock = 8 });
 
-            a = new List<CustomLevelClass>();
-            a.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
-            a.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
-            levelWorlds.Add(new LevelSelectionClass { Index = 13, Name = ALL_STRINGS_CLASS.WorldName14, Levels = a, TotalStartToUnlock = 8 });
+            worldLevels = new List<CustomLevelClass>();
+            worldLevels.Add(new CustomLevelClass { Index = 0, Level = Levels.Image, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 1, Level = Levels.Shadow, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 2, Level = Levels.Name, TotalTimeInSec = 180, isVisible = true });
+            worldLevels.Add(new CustomLevelClass { Index = 3, Level = Levels.Light, TotalTimeInSec = 300, isVisible = true, SubLevel = Levels.Name });
+            levelWorlds.Add(new LevelSelectionClass { Index = 13, Name = ALL_STRINGS_CLASS.WorldName14, Levels = worldLevels, TotalStartToUnlock = 8 });
 
         }
 

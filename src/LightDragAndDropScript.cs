@@ -147,15 +147,15 @@ public class LightDragAndDropScript : MonoBehaviour
                     MainCam.transform.position = new Vector3(MainCam.transform.position.x, MainCam.transform.position.y + Time.deltaTime * 3, MainCam.transform.position.z);
                 }
 
-                // Despite its name this is the half-width of the orthographic view, used to keep
-                // the view inside the level bounds with fixed extra margins.
-                float cameraHeight = Camera.main.orthographicSize * Screen.width / Screen.height;
+                // The half-width of the orthographic view, used to keep the view inside the level
+                // bounds with fixed extra margins.
+                float cameraWidth = Camera.main.orthographicSize * Screen.width / Screen.height;
                 Vector3 pos = MainCam.transform.position;
                 Bounds bounds = PlayingScirpt.Instance.BoundBoxCollider.bounds;
 
                 // Vertical camera position is clamped to fixed limits of -3.5 to 0.7 rather than
                 // to the bounds.
-                MainCam.transform.position = new Vector3(Mathf.Clamp(pos.x, bounds.min.x + cameraHeight - .53f, bounds.max.x - cameraHeight + 3.03f),
+                MainCam.transform.position = new Vector3(Mathf.Clamp(pos.x, bounds.min.x + cameraWidth - .53f, bounds.max.x - cameraWidth + 3.03f),
                     Mathf.Clamp(pos.y, -3.5f, .7f),
                     pos.z);
             }

@@ -30,7 +30,7 @@ public class loopScript : MonoBehaviour
     /// </summary>
     IEnumerator EffectLoop()
     {
-        effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation) as GameObject;
+        effectPlayer = Instantiate(chosenEffect, transform.position, transform.rotation);
 
         yield return new WaitForSeconds(loopTimeLimit);
 
