@@ -174,8 +174,8 @@ public class PhoenixCrossPromo : MonoBehaviour
     {
         // If no install time is stored, the default is now, which makes the elapsed time zero and
         // keeps the banner hidden.
-        string cApiDate = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, DateTime.Now.Ticks.ToString());
-        System.DateTime dateTime = new System.DateTime(Convert.ToInt64(cApiDate));
+        string installedDate = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, DateTime.Now.Ticks.ToString());
+        System.DateTime dateTime = new System.DateTime(Convert.ToInt64(installedDate));
         if (DateTime.Now.Subtract(dateTime).TotalSeconds >= Convert.ToDouble(PhoenixCrossPromoModel.MiniSec))
         {
             return true;
@@ -187,8 +187,8 @@ public class PhoenixCrossPromo : MonoBehaviour
     {
         // Matches by name, so entries that share a name count as downloaded once any one of them
         // is.
-        var garbageListing = PhoenixCrossPromoModel.crossList.Where(a => a.IsDownloaded && a.Name == gameName).ToList();
-        if (garbageListing.Count > 0)
+        var downloadedMatches = PhoenixCrossPromoModel.crossList.Where(a => a.IsDownloaded && a.Name == gameName).ToList();
+        if (downloadedMatches.Count > 0)
         {
             return true;
         }
@@ -205,14 +205,14 @@ public class PhoenixCrossPromo : MonoBehaviour
         {
             using AndroidJavaClass up = new AndroidJavaClass(Common.android_unity_player);
             using AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>(Common.android_current_activity);
-            using AndroidJavaObject intent = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
-            using AndroidJavaObject intentConfi = intent.Call<AndroidJavaObject>(Common.android_intent_labelled_activity, 0);
-            var listSize = intentConfi.Call<int>(Common.android_intent_size);
+            using AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
+            using AndroidJavaObject installedApps = packageManager.Call<AndroidJavaObject>(Common.android_intent_labelled_activity, 0);
+            var listSize = installedApps.Call<int>(Common.android_intent_size);
             for (int i = 0; i < listSize; i++)
             {
-                using AndroidJavaObject confi = intentConfi.Call<AndroidJavaObject>(Common.android_intent_get, i);
-                string str = confi.Get<string>(Common.android_intent_package_name);
-                if (str.CompareTo(package) == 0)
+                using AndroidJavaObject appInfo = installedApps.Call<AndroidJavaObject>(Common.android_intent_get, i);
+                string packageName = appInfo.Get<string>(Common.android_intent_package_name);
+                if (packageName.CompareTo(package) == 0)
                     return true;
             }
         }
@@ -249,12 +249,12 @@ public class PhoenixCrossPromo : MonoBehaviour
                 bool hasError = false;
                 AndroidJavaClass up = new AndroidJavaClass(Common.android_unity_player);
                 AndroidJavaObject currentActivity = up.GetStatic<AndroidJavaObject>(Common.android_current_activity);
-                AndroidJavaObject intent = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
+                AndroidJavaObject packageManager = currentActivity.Call<AndroidJavaObject>(Common.android_intent_package_manager);
                 AndroidJavaObject launchActivityIntent = null;
 
                 try
                 {
-                    launchActivityIntent = intent.Call<AndroidJavaObject>(Common.android_intent_launch, CurrentPlatformBundle);
+                    launchActivityIntent = packageManager.Call<AndroidJavaObject>(Common.android_intent_launch, CurrentPlatformBundle);
                 }
                 catch (Exception)
                 {
@@ -272,7 +272,7 @@ public class PhoenixCrossPromo : MonoBehaviour
                 }
                 up.Dispose();
                 currentActivity.Dispose();
-                intent.Dispose();
+                packageManager.Dispose();
                 if (launchActivityIntent != null)
                     launchActivityIntent.Dispose();
 

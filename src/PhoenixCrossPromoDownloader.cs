@@ -12,7 +12,7 @@ public class PhoenixCrossPromoDownloader : Singleton<PhoenixCrossPromoDownloader
     /// Nothing is started while offline, so the entry stays not-downloaded and can be retried on a
     /// later attempt.
     /// </summary>
-    public void DownLoadImage(PhoenixCrossPromoModel.CrossPromoGamesList items, string link, RuntimePlatform plt)
+    public void DownLoadImage(PhoenixCrossPromoModel.CrossPromoGamesList item, string link, RuntimePlatform plt)
     {
         if(Application.internetReachability == NetworkReachability.NotReachable)
         {
@@ -21,18 +21,18 @@ public class PhoenixCrossPromoDownloader : Singleton<PhoenixCrossPromoDownloader
 
         if (plt == RuntimePlatform.Android)
         {
-            StartCoroutine(StartWebPDownload(items, link));
+            StartCoroutine(StartWebPDownload(item, link));
         }
         else
         {
-            StartCoroutine(StartNormalImageDownload(items, link));
+            StartCoroutine(StartNormalImageDownload(item, link));
         }
     }
 
     /// <summary>
     /// Android icons are decoded as WebP. If decoding fails, the icon is left unchanged.
     /// </summary>
-    IEnumerator StartWebPDownload(PhoenixCrossPromoModel.CrossPromoGamesList items, string link)
+    IEnumerator StartWebPDownload(PhoenixCrossPromoModel.CrossPromoGamesList item, string link)
     {
         using (WWW www = new WWW(link))
         {
@@ -42,27 +42,27 @@ public class PhoenixCrossPromoDownloader : Singleton<PhoenixCrossPromoDownloader
             Texture2D t = Texture2DExt.CreateTexture2DFromWebP(www.bytes, lMipmaps: true, lLinear: true, error: out error);
             if (error == Error.Success)
             {
-                items.Icon = t;
+                item.Icon = t;
             }
         }
 
         // This flag is set even when decoding fails, so waiting code continues with whatever icon
         // is present.
-        items.IsDownloaded = true;
+        item.IsDownloaded = true;
     }
 
-    IEnumerator StartNormalImageDownload(PhoenixCrossPromoModel.CrossPromoGamesList items, string link)
+    IEnumerator StartNormalImageDownload(PhoenixCrossPromoModel.CrossPromoGamesList item, string link)
     {
         // The 4x4 texture is only a placeholder, because LoadImageIntoTexture resizes it to the
         // downloaded image.
-        items.Icon = new Texture2D(4, 4, TextureFormat.DXT1, false);
+        item.Icon = new Texture2D(4, 4, TextureFormat.DXT1, false);
         using (WWW www = new WWW(link))
         {
             yield return www;
-            www.LoadImageIntoTexture(items.Icon);
+            www.LoadImageIntoTexture(item.Icon);
         }
 
-        items.IsDownloaded = true;
+        item.IsDownloaded = true;
     }
 
     #endregion

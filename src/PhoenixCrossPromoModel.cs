@@ -67,11 +67,11 @@ public class PhoenixCrossPromoModel : MonoBehaviour
             Message = AlneZo.DefaultValues.String(JsonValue.Config.iOS.Message, iOS_Message);
         }
 
-        string GamesList = DatabaseScript.GetDataWithoutKey(PhoenixRemote.cross_promo_search, string.Empty);
-        if (GamesList == string.Empty) { GamesList = DefaultListString; }
-        DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo_search, GamesList);
+        string ListData = DatabaseScript.GetDataWithoutKey(PhoenixRemote.cross_promo_search, string.Empty);
+        if (ListData == string.Empty) { ListData = DefaultListString; }
+        DatabaseScript.SetDataWithoutKey(PhoenixRemote.cross_promo_search, ListData);
 
-        RootCrossPromoListObject GameList = JsonUtility.FromJson<RootCrossPromoListObject>(GamesList);
+        RootCrossPromoListObject GameList = JsonUtility.FromJson<RootCrossPromoListObject>(ListData);
         crossList.Clear();
         if (Application.platform == RuntimePlatform.Android)
         {

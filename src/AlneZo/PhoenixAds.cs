@@ -73,15 +73,15 @@ namespace AlneZo
             }
         }
 
-        public void VideoTimerStart(PhoenixAdsModel.AdNetwork _videoType)
+        public void VideoTimerStart(PhoenixAdsModel.AdNetwork _network)
         {
-            if (_videoType == PhoenixAdsModel.AdNetwork.Google)
+            if (_network == PhoenixAdsModel.AdNetwork.Google)
             {
                 // Only the network that just rewarded is put on cool-down. The other network's
                 // timer is left as it was, so the player can switch networks immediately.
                 PhoenixAdsModel.googleVideoTimer = PhoenixAdsModel.GoogleVideoIntervalSec;
             }
-            else if (_videoType == PhoenixAdsModel.AdNetwork.Unity)
+            else if (_network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixAdsModel.unityVideoTimer = PhoenixAdsModel.UnityVideoIntervalSec;
             }
@@ -471,7 +471,7 @@ namespace AlneZo
                 UnityEngine.Object.Destroy(this.transform.GetChild(i).gameObject);
             }
 
-            GameObject advertisement = Instantiate(PhoenixManager.Instance.Prefab, this.transform) as GameObject;
+            GameObject advertisement = Instantiate(PhoenixManager.Instance.Prefab, this.transform);
             advertisement.transform.parent = this.transform;
             Facebook_BannerView.Register(advertisement);
 
@@ -555,7 +555,7 @@ namespace AlneZo
                 PhoenixLogger.PhoenixLog("BANNER AD - GOOGLE ADS NATIVE");
 
                 GameObject Phoenix_Prefab = Resources.Load("PhoenixGoogleNativeAds") as GameObject;
-                GameObject Phoenix_Go = Instantiate(Phoenix_Prefab) as GameObject;
+                GameObject Phoenix_Go = Instantiate(Phoenix_Prefab);
                 Phoenix_Go.name = "PhoenixGoogleNativeAds";
                 Phoenix_Go.GetComponent<PhoenixNativeAds>().type = PhoenixAdsModel.NativeAdsType.Banner;
                 Phoenix_Go.GetComponent<PhoenixNativeAds>().RequestBanner();
@@ -1548,81 +1548,81 @@ namespace AlneZo
         }
 
         //#region Video Callbacks
-        public void PhoenixAdsModel_VideoAdsStart(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsStart(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE START");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK START");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY START");
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsOpen(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsOpen(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY OPEN");
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsShow(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsShow(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE SHOW");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK SHOW");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY SHOW");
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsLoad(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsLoad(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE LOAD");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK LOAD");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY LOAD");
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsFailed(PhoenixAdsModel.AdNetwork obj, string message)
+        public void PhoenixAdsModel_VideoAdsFailed(PhoenixAdsModel.AdNetwork network, string message)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY FAILED - Message - " + message);
                 // Only a Unity show reports a failure here, after the volume was set to 0.
@@ -1630,54 +1630,54 @@ namespace AlneZo
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsClosed(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsClosed(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE CLOSE");
                 Singleton<PhoenixSound>.Instance.SetVolume(1);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK CLOSE");
                 Singleton<PhoenixSound>.Instance.SetVolume(1);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY CLOSE");
                 Singleton<PhoenixSound>.Instance.SetVolume(1);
             }
         }
 
-        public void PhoenixAdsModel_VideoAdsClicked(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_VideoAdsClicked(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY CLICKED");
             }
         }
 
-        void PhoenixAdsModel_VideoAdsRewarded(PhoenixAdsModel.AdNetwork obj)
+        void PhoenixAdsModel_VideoAdsRewarded(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 RewardVideoWatchDone();
                 PhoenixLogger.PhoenixLog("VIDEO ADS - GOOGLE REWARDED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 RewardVideoWatchDone();
                 PhoenixLogger.PhoenixLog("VIDEO ADS - FACEBOOK REWARDED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 RewardVideoWatchDone();
                 PhoenixLogger.PhoenixLog("VIDEO ADS - UNITY REWARDED");
@@ -1685,7 +1685,7 @@ namespace AlneZo
 
             // The cool-down starts only after a rewarded view. Closed, skipped or failed videos
             // leave the timer untouched.
-            PhoenixAds.Instance.VideoTimerStart(obj);
+            PhoenixAds.Instance.VideoTimerStart(network);
         }
 
         private void PhoenixAdsModel_VideoAdsStatusContent(string content)
@@ -1694,25 +1694,25 @@ namespace AlneZo
         //#endregion
 
         //#region Interstitial Callbacks
-        public void PhoenixAdsModel_InterstitialAdsOpen(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_InterstitialAdsOpen(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS GOOGLE - OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS FACEBOOK - OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS UNITY - OPEN");
             }
         }
 
-        public void PhoenixAdsModel_InterstitialAdsLoad(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_InterstitialAdsLoad(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 // The load flag gates showing, and clearing the requesting flag allows later
                 // requests. Both flags must change together, or the network stops being requested.
@@ -1720,41 +1720,41 @@ namespace AlneZo
                 Google_IsInterstitialRequesting = false;
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS GOOGLE - LOAD");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 Facebook_IsInterstitialLoad = true;
                 Facebook_IsInterstitialRequesting = false;
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS FACEBOOK - LOAD");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS UNITY - LOAD");
             }
         }
 
-        public void PhoenixAdsModel_InterstitialAdsFailed(PhoenixAdsModel.AdNetwork obj, string message)
+        public void PhoenixAdsModel_InterstitialAdsFailed(PhoenixAdsModel.AdNetwork network, string message)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 Google_IsInterstitialLoad = false;
                 Google_IsInterstitialRequesting = false;
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS GOOGLE - FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 Facebook_IsInterstitialRequesting = false;
                 Facebook_IsInterstitialLoad = false;
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS FACEBOOK - FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS UNITY - FAILED - Message - " + message);
             }
         }
 
-        public void PhoenixAdsModel_InterstitialAdsClosed(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_InterstitialAdsClosed(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 Google_IsInterstitialLoad = false;
                 // A replacement is requested right after a close, before the adblock popup logic
@@ -1763,22 +1763,22 @@ namespace AlneZo
                 AdsClose();
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS GOOGLE - CLOSED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 Facebook_IsInterstitialLoad = false;
                 Facebook_RequestInterstitial();
                 AdsClose();
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS FACEBOOK - CLOSED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS UNITY - CLOSED");
             }
         }
 
-        public void PhoenixAdsModel_InterstitialAdsClicked(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_InterstitialAdsClicked(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 // Clicking consumes the loaded ad. No new request is made here; AdsClick requests
                 // one only when the click falls inside the early install window.
@@ -1786,13 +1786,13 @@ namespace AlneZo
                 AdsClick();
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS GOOGLE - CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 Facebook_IsInterstitialLoad = false;
                 AdsClick();
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS FACEBOOK - CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("INTERSTITIAL ADS UNITY - CLICKED");
             }
@@ -1800,54 +1800,54 @@ namespace AlneZo
         //#endregion
 
         //#region Banner Callbacks
-        public void PhoenixAdsModel_BannerAdsOpen(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_BannerAdsOpen(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - GOOGLE OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - FACEBOOK OPEN");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - UNITY OPEN");
             }
         }
 
-        public void PhoenixAdsModel_BannerAdsLoad(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_BannerAdsLoad(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 // Google_BannerView is the most recently created view. A late load event from a
                 // destroyed banner would show the newer one instead.
                 Google_BannerView.Show();               
                 PhoenixLogger.PhoenixLog("BANNER ADS - GOOGLE LOAD");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 Facebook_BannerView.Show(Facebook_BannerPosition);
                 PhoenixLogger.PhoenixLog("BANNER ADS - FACEBOOK LOAD");
 
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - UNITY LOAD");
             }
         }
 
-        public void PhoenixAdsModel_BannerAdsFailed(PhoenixAdsModel.AdNetwork obj, string message)
+        public void PhoenixAdsModel_BannerAdsFailed(PhoenixAdsModel.AdNetwork network, string message)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - GOOGLE FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - FACEBOOK FAILED - Message - " + message);
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - UNITY FAILED - Message - " + message);
             }
@@ -1856,35 +1856,35 @@ namespace AlneZo
             Invoke("FacebookBannerAds", 60);
         }
 
-        public void PhoenixAdsModel_BannerAdsClosed(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_BannerAdsClosed(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - GOOGLE CLOSE");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - FACEBOOK CLOSE");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - UNITY CLOSE");
             }
         }
 
-        public void PhoenixAdsModel_BannerAdsClicked(PhoenixAdsModel.AdNetwork obj)
+        public void PhoenixAdsModel_BannerAdsClicked(PhoenixAdsModel.AdNetwork network)
         {
-            if (obj == PhoenixAdsModel.AdNetwork.Google)
+            if (network == PhoenixAdsModel.AdNetwork.Google)
             {
                 AdsClick();
                 PhoenixLogger.PhoenixLog("BANNER ADS - GOOGLE CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Facebook)
+            else if (network == PhoenixAdsModel.AdNetwork.Facebook)
             {
                 AdsClick();
                 PhoenixLogger.PhoenixLog("BANNER ADS - FACEBOOK CLICKED");
             }
-            else if (obj == PhoenixAdsModel.AdNetwork.Unity)
+            else if (network == PhoenixAdsModel.AdNetwork.Unity)
             {
                 PhoenixLogger.PhoenixLog("BANNER ADS - UNITY CLICKED");
             }
