@@ -41,7 +41,7 @@ public static class Common
     // One day in seconds.
     public const string marketingAPIConfigRetriveDays = "86400";
     // Storage key of the last good main API response.
-    public const string sdhfo = "KLastApiResponse";
+    public const string lastApiResponseKey = "KLastApiResponse";
     public const string playNowText = "PLAY NOW";
     public const string freeText = "FREE";
     public const string androidStoreLink = "https://play.google.com/store/apps/details?id=";

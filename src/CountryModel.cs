@@ -25,13 +25,13 @@ public class CountryModel
         // Looks up the location only once per run; later calls only redo the country match.
         if (countryDetail.@as == null)
         {
-            string KCountryDetail = DatabaseScript.GetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KCountryDetail, string.Empty);
+            string storedDetail = DatabaseScript.GetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KCountryDetail, string.Empty);
             // The saved answer takes priority over a new request, so the location is fetched at
             // most once per install.
-            if (KCountryDetail != string.Empty)
+            if (storedDetail != string.Empty)
             {
                 // Stored detail covers the case where there is no internet connection
-                countryDetail = JsonUtility.FromJson<GeoJson>(KCountryDetail);
+                countryDetail = JsonUtility.FromJson<GeoJson>(storedDetail);
             }
             else
             {

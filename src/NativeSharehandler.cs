@@ -47,8 +47,7 @@ public class NativeSharehandler : Singleton<NativeSharehandler>
         RenderTexture.ReleaseTemporary(tempRT);           // Release temporary render texture
 
         byte[] bytes = CapturedScreenshot.EncodeToPNG();
-        string filename = ScreenshotName;
-        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, filename), bytes);
+        File.WriteAllBytes(Path.Combine(Application.persistentDataPath, ScreenshotName), bytes);
     }
 
     public void Share()

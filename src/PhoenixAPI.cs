@@ -170,8 +170,7 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
         }
         else
         {
-            String actDateStr = cApiDate;
-            DateTime dateTime = new DateTime(Convert.ToInt64(actDateStr));
+            DateTime dateTime = new DateTime(Convert.ToInt64(cApiDate));
             if (DateTime.Now.Subtract(dateTime).TotalSeconds >= Convert.ToDouble(Common.marketingAPIConfigRetriveDays))
             {
                 //Api call
@@ -191,10 +190,10 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
     /// </summary>
     void InstallDateCorrection()
     {
-        string cApiDate = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, string.Empty);
-        if (cApiDate != string.Empty)
+        string installedDate = DatabaseScript.GetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, string.Empty);
+        if (installedDate != string.Empty)
         {
-            if (Convert.ToInt64(cApiDate) > Convert.ToInt64(DateTime.Now.Ticks.ToString()))
+            if (Convert.ToInt64(installedDate) > DateTime.Now.Ticks)
             {
                 DatabaseScript.SetData(PhoenixDatabaseKey.DatabaseKey.KAppInstalledTime, DateTime.Now.AddDays(-7).Ticks.ToString(), true);
             }
@@ -213,13 +212,13 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
     /// </summary>
     void ApiCallSaveInDB()
     {
-        string xR = HttpScript.Instance.Get(PhoenixAPIModel.getLink());
+        string response = HttpScript.Instance.Get(PhoenixAPIModel.getLink());
 
         try
         {
-            if (xR != string.Empty)
+            if (response != string.Empty)
             {
-                PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(xR);
+                PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(response);
                 if (target.status)
                 {
                     PhoenixAPIModel.RootObjectAPIJsonResponse.KeyValueDisc[] mData = target.data;
@@ -229,14 +228,14 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
                     }
                     // The raw main response is saved whole so it can be replayed if a later parse
                     // fails.
-                    DatabaseScript.SetDataWithoutKey(Common.sdhfo, xR, true);
+                    DatabaseScript.SetDataWithoutKey(Common.lastApiResponseKey, response, true);
                 }
             }
 
-            xR = HttpScript.Instance.Get(PhoenixAPIModel.getCrossPromoLink());
-            if (xR != string.Empty)
+            response = HttpScript.Instance.Get(PhoenixAPIModel.getCrossPromoLink());
+            if (response != string.Empty)
             {
-                PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(xR);
+                PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(response);
                 if (target.status)
                 {
                     PhoenixAPIModel.RootObjectAPIJsonResponse.KeyValueDisc[] mData = target.data;
@@ -264,10 +263,10 @@ public class PhoenixAPI : Singleton<PhoenixAPI>
     /// </summary>
     void SetUpdatedPreviousData()
     {
-        string xR = DatabaseScript.GetDataWithoutKey(Common.sdhfo, string.Empty);
-        if (xR != string.Empty)
+        string response = DatabaseScript.GetDataWithoutKey(Common.lastApiResponseKey, string.Empty);
+        if (response != string.Empty)
         {
-            PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(xR);
+            PhoenixAPIModel.RootObjectAPIJsonResponse target = JsonUtility.FromJson<PhoenixAPIModel.RootObjectAPIJsonResponse>(response);
             if (target.status)
             {
                 PhoenixAPIModel.RootObjectAPIJsonResponse.KeyValueDisc[] mData = target.data;

@@ -87,9 +87,9 @@ public class PhoenixAndroidPermission : Singleton<PhoenixAndroidPermission>
     /// and true without prompting when that permission is already held. Location is always
     /// requested.
     /// </summary>
-    public bool RequestPermission(AndroidPermission AndroirdParam)
+    public bool RequestPermission(AndroidPermission permission)
     {
-        if (AndroirdParam != AndroidPermission.ACCESS_FINE_LOCATION)
+        if (permission != AndroidPermission.ACCESS_FINE_LOCATION)
         {
             if (!MarketingScript.checkPackageAppIsPresent())
             {
@@ -97,15 +97,15 @@ public class PhoenixAndroidPermission : Singleton<PhoenixAndroidPermission>
             }
             else
             {
-                if (UniAndroidPermission.IsPermitted(AndroirdParam))
+                if (UniAndroidPermission.IsPermitted(permission))
                 {
                     return true;
                 }
             }
         }
 
-        currentPermission = AndroirdParam;
-        UniAndroidPermission.RequestPermission(AndroirdParam, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
+        currentPermission = permission;
+        UniAndroidPermission.RequestPermission(permission, OnAllow, OnDeny, OnDenyAndNeverAskAgain);
         return true;
     }
 

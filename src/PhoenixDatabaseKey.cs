@@ -33,8 +33,8 @@ public class PhoenixDatabaseKey : MonoBehaviour
 
     /// <summary>
     /// Pieces of VersionModel.DefaultString, which with GlobalConst.Braces/Braces2 make
-    /// {"Android":{"Version":"0","Hard":"","Message":""},"iOS":{...}}. Comma closes a value; the
-    /// comma itself leads the next key, so one Comma serves inside and between the blocks.
+    /// {"Android":{"Version":"0","Hard":"","Message":""},"iOS":{...}}. Quote closes a value; the
+    /// comma leads the next key, so one Quote serves inside and between the blocks.
     /// </summary>
     public static class JSON
     {
@@ -42,6 +42,6 @@ public class PhoenixDatabaseKey : MonoBehaviour
         public const string iOSHead = "},\"iOS\":{\"Version\":\"";
         public const string Hard = ",\"Hard\":\"";
         public const string Message = ",\"Message\":\"";
-        public const string Comma = "\"";
+        public const string Quote = "\"";
     }
 }

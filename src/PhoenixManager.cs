@@ -27,8 +27,8 @@ public class PhoenixManager : MonoBehaviour
         GameObject scoreObj = Instantiate(Prefab);
         scoreObj.name = "ScoreManager";
         var scoreScript = scoreObj.AddComponent<AlneZo.ScoreManager>();
-        GameObject obj = Instantiate(Resources.Load("ScoreAnimation", typeof(GameObject))) as GameObject;
-        obj.name = "ScoreAnimation";
+        GameObject scoreAnimationObj = Instantiate(Resources.Load("ScoreAnimation", typeof(GameObject))) as GameObject;
+        scoreAnimationObj.name = "ScoreAnimation";
 
         GameObject coinObj = Instantiate(Prefab);
         coinObj.name = "CoinManager";

@@ -98,12 +98,12 @@ public class PhoenixPopupModel : MonoBehaviour {
 		}
 	}
 	/// <summary>
-	/// Routes a click to the handler for the pop-up's condition. ButtonType tells which button was
+	/// Routes a click to the handler for the pop-up's condition. pressedButton tells which button was
 	/// pressed: OneButton means the first, TwoButton the second. Conditions with no branch do
 	/// nothing except the shared reset below.
 	/// </summary>
-	public static void ButtonClick (BtnCondition btnCondition, BtnType ButtonType) {
-		if (ButtonType == BtnType.OneButton) // if OneButton
+	public static void ButtonClick (BtnCondition btnCondition, BtnType pressedButton) {
+		if (pressedButton == BtnType.OneButton) // if OneButton
 		{
 			if (btnCondition == BtnCondition.MoreGamesShow) {
 				MoreGames (1);
@@ -125,7 +125,7 @@ public class PhoenixPopupModel : MonoBehaviour {
 				// The first button on the exit pop-up closes the app.
 				Application.Quit ();
 			}
-		} else if (ButtonType == BtnType.TwoButton) { // if TwoButton
+		} else if (pressedButton == BtnType.TwoButton) { // if TwoButton
 			if (btnCondition == BtnCondition.MoreGamesShow) {
 				MoreGames (2);
 			} else if (btnCondition == BtnCondition.RatingButton || btnCondition == BtnCondition.CompulsoryRating || btnCondition == BtnCondition.StoreRatingButton) {
@@ -181,7 +181,7 @@ public class PhoenixPopupModel : MonoBehaviour {
 
 		}
 	}
-	static void RateUs (int btnIndex, BtnCondition btn) {
+	static void RateUs (int btnIndex, BtnCondition btnCondition) {
 		// Opens the store page for this platform. The version is saved even when the platform
 		// matches neither branch, such as in the editor.
 		if (btnIndex == 1) {
@@ -194,7 +194,7 @@ public class PhoenixPopupModel : MonoBehaviour {
 		} else if (btnIndex == 2) {
 			// Declining a compulsory rating skips it for this session only. The flag is static and
 			// is not saved.
-			if (btn == BtnCondition.CompulsoryRating) {
+			if (btnCondition == BtnCondition.CompulsoryRating) {
 				PhoenixRatingModel.isThisTimeSkipRating = true;
 			}
 		}

@@ -39,8 +39,8 @@ public class PhoenixRemoveAdsPop : Singleton<PhoenixRemoveAdsPop>
             {
                 // Range with int arguments leaves out the upper bound, giving 0, 1 or 2. Showing
                 // on 1 is a one-in-three chance.
-                int str = UnityEngine.Random.Range(0, 3);
-                if (str == 1)
+                int roll = UnityEngine.Random.Range(0, 3);
+                if (roll == 1)
                 {
                     OfferScript.Instance.ShowOfferUI(CommonScript.Panels.Home);
                 }
@@ -50,16 +50,16 @@ public class PhoenixRemoveAdsPop : Singleton<PhoenixRemoveAdsPop>
         {
             if (OfferScript.Instance.isCheckPopShow() && PhoenixRemoveAdsPopModel.isRemovePopUpShow)
             {
-                int str = UnityEngine.Random.Range(0, 3);
-                if (str == 1)
+                int roll = UnityEngine.Random.Range(0, 3);
+                if (roll == 1)
                 {
                     OfferScript.Instance.ShowOfferUI(CommonScript.Panels.Home);
                 }
             }
             else if (PhoenixRemoveAdsPopModel.isRemovePopUpShow)
             {
-                int str = UnityEngine.Random.Range(0, 3);
-                if (str == 1)
+                int roll = UnityEngine.Random.Range(0, 3);
+                if (roll == 1)
                 {
                     PhoenixNotification.Instance.RegisterNotification();
                 }

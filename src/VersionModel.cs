@@ -23,12 +23,12 @@ public class VersionModel : MonoBehaviour
     /// later does not change this string.
     /// </summary>
     private static string DefaultString = GlobalConst.Braces
-                                    + PhoenixDatabaseKey.JSON.AndroidHead + VersionModel.Android_VersionCode + PhoenixDatabaseKey.JSON.Comma
-                                    + PhoenixDatabaseKey.JSON.Hard + VersionModel.Android_Hard_Code + PhoenixDatabaseKey.JSON.Comma
-                                    + PhoenixDatabaseKey.JSON.Message + VersionModel.Anroid_Message + PhoenixDatabaseKey.JSON.Comma
+                                    + PhoenixDatabaseKey.JSON.AndroidHead + VersionModel.Android_VersionCode + PhoenixDatabaseKey.JSON.Quote
+                                    + PhoenixDatabaseKey.JSON.Hard + VersionModel.Android_Hard_Code + PhoenixDatabaseKey.JSON.Quote
+                                    + PhoenixDatabaseKey.JSON.Message + VersionModel.Anroid_Message + PhoenixDatabaseKey.JSON.Quote
 
-                                    + PhoenixDatabaseKey.JSON.iOSHead + VersionModel.iOS_VersionCode + PhoenixDatabaseKey.JSON.Comma
-                                    + PhoenixDatabaseKey.JSON.Hard + VersionModel.iOS_Hard_Code + PhoenixDatabaseKey.JSON.Comma
+                                    + PhoenixDatabaseKey.JSON.iOSHead + VersionModel.iOS_VersionCode + PhoenixDatabaseKey.JSON.Quote
+                                    + PhoenixDatabaseKey.JSON.Hard + VersionModel.iOS_Hard_Code + PhoenixDatabaseKey.JSON.Quote
                                     + PhoenixDatabaseKey.JSON.Message + VersionModel.iOS_Message
                                     + GlobalConst.Braces2;
 
@@ -36,16 +36,16 @@ public class VersionModel : MonoBehaviour
     {
         // An empty stored value means nothing was saved yet, so the built-in default is used and
         // written back below.
-        var _string = DatabaseScript.GetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, string.Empty);
-        if (_string == string.Empty)
-            _string = DefaultString;
+        var dataString = DatabaseScript.GetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, string.Empty);
+        if (dataString == string.Empty)
+            dataString = DefaultString;
         // Writes back even when the value was just read, so the key always holds a string after
         // this call.
-        DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, _string, true);
+        DatabaseScript.SetDataWithoutKey(PhoenixDatabaseKey.DatabaseKey.KVersionJSON, dataString, true);
 
         // JsonUtility fills Android and iOS by field name; keys missing from the string leave
         // those fields at their defaults.
-        RootVersionObject _rootVersionObject = JsonUtility.FromJson<RootVersionObject>(_string);
+        RootVersionObject _rootVersionObject = JsonUtility.FromJson<RootVersionObject>(dataString);
 
         // Reset first so a previous mandatory flag does not carry over when the stored settings
         // change.

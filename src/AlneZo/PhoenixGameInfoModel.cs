@@ -178,15 +178,15 @@ namespace AlneZo
                 // Uses an integer step, e.g. amount 100 shows 10, 20 … 90 at 0.15 s intervals,
                 // then the final call shows 100.
                 var increment = amount / 10;
-                float a = 0;
+                float shown = 0;
                 for (var i = 0; i < 10; i++)
                 {
-                    a += increment;
+                    shown += increment;
 
-                    if (a < amount)
+                    if (shown < amount)
                     {
                         Singleton<PhoenixSound>.Instance.CoinCollectsound();
-                        CollectorUpdated.Invoke((int)a);
+                        CollectorUpdated.Invoke((int)shown);
                         yield return new WaitForSeconds(0.15f);
                     }
                 }

@@ -22,10 +22,10 @@ namespace Moments
         {
             // Only a direct member access such as x => x.field gives a MemberExpression; anything
             // else throws below.
-            MemberExpression b = fieldAccess.Body as MemberExpression;
+            MemberExpression memberExpression = fieldAccess.Body as MemberExpression;
 
-            if (b != null) {
-                return b.Member.Name;
+            if (memberExpression != null) {
+                return memberExpression.Member.Name;
             }
 
             throw new InvalidOperationException("field access must directly reference a field of '{0}'".Fmt(typeof(T)));
