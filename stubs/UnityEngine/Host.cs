@@ -310,8 +310,8 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Length; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    Bounds x = a.bounds, y = b.bounds;
-                    if ((a.isTrigger || b.isTrigger) && x.min.x <= y.max.x && y.min.x <= x.max.x && x.min.y <= y.max.y && y.min.y <= x.max.y)
+                    Bounds boundsA = a.bounds, boundsB = b.bounds;
+                    if ((a.isTrigger || b.isTrigger) && boundsA.min.x <= boundsB.max.x && boundsB.min.x <= boundsA.max.x && boundsA.min.y <= boundsB.max.y && boundsB.min.y <= boundsA.max.y)
                     {
                         Send(a.gameObject, "OnTriggerStay2D", b);
                         Send(b.gameObject, "OnTriggerStay2D", a);
@@ -719,7 +719,7 @@ namespace UnityEngine
             for (int i = 0; i < source.components.Count; i++)
             {
                 Component from = source.components[i];
-                Component to = i == 0 ? (from is RectTransform ? new RectTransform() : (Component)copy.transform) : (Component)Activator.CreateInstance(from.GetType(), true);
+                Component to = i == 0 ? (from is RectTransform ? new RectTransform() : copy.transform) : (Component)Activator.CreateInstance(from.GetType(), true);
                 to.owner = copy;
                 if (i == 0)
                 {

@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine (not rebuilt): time, screen, input, application, saved
-// preferences, JSON, resources and logging, all answered from the host's settings (Host.cs).
+// preferences, JSON, resources, logging and the achievements service, all answered from the host's
+// settings (Host.cs).
 using System;
 using System.Collections.Generic;
 using System.IO;
